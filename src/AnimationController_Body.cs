@@ -1,0 +1,26 @@
+using UnityEngine;
+
+[RequireComponent (typeof (Animator))]
+public class AnimationController_Body : AnimationController_Base {
+	
+	public AnimationController_Body ()
+	{
+	}
+	
+	public override void Init(string _state_name)
+	{
+		base.Init(_state_name);
+	}
+	
+	public override void ChangePose(int _index)
+	{
+		base.ChangePose (_index);
+	}
+	
+	
+	// Use this for initialization
+	void Start () {
+		
+	}
+
+}

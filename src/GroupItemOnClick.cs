@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Click handler with an empty body; clicking does nothing.
+/// </summary>
+public class GroupItemOnClick : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	void OnClick()
+	{
+	}
+}
