@@ -290,7 +290,7 @@ public class CCameraController : MonoBehaviour {
 			
 			MainUICtr.GetInstance._flash = MainUICtr.FlashState.Off;
 			MainUICtr.GetInstance.SetFlash(false);
-			if(MainUICtr.GetInstance._getImageType == MainUICtr.GetImageType.CaptureImage)
+			if(MainUICtr.GetInstance._getImageType == MainUICtr.GetImageType.Capture)
 			{
 				// isShowNotice is reset to true after each capture, so a call that clears it only
 				// hides the one notice that follows.

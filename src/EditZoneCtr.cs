@@ -1,6 +1,4 @@
 using UnityEngine;
-using myGame.App;
-using myGame.Interface;
 
 /// <summary>
 /// Controls the edit screen's tool panels: each tool's open button, confirm button and cancel
@@ -114,7 +112,7 @@ public class EditZoneCtr : MonoBehaviour
 		
 		GameObject erasehint=GameObject.Find("EraseHint");
 		if(erasehint!=null)
-		erasehint.GetComponent<HintController>().ShowHandHint();
+		erasehint.GetComponent<HandHintController>().ShowHandHint();
     }
 	
 	//橡皮按钮
@@ -132,7 +130,7 @@ public class EditZoneCtr : MonoBehaviour
 
 		    GameObject erasehint=GameObject.Find("EraseHint");
 		    if(erasehint!=null)
-		    erasehint.GetComponent<HintController>().ShowHandHint();
+		    erasehint.GetComponent<HandHintController>().ShowHandHint();
 
 	
 		}else{

@@ -655,7 +655,7 @@ public class MainUICtr : MonoBehaviour
 
         {
 
-            ToolScript.getInstance.savePhoto(bytes,"CharacterCamera","UICtr");
+            ToolScript.getInstance.savePhoto(new object[]{bytes,"CharacterCamera","UICtr"});
 
             
 

@@ -1,0 +1,2 @@
+// The tests reach Encryption.MD5, which is internal.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
