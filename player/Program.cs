@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -90,9 +89,6 @@ every other command is followed by 0.1 s of frames; # starts a comment";
 		return true;
 	}
 
-	// Every object of the loaded scenes, inactive ones included (templates excluded).
-	static readonly Func<IEnumerable<GameObject>> scene = typeof(Engine).GetMethod("Scene", BindingFlags.Static | BindingFlags.NonPublic)
-		.CreateDelegate<Func<IEnumerable<GameObject>>>();
 	// NAME#N: the N-th object of that name or path (in creation order), e.g. "ContestItem(Clone)#2".
 	public static GameObject Find(string name)
 	{
@@ -105,7 +101,7 @@ every other command is followed by 0.1 s of frames; # starts a comment";
 			for (int i = segs.Length - 1; i >= 0; i--, t = t.parent) if (t == null || t.name != segs[i]) return false;
 			return !name.StartsWith("/") || t == null;
 		}
-		var found = scene().Where(Match).ToList();
+		var found = Engine.Scene().Where(Match).ToList();
 		return n > 0 ? found.ElementAtOrDefault(n - 1) : found.FirstOrDefault(g => g.activeInHierarchy) ?? found.FirstOrDefault();
 	}
 	static GameObject Need(string name, bool active = true)

@@ -119,7 +119,7 @@ namespace UnityEngine
 		}
 		internal static void Quit() { HasQuit = true; SendToAll("OnApplicationQuit"); }
 
-		internal static IEnumerable<GameObject> Scene() => objects.ToArray().Where(g => !g.destroyed && !g.transform.root.gameObject.isTemplate);
+		public static IEnumerable<GameObject> Scene() => objects.ToArray().Where(g => !g.destroyed && !g.transform.root.gameObject.isTemplate);
 		internal static void Wake(GameObject go)
 		{
 			foreach (var t in go.transform.Walk().ToArray())
