@@ -842,7 +842,7 @@ public class CaptureUI : MonoBehaviour
         }
         else
         {
-            Vector3 toValue = GameObject.Find("EditBG").GetComponent<TweenPosition>().from;
+            Vector3 toValue = GameObject.Find("EditBG").GetComponent<TweenPosition>().to;
             if (GameObject.Find("EditBG").transform.localPosition != toValue)
                 TweenPosition.Begin(GameObject.Find("EditBG"), 0.25f, toValue).PlayForward();
 

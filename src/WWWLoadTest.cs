@@ -120,11 +120,11 @@ public class WWWLoadTest : MonoBehaviour
     //返回文件路径格式为:url file://
     public string HasDownLoaded(string _id)
     {
-        string path = "file://" + GlobleAssetManager.GetCharacterAssetSavePath(_id) + "charactersInfo.xml";
+        string path = GlobleAssetManager.GetCharacterAssetSavePath(_id) + "charactersInfo.xml";
 
         if (System.IO.File.Exists(path))
         {
-            return path;
+            return "file://" + path;
         }
         else
         {
