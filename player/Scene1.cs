@@ -160,7 +160,7 @@ public static class Scene1
 		las.shadowPicker = Picker("ShadowPicker", shc, true, out las.shadowPickerThumb);
 		las.sliderShadowIntensity = Slider("ShadowIntensity", shc, null, null, 0.7f, 0, -40).gameObject;
 		las.sliderShadowIntensityThumb = Sprite("Thumb", las.sliderShadowIntensity, "thumb", 30, 30);
-		las.sliderShadowLevel = Slider("ShadowLevel", shc, null, null, 1, 0, -90).gameObject;
+		var lev = Slider("ShadowLevel", shc, null, null, 1, 0, -90); lev.numberOfSteps = 3; las.sliderShadowLevel = lev.gameObject;
 		Label("LabelClose", las.sliderShadowLevel, "", -180, -30, 80); Label("LabelBlur", las.sliderShadowLevel, "", 0, -30, 80); Label("LabelClear", las.sliderShadowLevel, "", 180, -30, 80);
 		las.sliderShadowHeight = Slider("ShadowHeight", shc, null, null, 0, 0, -140).gameObject;
 		las.sliderShadowHeightThumb = Sprite("Thumb", las.sliderShadowHeight, "thumb", 30, 30);

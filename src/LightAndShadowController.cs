@@ -223,9 +223,7 @@ public class LightAndShadowController : MonoBehaviour
 		LASS_shadow_simple.lightIntensity = -1;
 		LASS_shadow_simple.shadowAngle = 270;
 		LASS_shadow_simple.shadowDistance = 0.5f;
-		// This writes LASS_current, not LASS_shadow_simple, whose field stays at the struct
-		// default of 0.
-		LASS_current.lightColorSaturationNew =  -1;
+		LASS_shadow_simple.lightColorSaturationNew =  -1;
 
 		// mainLight and getColor must be set before InitSettingButtons, since its handlers call
 		// ChangeLight.

@@ -8,13 +8,15 @@ public class UIProgressBar : MonoBehaviour
 	public static UIProgressBar current;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] float mValue = 1f;
-	// Setting a new value runs onChange with `current` set to this bar.
+	public int numberOfSteps;
+	// Setting a new value (snapped to the steps, if more than one) runs onChange with `current` set to this bar.
 	public float value
 	{
 		get => mValue;
 		set
 		{
 			float v = Mathf.Clamp01(value);
+			if (numberOfSteps > 1) v = (float)Mathf.RoundToInt(v * (numberOfSteps - 1)) / (numberOfSteps - 1);
 			if (v == mValue) return;
 			mValue = v;
 			var prev = current;
