@@ -199,6 +199,8 @@ every other command is followed by 0.1 s of frames; # starts a comment";
 		var p = go.transform.localPosition;
 		double R(float v) => Math.Round(v, 2) + 0.0;
 		s.Append(string.Format(CultureInfo.InvariantCulture, ", position ({0}, {1}, {2})", R(p.x), R(p.y), R(p.z)));
+		if (go.transform.localEulerAngles is var e && e != Vector3.zero) s.Append(string.Format(CultureInfo.InvariantCulture, ", rotation ({0}, {1}, {2})", R(e.x), R(e.y), R(e.z)));
+		if (go.transform.localScale is var k && k != Vector3.one) s.Append(string.Format(CultureInfo.InvariantCulture, ", scale ({0}, {1}, {2})", R(k.x), R(k.y), R(k.z)));
 		return s.ToString();
 	}
 	static Texture TextureOf(GameObject go)

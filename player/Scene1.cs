@@ -41,9 +41,11 @@ public static class Scene1
 		var dc = devCam.GetComponent<Camera>(); dc.orthographic = true; dc.orthographicSize = 1; dc.depth = -1; dc.cullingMask = 0;
 		At(Obj("WebCamQuad", devCam, typeof(MeshRenderer), typeof(WebCam)), 0, 0.248f, 1);
 		var album = Obj("AlbumPhoto", camCtr); At(Obj("AlbumQuad", album, typeof(MeshRenderer)), 0, 0, 5);
-		var captured = At(Obj("CapturedBG", camCtr, typeof(MeshRenderer), typeof(SliderControllerRotate), typeof(SliderRotate90)), 0, 0.5f, 5);
+		var captured = At(Obj("CapturedBG", camCtr, typeof(MeshRenderer), typeof(SliderControllerRotate), typeof(SliderControllerScale), typeof(SliderRotate90)), 0, 0.5f, 5);
 		var rot = captured.GetComponent<SliderControllerRotate>();
 		rot.controllType = "rotateBg"; rot.valueFrom = 45; rot.valueTo = -45; rot.rotationFrom = new Vector3(0, 0, 45); rot.rotationTo = new Vector3(0, 0, -45);
+		// Turned off the middle, the picture grows (to 1.732 at either end) so it still covers the square.
+		var sca = captured.GetComponent<SliderControllerScale>(); sca.controllType = "rotateBg"; sca.valueFrom = 1; sca.valueTo = 1.732f; sca.scaleFrom = Vector3.one; sca.scaleTo = new Vector3(1.732f, 1.732f, 1);
 		ccc.deviceImageContainer = devCam; ccc.albumPhotoContainer = album; ccc.capturedContainer = captured;
 
 		// NGUI root and its camera, out of the 3D camera's way.

@@ -155,9 +155,9 @@ public class CaptureScreen : MonoBehaviour {
 	/// </summary>
 	public static Rect CaculateCameraViewRect()
 	{
-		float uiExpectWidth =1136 * Screen.width/Screen.height;
+		float uiExpectWidth =1136f * Screen.width/Screen.height;
 		float uiExpectHeight = 1136;
-		float offsetX =  (1136 * Screen.width/Screen.height - 640)*0.5f;
+		float offsetX =  (1136f * Screen.width/Screen.height - 640)*0.5f;
 		float posy = 408;
 		offsetX = Mathf.FloorToInt(Screen.width*offsetX/uiExpectWidth) +1;
 		posy = Mathf.FloorToInt(Screen.height*posy/uiExpectHeight)+1;
@@ -173,9 +173,9 @@ public class CaptureScreen : MonoBehaviour {
 	/// </summary>
 	public static Rect CaculateCameraViewRect_final()
 	{
-		float uiExpectWidth =1136 * Screen.width/Screen.height;
+		float uiExpectWidth =1136f * Screen.width/Screen.height;
 		float uiExpectHeight = 1136;
-		float uiExpectSize =  (1136 * Screen.width/Screen.height - 640)*0.5f;
+		float uiExpectSize =  (1136f * Screen.width/Screen.height - 640)*0.5f;
 		float posy = 408;
 		uiExpectSize = Mathf.FloorToInt(Screen.width*uiExpectSize/uiExpectWidth) +2;
 		posy = Mathf.FloorToInt(Screen.height*posy/uiExpectHeight)+2;

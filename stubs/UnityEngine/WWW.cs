@@ -75,7 +75,7 @@ namespace UnityEngine
 		public byte[] bytes { get { Wait(); return data; } }
 		public string text => Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
 		public Texture2D texture => tex ??= Texture2D.Decode("", bytes) ?? Texture2D.Placeholder("");
-		public void LoadImageIntoTexture(Texture2D t) { if (!t.LoadImage(bytes)) Debug.LogError("WWW: data at " + url + " is not an image"); }
+		public void LoadImageIntoTexture(Texture2D t) { if (error != null) Debug.LogError("WWW: " + url + ": " + error); else if (!t.LoadImage(bytes)) Debug.LogError("WWW: data at " + url + " is not an image"); }
 		public AssetBundle assetBundle => bundle ??= AssetBundle.FromBytes(bytes);
 		public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
 		public void Dispose() { }
