@@ -76,6 +76,7 @@ every other command is followed by 0.1 s of frames; # starts a comment";
 	public static void Frame()
 	{
 		Host.Deliver();
+		if (!RealTime) WWW.WaitInFlight(10000);
 		Engine.Step(Dt);
 		if (!RealTime) return;
 		double now = clock.Elapsed.TotalSeconds;

@@ -23,8 +23,6 @@ public static class Game
 				l.Stop();
 				server = new PhotoServer(port);
 				Url = "http://127.0.0.1:" + port;
-				// One request first: a cold server answers slower than the frames run (not real time) and scene 1 would not load.
-				using (var h = new System.Net.Http.HttpClient()) h.GetAsync(Url + "/").Wait();
 			}
 			return server;
 		}

@@ -14,10 +14,14 @@ namespace UnityEngine
 		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
+		// Every camera made, kept so that Camera.main need not search the scene.
+		static readonly List<Camera> made = new List<Camera>();
+		public Camera() { made.Add(this); }
 		static IEnumerable<Camera> Live()
 		{
-			foreach (Object o in FindObjectsOfType(typeof(Camera)))
-				if (o is Camera c && c.isActiveAndEnabled) yield return c;
+			made.RemoveAll(c => c.destroyed);
+			foreach (Camera c in made.ToArray())
+				if (c.isActiveAndEnabled) yield return c;
 		}
 		public static Camera main { get { foreach (Camera c in Live()) if (c.CompareTag("MainCamera")) return c; return null; } }
 

@@ -36,6 +36,15 @@ namespace UnityEngine
 				return;
 			}
 			task = Task.Run(() => Fetch(Target(url), postData, headers));
+			lock (flying) flying.Add(this);
+		}
+		// For a host that steps frames faster than real time: waits (up to ms) for the requests still in flight.
+		static readonly List<WWW> flying = new List<WWW>();
+		public static void WaitInFlight(int ms)
+		{
+			WWW[] now;
+			lock (flying) { flying.RemoveAll(w => w.done); now = flying.ToArray(); }
+			foreach (var w in now) w.task.Wait(ms);
 		}
 		static string Target(string url)
 		{
