@@ -1,0 +1,159 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using Encryption;
+using UnityEngine;
+using Xunit;
+
+// Stickers ("paster") and speech bubbles ("bunble") in the Edit state: the sticker catalogue and its encrypted series
+// bundles, placing and handling a sticker, confirm versus cancel, a bubble's text, the series' copyright flags.
+public class StickerTests
+{
+	// A fresh player in the Edit state (a capture, then Next), with a tool panel open.
+	static string Edit(string tool)
+	{
+		string data = Start();
+		Game.Do("click CaptureBtn", "wait 1", "click NextBtn", "wait 1", "click " + tool, "wait 0.5");
+		return data;
+	}
+	// Frames are not real time and can outrun a cold server: HTTP replies are awaited by the clock (at most 30 s).
+	static bool Until(System.Func<bool> cond)
+	{
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		while (!cond()) { if (clock.Elapsed.TotalSeconds > 30) return false; Player.Frame(); System.Threading.Thread.Sleep(2); }
+		return true;
+	}
+	static string Start()
+	{
+		string data = Game.Start();
+		Assert.True(Until(() => Application.loadedLevel == 1));
+		Player.Frames(0.5f);
+		return data;
+	}
+	static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
+
+	[Fact]
+	public void ASeriesIsDownloadedDecryptedAndListed()
+	{
+		string data = Edit("CallPasterBtn");
+		Assert.Equal(Prefabs.Stickers, Tagged("PasterUIItem").Select(g => g.name).ToArray());
+		Game.Do("click PasterManagerOpenBtn");
+		Assert.True(Until(() => Game.Find("PasterDownloadItem2") != null));
+		Assert.True(Game.Find("PasterDownloadItem2/new").GetComponent<UISprite>().enabled);
+		Game.Do("click PasterDownloadItem2");
+		string bundle = Path.Combine(data, "CharacterCamera/pasterasset/paster_s2_android.assetbundle");
+		Assert.True(Until(() => Game.Find("PasterSerieUIItem2") != null));
+		byte[] saved = File.ReadAllBytes(bundle);
+		Assert.NotEqual("PK", Encoding.ASCII.GetString(saved, 0, 2));
+		Assert.Equal("PK", Encoding.ASCII.GetString(DES.Decrypt_lit(saved, MD5.GetICMkey()), 0, 2));
+		string xml = File.ReadAllText(Path.Combine(data, "CharacterCamera/pasterasset/pasterAssetInfo.xml"));
+		Assert.Contains("id=\"2\" version=\"v1.0\"", xml);
+		Assert.Contains("state=\"downloaded\"", xml.Substring(xml.IndexOf("id=\"2\"")));
+
+		Game.Do("click PasterManagerCloseBtn", "click PasterSerieUIItem2");
+		Assert.True(Until(() => Game.Find("PasterGrid/star") != null));
+		Assert.Equal(new[] { "star", "heart", "cloud" }, Tagged("PasterUIItem").Select(g => g.name).ToArray());
+		Game.Do("click PasterGrid/heart");
+		Assert.Equal("heart_large", Game.Get<UITexture>("PlaceHolder/Paster/Paster").mainTexture.name);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void AStickerIsPlacedMovedResizedFlippedAndDeleted()
+	{
+		Edit("CallPasterBtn");
+		Game.Do("click PasterGrid/star");
+		var pic = Game.Get<UITexture>("PlaceHolder/Paster/Paster");
+		Assert.Equal("star_large", pic.mainTexture.name);
+		Assert.Same(pic.transform, TouchCtrlUI.GetInstance.optionObj);
+
+		Game.Do("drag PlaceHolder/Paster/Paster 60 30");
+		Assert.True(pic.transform.localPosition.x > 40 && pic.transform.localPosition.y > 20);
+		// The Scale handle dragged away from the centre along its diagonal: larger, not turned.
+		Game.Do("drag PlaceHolder/Paster/Paster/Scale 50 -50");
+		Assert.True(pic.width > 350 && pic.width == pic.height, "width " + pic.width);
+		Assert.Equal(0, pic.transform.localEulerAngles.z, 1);
+		// Across it: turned.
+		Game.Do("drag PlaceHolder/Paster/Paster/Scale 0 120");
+		Assert.NotEqual(0, pic.transform.localEulerAngles.z, 1);
+		// Two fingers spreading on the photo.
+		int w = pic.width;
+		Game.Do("swipe 300 855 250 855 450 855 500 855");
+		Assert.True(pic.width > w, pic.width + " after a pinch from " + w);
+
+		Game.Do("click PlaceHolder/Paster/Paster/Rotate");
+		Assert.Equal(UIBasicSprite.Flip.Horizontally, pic.flip);
+		Game.Do("click PlaceHolder/Paster/Paster/Close");
+		Assert.Null(Game.Find("PlaceHolder/Paster"));
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void ConfirmKeepsStickersCancelRemovesTheUnconfirmed()
+	{
+		Edit("CallPasterBtn");
+		Game.Do("click PasterGrid/smile", "click PasterConfirmBtn");
+		var kept = Tagged("PasterItemSure").Single();
+		Assert.False(kept.transform.GetChild(0).GetComponent<UIDragObject>().enabled);
+		Assert.False(kept.transform.Find("Paster/Close").GetComponent<UIWidget>().enabled);
+		Assert.Equal(UIStateCtr.UISubState.Edit, UIStateCtr.GetInstance._uiSubState);
+
+		Game.Do("click CallPasterBtn", "click PasterGrid/crown", "click PasterGrid/heart");
+		Assert.Equal(2, Tagged("PasterItem").Length);
+		Game.Do("click PasterCancelBtn");
+		Assert.Empty(Tagged("PasterItem"));
+		Assert.Same(kept, Game.Find("PlaceHolder/Paster"));
+		Assert.Null(TouchCtrlUI.GetInstance.optionObj);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void ABubbleTakesTypedTextSizedFromTextset()
+	{
+		Edit("CallTextBtn");
+		Assert.Equal(Prefabs.Bubbles, Game.Find("BubbleGrid").transform.Cast<Transform>().Select(t => t.name).ToArray());
+		Game.Do("click BubbleGrid/bubble_cloud");
+		var label = Game.Get<UILabel>("PlaceHolder/Bunble/Bunble/Label");
+		// textset: bubble_cloud widthRatio 0.6 heightRatio 0.4 posYbias 0.1 of the 300 x 300 bubble.
+		Assert.Equal((180, 120, 30f, 3), (label.width, label.height, label.transform.localPosition.y, label.maxLineCount));
+		var input = label.GetComponent<UIInput>();
+		string hint = input.value;
+		Assert.False(string.IsNullOrEmpty(hint));
+		Game.Do("dblclick PlaceHolder/Bunble/Bunble");
+		Assert.Equal("", input.value);
+		Assert.True(input.isSelected);
+		Game.Do("type PlaceHolder/Bunble/Bunble Hello there");
+		// The bubble made larger: the text area follows.
+		Game.Do("drag PlaceHolder/Bunble/Bunble/Scale 60 -60");
+		int bw = Game.Get<UIWidget>("PlaceHolder/Bunble/Bunble").width;
+		Assert.Equal(Mathf.FloorToInt(bw * 0.6f), label.width);
+
+		Game.Do("click BubbleConfirmBtn", "click CallTextBtn", "click BubbleGrid/bubble_shout", "click BubbleCancelBtn");
+		Assert.Equal("Hello there", Tagged("BunbleItemSure").Single().GetComponentInChildren<UILabel>().text);
+		Assert.Empty(Tagged("BunbleItem"));
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void SeriesWithoutStickerOrBubbleRightsRefuseThem()
+	{
+		Start();
+		Game.Do("click CallModelBtn");
+		Assert.True(Until(() => Game.Find("SerieItem2") != null));
+		Game.Do("wait 1", "click SerieItem2");
+		Assert.True(Until(() => Game.Find("CharacterItem1") != null));
+		Game.Do("wait 0.5", "click CharacterItem1");
+		Assert.True(Until(() => CCharacterController.GetInstance.currentSerieItem?._serie_id == "2"));
+		Game.Do("click CaptureBtn", "wait 1", "click NextBtn", "wait 1");
+		foreach (var tool in new[] { "CallPasterBtn", "CallTextBtn" })
+		{
+			Game.Log.Clear();
+			Game.Do("click " + tool, "wait 0.5");
+			Assert.True(Game.Logged("notice: " + Localization.Get("Notice_Copyright")), tool);
+			Assert.Equal(UIStateCtr.UISubState.Edit, UIStateCtr.GetInstance._uiSubState);
+		}
+		Assert.Equal(-408, Game.Find("PasterCtr").transform.localPosition.y, 1);
+		Assert.Equal(-408, Game.Find("BubbleCtr").transform.localPosition.y, 1);
+		Game.NoExceptions();
+	}
+}
