@@ -50,6 +50,16 @@ public class StickerTests
 		Assert.Contains("id=\"2\" version=\"v1.0\"", xml);
 		Assert.Contains("state=\"downloaded\"", xml.Substring(xml.IndexOf("id=\"2\"")));
 
+		// Edit mode, then the manager opened again: edit mode left, the pack now known as downloaded (same version).
+		var pm = Game.Get<PasterManagerCtr>("PasterManagerCtr");
+		Game.Do("click PasterManagerEditBtn");
+		Assert.True(pm._editState);
+		var before = Game.Find("PasterDownloadItem2");
+		Game.Do("click PasterManagerCloseBtn", "wait 0.5", "click PasterManagerOpenBtn");
+		Assert.True(Until(() => Game.Find("PasterDownloadItem2") is GameObject g && g != before));
+		Assert.False(Game.Find("PasterDownloadItem2/new").GetComponent<UISprite>().enabled);
+		Assert.False(pm._editState);
+		Assert.Equal(Localization.Get("Btn_Paster_DownLoadCtr_HasDownload"), Game.Get<UILabel>("PasterDownloadItem2/State").text);
 		Game.Do("click PasterManagerCloseBtn", "click PasterSerieUIItem2");
 		Assert.True(Until(() => Game.Find("PasterGrid/star") != null));
 		Assert.Equal(new[] { "star", "heart", "cloud" }, Tagged("PasterUIItem").Select(g => g.name).ToArray());
