@@ -12,22 +12,8 @@ public class StickerTests
 	// A fresh player in the Edit state (a capture, then Next), with a tool panel open.
 	static string Edit(string tool)
 	{
-		string data = Start();
-		Game.Do("click CaptureBtn", "wait 1", "click NextBtn", "wait 1", "click " + tool, "wait 0.5");
-		return data;
-	}
-	// Frames are not real time and can outrun a cold server: HTTP replies are awaited by the clock (at most 30 s).
-	static bool Until(System.Func<bool> cond)
-	{
-		var clock = System.Diagnostics.Stopwatch.StartNew();
-		while (!cond()) { if (clock.Elapsed.TotalSeconds > 30) return false; Player.Frame(); System.Threading.Thread.Sleep(2); }
-		return true;
-	}
-	static string Start()
-	{
 		string data = Game.Start();
-		Assert.True(Until(() => Application.loadedLevel == 1));
-		Player.Frames(0.5f);
+		Game.Do("click CaptureBtn", "wait 1", "click NextBtn", "wait 1", "click " + tool, "wait 0.5");
 		return data;
 	}
 	static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
@@ -38,11 +24,11 @@ public class StickerTests
 		string data = Edit("CallPasterBtn");
 		Assert.Equal(Prefabs.Stickers, Tagged("PasterUIItem").Select(g => g.name).ToArray());
 		Game.Do("click PasterManagerOpenBtn");
-		Assert.True(Until(() => Game.Find("PasterDownloadItem2") != null));
+		Assert.True(Game.Until(() => Game.Find("PasterDownloadItem2") != null));
 		Assert.True(Game.Find("PasterDownloadItem2/new").GetComponent<UISprite>().enabled);
 		Game.Do("click PasterDownloadItem2");
 		string bundle = Path.Combine(data, "CharacterCamera/pasterasset/paster_s2_android.assetbundle");
-		Assert.True(Until(() => Game.Find("PasterSerieUIItem2") != null));
+		Assert.True(Game.Until(() => Game.Find("PasterSerieUIItem2") != null));
 		byte[] saved = File.ReadAllBytes(bundle);
 		Assert.NotEqual("PK", Encoding.ASCII.GetString(saved, 0, 2));
 		Assert.Equal("PK", Encoding.ASCII.GetString(DES.Decrypt_lit(saved, MD5.GetICMkey()), 0, 2));
@@ -56,12 +42,12 @@ public class StickerTests
 		Assert.True(pm._editState);
 		var before = Game.Find("PasterDownloadItem2");
 		Game.Do("click PasterManagerCloseBtn", "wait 0.5", "click PasterManagerOpenBtn");
-		Assert.True(Until(() => Game.Find("PasterDownloadItem2") is GameObject g && g != before));
+		Assert.True(Game.Until(() => Game.Find("PasterDownloadItem2") is GameObject g && g != before));
 		Assert.False(Game.Find("PasterDownloadItem2/new").GetComponent<UISprite>().enabled);
 		Assert.False(pm._editState);
 		Assert.Equal(Localization.Get("Btn_Paster_DownLoadCtr_HasDownload"), Game.Get<UILabel>("PasterDownloadItem2/State").text);
 		Game.Do("click PasterManagerCloseBtn", "click PasterSerieUIItem2");
-		Assert.True(Until(() => Game.Find("PasterGrid/star") != null));
+		Assert.True(Game.Until(() => Game.Find("PasterGrid/star") != null));
 		Assert.Equal(new[] { "star", "heart", "cloud" }, Tagged("PasterUIItem").Select(g => g.name).ToArray());
 		Game.Do("click PasterGrid/heart");
 		Assert.Equal("heart_large", Game.Get<UITexture>("PlaceHolder/Paster/Paster").mainTexture.name);
@@ -147,13 +133,13 @@ public class StickerTests
 	[Fact]
 	public void SeriesWithoutStickerOrBubbleRightsRefuseThem()
 	{
-		Start();
+		Game.Start();
 		Game.Do("click CallModelBtn");
-		Assert.True(Until(() => Game.Find("SerieItem2") != null));
+		Assert.True(Game.Until(() => Game.Find("SerieItem2") != null));
 		Game.Do("wait 1", "click SerieItem2");
-		Assert.True(Until(() => Game.Find("CharacterItem1") != null));
+		Assert.True(Game.Until(() => Game.Find("CharacterItem1") != null));
 		Game.Do("wait 0.5", "click CharacterItem1");
-		Assert.True(Until(() => CCharacterController.GetInstance.currentSerieItem?._serie_id == "2"));
+		Assert.True(Game.Until(() => CCharacterController.GetInstance.currentSerieItem?._serie_id == "2"));
 		Game.Do("click CaptureBtn", "wait 1", "click NextBtn", "wait 1");
 		foreach (var tool in new[] { "CallPasterBtn", "CallTextBtn" })
 		{
