@@ -190,7 +190,8 @@ every other command is followed by 0.1 s of frames; # starts a comment";
 		var w = go.GetComponent<UIWidget>();
 		if (w != null) s.Append(w.isVisible ? ", visible" : ", hidden").Append(", alpha " + w.finalAlpha.ToString("0.##", CultureInfo.InvariantCulture))
 			.Append(w.color.r + w.color.g + w.color.b < 2.999f ? string.Format(", colour #{0:X2}{1:X2}{2:X2}", (int)(w.color.r * 255), (int)(w.color.g * 255), (int)(w.color.b * 255)) : "");
-		if (go.GetComponent<UILabel>() is UILabel l) s.Append(", text \"" + l.text + "\"");
+		else if (go.GetComponent<UIPanel>() is UIPanel pn) s.Append(", alpha " + pn.finalAlpha.ToString("0.##", CultureInfo.InvariantCulture));
+		if (go.GetComponent<UILabel>() is UILabel l) s.Append(", text \"" + l.text + "\", size " + l.fontSize);
 		if (go.GetComponent<UISprite>() is UISprite sp) s.Append(", sprite \"" + sp.spriteName + "\"");
 		if (go.GetComponent<UIInput>() is UIInput i) s.Append(", input \"" + i.value + "\"");
 		if (go.GetComponent<UIProgressBar>() is UIProgressBar pb) s.Append(", value " + pb.value.ToString("0.###", CultureInfo.InvariantCulture));

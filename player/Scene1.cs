@@ -237,11 +237,11 @@ public static class Scene1
 
 		// Over everything: notice, pop-ups, the exit alert, the help overlay.
 		var nt = Obj("Notice", root, typeof(UIPanel), typeof(NoticeUICtr)); At(nt, 0, 300); nt.GetComponent<UIPanel>().alpha = 0;
-		Label("NoticeLabel", nt, "", 0, 0, 560, 60);
+		Add<SetLabelTextSize>(Label("NoticeLabel", nt, "", 0, 0, 560, 60).gameObject);
 		var pc = Add<PopController>("PopController", root);
-		pc.pop_addCharacter = Pop("PopAddCharacter", pc.gameObject, -100); pc.pop_editMore = Pop("PopEditMore", pc.gameObject, 0); pc.pop_warning = Pop("PopWarning", pc.gameObject, 100);
+		pc.pop_addCharacter = Pop("PopAddCharacter", pc.gameObject, -100, "Pop_AddCharacter"); pc.pop_editMore = Pop("PopEditMore", pc.gameObject, 0, "Pop_EditMore"); pc.pop_warning = Pop("PopWarning", pc.gameObject, 100);
 		var al = Obj("UIAlertExit", root, typeof(UIPanel)); var ax = Add<UIAlertExit>(al);
-		Sprite("AlertBg", al, "alert", 500, 300); Label("AlertLabel", al, "", 0, 60, 440, 80);
+		Sprite("AlertBg", al, "alert", 500, 300); Add<SetLabelTextSize>(Label("AlertLabel", al, Localization.Get("Alert_Exit"), 0, 60, 440, 80).gameObject);
 		ax.btn_cancel = Btn("AlertCancel", al, ax, "OnClickCancel", -110, -80, 200, 50); ax.btn_sure = Btn("AlertSure", al, ax, "OnClickSureToExit", 110, -80, 200, 50);
 		var qb = Sprite("QuestBg", root, "help", 640, 1136).gameObject; Col(qb, 640, 1136); Add<ClickToSetDeactive>(qb); qb.SetActive(false);
 		ui.QuestContent = qb;
@@ -249,7 +249,9 @@ public static class Scene1
 		foreach (var r in new[] { cam, world, root }) { Inspector(r); r.SetActive(true); }
 	}
 
-	static PopFunctions Pop(string n, GameObject p, float y) { var s = Sprite(n, p, "pop", 400, 80, 0, y); Label("Label", s.gameObject, "", 0, 0, 380, 60); return Add<PopFunctions>(s.gameObject); }
+	// A pop-up (hidden until faded in); its label's text in the app's language, as NGUI's UILocalize set it.
+	static PopFunctions Pop(string n, GameObject p, float y, string key = null)
+	{ var s = Sprite(n, p, "pop", 400, 80, 0, y); s.alpha = 0; Add<SetLabelTextSize>(Label("Label", s.gameObject, key == null ? "" : Localization.Get(key), 0, 0, 380, 60).gameObject); return Add<PopFunctions>(s.gameObject); }
 	static GameObject TypeBtn(string n, GameObject p, float x, float y = 0) { var l = Label(n, p, "", x, y, 160, 60).gameObject; Col(l, 160, 60); return l; }
 
 	// A segment (SegmentCtr with its tag): its own sprite, a collider, the content it shows.
