@@ -94,7 +94,7 @@ public class CaptureTests
 		Game.Do("click GridBtn", "wait 0.2");
 		Assert.Equal(1f, ui._gridMask.alpha);
 		Assert.Equal(col._hightLightBtnColor, ui._maskBtn.defaultColor);
-		Assert.True(Game.Logged("Notice_Grid_On"));
+		Assert.True(Game.Logged(Localization.Get("Notice_Grid_On")));
 		Game.Do("click GridBtn", "wait 0.2");
 		Assert.Equal(0f, ui._gridMask.alpha);
 		Assert.Equal(col._unhightLightBtnColor, ui._maskBtn.defaultColor);
@@ -102,7 +102,7 @@ public class CaptureTests
 		Game.Do("click FlashBtn");
 		Assert.Equal(MainUICtr.FlashState.On, ui._flash);
 		Assert.Equal(col._hightLightBtnColor, ui._flashBtn.defaultColor);
-		Assert.True(Game.Logged("Notice_FlashLight_On"));
+		Assert.True(Game.Logged(Localization.Get("Notice_FlashLight_On")));
 		Game.Do("click FlashBtn");
 		Assert.Equal(MainUICtr.FlashState.Off, ui._flash);
 		Assert.Equal(col._unhightLightBtnColor, ui._flashBtn.defaultColor);

@@ -5,18 +5,8 @@ using S = UIStateCtr.UISubState;
 // Navigation and feedback in the camera scene: the back key, the exit alert, notices, the gesture help, the language, the keypad.
 public class NavigationTests
 {
-	// The catalogue request runs in real time while the frames do not: Player.Start may give up on scene 1 too early.
-	static void Start(params string[] args)
-	{
-		Game.Start(args);
-		if (Application.platform == RuntimePlatform.Android) AwaitCamera();
-	}
-	static void AwaitCamera()
-	{
-		for (int i = 0; i < 100 && Application.loadedLevel != 1; i++) { System.Threading.Thread.Sleep(50); Game.Do("wait 0.1"); }
-		Assert.Equal(1, Application.loadedLevel);
-		Game.Do("wait 0.5");
-	}
+	static void Start(params string[] args) => Game.Start(args);
+	static void AwaitCamera() => Assert.True(Game.Until(() => Application.loadedLevel == 1));
 	static UIStateCtr State => UIStateCtr.GetInstance;
 	static float PanelAlpha(string n) => Game.Get<UIPanel>(n).alpha;
 	static void AddCharacter(int id)
