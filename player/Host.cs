@@ -9,7 +9,7 @@ using UnityEngine;
 public static class Host
 {
 	public const string StateData = "com.lorbefen.charactercamera.bottommenu.StateData";
-	public static string Album, Locale = "EN";
+	public static string Album, Locale = "EN", Saved;
 	static readonly Queue<string[]> inbox = new Queue<string[]>();
 
 	public static void Init(string token, string sid, string album, string locale)
@@ -20,7 +20,7 @@ public static class Host
 		s.SetStatic("open_activity_mark", "");
 		s.SetStatic("flag", "");
 		Album = album == null ? null : Path.GetFullPath(album);
-		Locale = locale ?? "EN";
+		Locale = locale ?? "EN"; Saved = null;
 		lock (inbox) inbox.Clear();
 		AndroidJavaObject.Handler = Answer;
 	}
@@ -53,8 +53,12 @@ public static class Host
 				var dir = Path.Combine(Application.persistentDataPath, (string)a[1]);
 				Directory.CreateDirectory(dir);
 				var file = Path.Combine(dir, "IMG_" + (Directory.GetFiles(dir).Length + 1) + ".jpg");
-				File.WriteAllBytes(file, (byte[])a[0]);
+				File.WriteAllBytes(Saved = file, (byte[])a[0]);
 				Send((string)a[2], "lslMessage", file);
+				break;
+			// The app keeps the record (saveRecData) and puts the saved photo where NativeScene.Submit(contestid) reads it.
+			case "UploadPicture":
+				if (Saved != null) File.Copy(Saved, Application.persistentDataPath + "/Choosed.png", true);
 				break;
 		}
 		return null;
