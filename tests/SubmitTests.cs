@@ -33,11 +33,7 @@ public class SubmitTests
 		return data;
 	}
 	// Frames until cond holds, giving the HTTP replies (not driven by the frames) up to 30 s of real time.
-	static void Await(Func<bool> cond)
-	{
-		var clock = Stopwatch.StartNew();
-		while (!Game.Until(cond, 0.2f)) { Assert.True(clock.Elapsed.TotalSeconds < 30, string.Join("\n", Game.Log.TakeLast(30))); Thread.Sleep(5); }
-	}
+	static void Await(Func<bool> cond) => Assert.True(Game.Until(cond), string.Join("\n", Game.Log.TakeLast(30)));
 	static UISprite Highlight(int n) => Game.Find("ContestItem(Clone)#" + n).GetComponentsInChildren<UISprite>()[1];
 
 	[Fact]
