@@ -47,6 +47,12 @@ public class PoseTests
 		float k = c.transform.localScale.x;
 		Game.Do("swipe 325 300 275 300 425 300 475 300");
 		Assert.Equal(k * 210 / 120, c.transform.localScale.x, 3);
+		// On Android fingers turning about each other twist it about the view axis (straight down here: it stays upright).
+		Vector3 up = c.transform.up, fw = c.transform.forward;
+		Game.Do("swipe 300 300 300 350 450 300 450 250");
+		Near(up, c.transform.up);
+		Assert.True(Vector3.Angle(fw, c.transform.forward) > 30);
+		Assert.Equal(k * 210 / 120, c.transform.localScale.x, 3);
 		// Dragged off the left edge, MakeInScreen puts it back at a fifth of the screen's width.
 		s = OnScreen(c.transform.position);
 		Game.Do(F($"swipe {s.x} {s.y + 5} 20 {s.y + 5}"), "wait 0.3");
