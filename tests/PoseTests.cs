@@ -121,7 +121,7 @@ public class PoseTests
 		Game.Log.Clear();
 		Touch(a);
 		Assert.Same(b, CCharacter.CurrentControlled);
-		Assert.True(Game.Logged("notice: Notice_DoubleClick_ChangeCharacter"));
+		Assert.True(Game.Logged("notice: " + Localization.Get("Notice_DoubleClick_ChangeCharacter")));
 		s = OnScreen(a.transform.position) + new Vector3(0, 5);
 		Game.Do("wait 1", F($"touch {s.x} {s.y}"), F($"touch {s.x} {s.y}"));
 		Assert.Same(a, CCharacter.CurrentControlled);
@@ -160,7 +160,7 @@ public class PoseTests
 		Assert.Equal(Localization.Get("Btn_LookCamera_On"), label.text);
 		Game.Do("click LookCameraBtn");
 		Assert.Equal(Localization.Get("Btn_LookCamera_Lock"), label.text);
-		Assert.True(Game.Logged("notice: Notice_LookCamera_Lock"));
+		Assert.True(Game.Logged("notice: " + Localization.Get("Notice_LookCamera_Lock")));
 		Game.Do("click LookCameraBtn", "wait 2");
 		Assert.Equal(Localization.Get("Btn_LookCamera_Off"), label.text);
 		Assert.True(Quaternion.Angle(Quaternion.identity, head.localRotation) < 1);
