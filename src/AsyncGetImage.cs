@@ -17,8 +17,11 @@ public class AsyncGetImage : MonoBehaviour
 	public void SetAsyncImage(string _url, UITexture _target)
 	{
 		StartCoroutine(GetImage(_url, delegate(Texture2D _image) {
-			if (_target != null)
-				_target.mainTexture = _image;
+			if (_target == null)
+				return;
+			// A list clears and hides its picture while the next one loads (SerieUIItemCtr.OnClick): show it again.
+			_target.mainTexture = _image;
+			_target.alpha = 1f;
 		}));
 	}
 

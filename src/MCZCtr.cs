@@ -517,7 +517,7 @@ public class MCZCtr : MonoBehaviour {
     		SetAsyncImage(_currentSerie._serie_inner_image_url,_innerTex.GetComponent<UITexture>());
 		
 		//Set time label.
-		_innerTex.GetComponentInChildren<UILabel>().text = "倒计时："+_currentSerie._serie_expiry_end_date+"天";
+		_innerTex.GetComponentInChildren<UILabel>().text = "倒计时："+((Convert.ToDateTime(_currentSerie._serie_expiry_end_date)-DateTime.Today).Days+1)+"天";
 	}
 	
 	public void LoadCharacters(SerieItem _currentSerie){
