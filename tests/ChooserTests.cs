@@ -7,8 +7,9 @@ using Xunit;
 // Choosing a character: the series panel (MCZCtr), the download of a character (CCharacterAssetLoader), placing it.
 public class ChooserTests
 {
-	// HTTP answers come in real time while the frames run without waiting: wait on what is wanted, not on seconds.
-	static void Wait(Func<bool> cond) => Assert.True(Game.Until(cond, 120));
+	// HTTP answers come in real time while the frames run without waiting: wait on what is wanted, 2 ms a frame at least.
+	static void Wait(Func<bool> cond) => Assert.True(Game.Until(() => cond() || Idle(), 120));
+	static bool Idle() { System.Threading.Thread.Sleep(2); return false; }
 	static string Start()
 	{
 		string data = Game.Start();
@@ -72,17 +73,19 @@ public class ChooserTests
 	}
 
 	[Fact]
-	public void AnExpiredSeriesIsLeftOutOfEveryOrder()
+	public void AnExpiredSeriesIsLeftOutAndThePanelGoesBackAndCloses()
 	{
 		Start();
-		OpenSerie(null);
-		Wait(() => Game.Find("SerieItem2") != null);
+		OpenSerie("1");
+		Game.Do("click MCZBackBtn", "wait 0.5");
+		Assert.Equal(new Vector3(320, 0), Game.Find("MCZ").transform.localPosition);
 		Game.Do("click BtnHot", "wait 0.5");
 		// hot order: 3, 1, 2; series 3 ended 2015-12-31
 		var grid = Game.Find("SerieGrid").transform;
 		Assert.Equal(new[] { "SerieItem1", "SerieItem2" }, Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i).name));
+		Wait(() => grid.GetChild(0).GetComponentInChildren<UITexture>().mainTexture != null);
 		Game.Do("click MCZCloseBtn", "wait 0.5");
-		Assert.Equal(-1136f, Game.Find("MCZ").transform.localPosition.y);
+		Assert.Equal(new Vector3(320, -1136), Game.Find("MCZ").transform.localPosition);
 		Assert.Equal(UIStateCtr.UISubState.Capture, UIStateCtr.GetInstance._uiSubState);
 	}
 
