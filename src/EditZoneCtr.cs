@@ -140,6 +140,7 @@ public class EditZoneCtr : MonoBehaviour
 			// The slot is shared, so both branches must keep using index 1.
 			if (obj.name.Equals("EraserSaveBtn")){
 				CCameraController.GetInstance.gameObject.GetComponent<CaptureScreen>().texList[1] = EditTexCtr.GetInstance._editTexSurface.mainTexture as Texture2D;
+				EraserTool.GetInstance.ResetTexture();
 				
 			}else if (obj.name.Equals("EraserCancelBtn")){
 				// The texture is cleared before it is reassigned, so the surface is always set

@@ -276,7 +276,7 @@ public class EraserTool : MonoBehaviour
 					{
 					if(Input.mousePosition.y > eraserRect.y)
 						{
-						if(Input.mousePosition.x < eraserRect.y + eraserRect.height)
+						if(Input.mousePosition.y < eraserRect.y + eraserRect.height)
 						{
 							//点击按下不动
 							if (Input.GetMouseButton(0))
@@ -328,7 +328,7 @@ public class EraserTool : MonoBehaviour
 					{
 					if(Input.mousePosition.y > eraserRect.y)
 						{
-						if(Input.mousePosition.x < eraserRect.y + eraserRect.height)
+						if(Input.mousePosition.y < eraserRect.y + eraserRect.height)
 						{
 							if(Input.GetTouch(0).phase == TouchPhase.Moved)
 							{
@@ -346,7 +346,7 @@ public class EraserTool : MonoBehaviour
 						     			{
 						     			if(Input.mousePosition.y > eraserRect.y)
 						     				{
-						     				if(Input.mousePosition.x < eraserRect.y + eraserRect.height)
+						     				if(Input.mousePosition.y < eraserRect.y + eraserRect.height)
 						     					{
 						     					//点在擦拭范围内
 						     						CheckPoint(Input.GetTouch(0).position, _brashShape, _opeartionMode, _brushSize);
