@@ -7,9 +7,7 @@ using Xunit;
 // Choosing a character: the series panel (MCZCtr), the download of a character (CCharacterAssetLoader), placing it.
 public class ChooserTests
 {
-	// HTTP answers come in real time while the frames run without waiting: wait on what is wanted, 2 ms a frame at least.
-	static void Wait(Func<bool> cond) => Assert.True(Game.Until(() => cond() || Idle(), 120));
-	static bool Idle() { System.Threading.Thread.Sleep(2); return false; }
+	static void Wait(Func<bool> cond) => Assert.True(Game.Until(cond, 120));
 	static string Start()
 	{
 		string data = Game.Start();

@@ -8,11 +8,9 @@ public class EditToolTests
 {
 	const string EditFilters = "EditFilterCtr/FilterScroll/FilterGrid/";
 
-	// A cold server can answer the catalogue after the player's 20 s of (fast) frames: give it real time, then load on.
 	static void Begin()
 	{
 		Game.Start();
-		for (int i = 0; i < 200 && Application.loadedLevel != 1; i++) { System.Threading.Thread.Sleep(50); Game.Do("wait 0.1"); }
 		Game.Do("wait 0.5");
 		Assert.Equal(1, Application.loadedLevel);
 	}
@@ -98,16 +96,17 @@ public class EditToolTests
 		return Enumerable.Range(0, c.Length).Where(k => c[k].a == 0).Select(k => (k % t.width, k / t.width)).ToHashSet();
 	}
 	// The pixels a brush of radius r takes at screen points (x, y, x, y, ...), looped as the code loops: the photo's
-	// centre is at (375, 667 + 160 UI units) of 750x1334, one screen pixel a photo pixel.
+	// centre is at (375, 667 + 160 UI units) of 750x1334, one screen pixel a photo pixel, the texture's middle at its half size.
 	static HashSet<(int, int)> Brush(float r, float[] xy)
 	{
 		var set = new HashSet<(int, int)>();
+		int half = Surface.width / 2;
 		for (int k = 0; k < xy.Length; k += 2)
 		{
 			float lx = xy[k] - 375, ly = xy[k + 1] - (667 + 160 * 1334f / 1136);
 			for (int i = (int)lx - (int)r; i < (int)lx + (int)r; i++)
 				for (int j = (int)ly - (int)r; j < (int)ly + (int)r; j++)
-					if ((i - lx) * (i - lx) + (j - ly) * (j - ly) <= r * r) set.Add((i + 375, j + 375));
+					if ((i - lx) * (i - lx) + (j - ly) * (j - ly) <= r * r) set.Add((i + half, j + half));
 		}
 		return set;
 	}
@@ -188,7 +187,7 @@ public class EditToolTests
 		Assert.Equal("2", CCharacterController.GetInstance.currentSerieItem._serie_id);
 		Game.Do("click CallEraserBtn");
 		Assert.Equal(UIStateCtr.UISubState.Edit, UIStateCtr.GetInstance._uiSubState);
-		Assert.True(Game.Logged("notice: Notice_Copyright"));
+		Assert.True(Game.Logged("notice: " + Localization.Get("Notice_Copyright")));
 		CCharacterController.GetInstance.currentSerieItem._serie_filter_flag = "0";
 		Game.Do("click EditCtr/CallFilterBtn");
 		Assert.Equal(UIStateCtr.UISubState.Edit, UIStateCtr.GetInstance._uiSubState);
