@@ -53,7 +53,9 @@ public class PoseTests
 		Near(up, c.transform.up);
 		Assert.True(Vector3.Angle(fw, c.transform.forward) > 30);
 		Assert.Equal(k * 210 / 120, c.transform.localScale.x, 3);
-		// Dragged off the left edge, MakeInScreen puts it back at a fifth of the screen's width.
+		// Dragged off the left edge, MakeInScreen puts it back at a fifth of the screen's width (the limited box a launch
+		// starts with: the box is static, and an earlier test in this process may have left it limitless).
+		MakeInScreen.ChangeBoundaryType(true);
 		s = OnScreen(c.transform.position);
 		Game.Do(F($"swipe {s.x} {s.y + 5} 20 {s.y + 5}"), "wait 0.3");
 		Assert.Equal(0.2f * Screen.width, OnScreen(c.transform.position).x, 1);
