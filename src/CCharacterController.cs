@@ -238,7 +238,7 @@ public class CCharacterController : MonoBehaviour {
             GameObject _character = Instantiate(newCharacter);
             CCharacter cCharacter = _character.GetComponent<CCharacter>();
             if (cCharacter) {
-                // The detail file's text is read from the platform's streaming-assets folder set in
+                // The detail file is read from the platform's streaming-assets folder set in
                 // Start, followed by the same relative folder, e.g. PathURL +
                 // "series_maidou/maidou/charactersInfo.xml".
                 cCharacter.Init(System.IO.File.ReadAllText(PathURL + _path + file_character_detail));

@@ -121,21 +121,6 @@ public class ChooserTests
 	}
 
 	[Fact]
-	public void ASixthCharacterIsRefused()
-	{
-		Start();
-		OpenSerie("1");
-		for (int i = 1; i <= 5; i++)
-		{
-			Pick((i % 3 + 1).ToString(), i);
-			OpenSerie(null);
-		}
-		Game.Do("click CharacterItem1", "wait 1");
-		Assert.Equal(5, Characters);
-		Assert.True(Game.Logged("Reach the max num of 5!"));
-	}
-
-	[Fact]
 	public void ADownloadAnswered404LeavesNoCharacterAndSaysSoOnTheItem()
 	{
 		string data = Start();

@@ -21,7 +21,7 @@ public class LightTests
 	// The colour the light must get for a picker point: GetColorLinear along x, saturation from the inverted y.
 	static Color Expected(Light l, float color, float saturationNew)
 	{
-		var g = l.GetComponent<GetColorLinear>();
+		var g = new GameObject().AddComponent<GetColorLinear>();
 		g.OnSliderColorChange_Saturation((1f - saturationNew) * 0.33f);
 		g.OnSliderChange_Color(color);
 		return g.ColorFinal();
