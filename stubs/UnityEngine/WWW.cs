@@ -19,6 +19,7 @@ namespace UnityEngine
 		byte[] data = new byte[0];
 		string err;
 		volatile bool done, sent;
+		readonly int frame = Time.frameCount;
 		long got, total;
 		Texture2D tex;
 		AssetBundle bundle;
@@ -36,7 +37,7 @@ namespace UnityEngine
 				return;
 			}
 			task = Task.Run(() => Fetch(Target(url), postData, headers));
-			lock (flying) flying.Add(this);
+			lock (flying) { flying.RemoveAll(w => w.done); flying.Add(this); }
 		}
 		// For a host that steps frames faster than real time: waits (up to ms) for the requests still in flight.
 		static readonly List<WWW> flying = new List<WWW>();
@@ -76,9 +77,10 @@ namespace UnityEngine
 		}
 		void Wait() { if (!done) task.Wait(); }
 
-		public bool isDone => done;
-		public override bool keepWaiting => !done;
-		public float progress => done ? 1 : total > 0 ? Math.Min(0.99f, (float)got / total) : 0;
+		// As in Unity, a request is seen done at the earliest in the frame after the one that made it.
+		public bool isDone => done && Time.frameCount > frame;
+		public override bool keepWaiting => !isDone;
+		public float progress => isDone ? 1 : total > 0 ? Math.Min(0.99f, (float)got / total) : 0;
 		public float uploadProgress => done || sent ? 1 : 0;
 		public string error { get { Wait(); return err; } }
 		public byte[] bytes { get { Wait(); return data; } }
