@@ -33,7 +33,7 @@ every other command is followed by 0.1 s of frames; # starts a comment";
 	{
 		string script = Start(args);
 		using (var r = script == null ? Console.In : new StreamReader(script))
-			for (string l; (l = r.ReadLine()) != null && !Engine.HasQuit;) Exec(l);
+			for (string l; (l = r.ReadLine()) != null;) Exec(l);
 	}
 
 	// Options: --platform --server --data --album --token --sid --locale (EN|ZH|HK) --screen WxH; returns the script argument.

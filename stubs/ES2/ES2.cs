@@ -24,5 +24,4 @@ public static class ES2
 		return (T)Convert.ChangeType(File.ReadAllText(f), typeof(T), CultureInfo.InvariantCulture);
 	}
 
-	public static void Delete(string path) { if (File.Exists(Full(path))) File.Delete(Full(path)); }
 }

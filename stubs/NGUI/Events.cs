@@ -10,27 +10,11 @@ using Object = UnityEngine.Object;
 public class EventDelegate
 {
 	public delegate void Callback();
-	// A parameter value: a fixed value, or a field/property of an object read when the delegate runs.
+	// A parameter value: a fixed value.
 	[Serializable]
 	public class Parameter
 	{
-		public Object obj;
-		public string field;
 		public object value;
-		public Parameter() { }
-		public Parameter(Object obj, string field) { this.obj = obj; this.field = field; }
-		public Parameter(object value) { this.value = value; }
-		public object Value
-		{
-			get
-			{
-				if (obj == null || string.IsNullOrEmpty(this.field)) return value;
-				const BindingFlags bf = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-				var t = obj.GetType();
-				var f = t.GetField(this.field, bf);
-				return f != null ? f.GetValue(obj) : t.GetProperty(this.field, bf)?.GetValue(obj);
-			}
-		}
 	}
 
 	[SerializeField] MonoBehaviour mTarget;
@@ -81,7 +65,7 @@ public class EventDelegate
 		var args = new object[ps.Length];
 		for (int i = 0; i < ps.Length; i++)
 		{
-			object v = i < parameters.Length ? parameters[i].Value : null;
+			object v = i < parameters.Length ? parameters[i].value : null;
 			var t = ps[i].ParameterType;
 			args[i] = v == null ? (t.IsValueType ? Activator.CreateInstance(t) : null) : t.IsInstanceOfType(v) ? v : Convert.ChangeType(v, t);
 		}
@@ -132,13 +116,12 @@ public class UICamera : MonoBehaviour
 {
 	public class MouseOrTouch
 	{
-		public Vector2 pos, delta, totalDelta;
-		public GameObject current, pressed;
+		public Vector2 pos;
+		public GameObject pressed;
 		public bool dragStarted;
 	}
 	public static List<UICamera> list = new List<UICamera>();
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
-	public static int currentTouchID = -1;
 	public static Camera currentCamera
 	{
 		get { foreach (var c in list) if (c != null && c.enabled) return c.GetComponent<Camera>(); return null; }
@@ -170,14 +153,11 @@ public class UICamera : MonoBehaviour
 	static bool Begin(GameObject go, string ev)
 	{
 		if (!CanReceive(go, out string why)) { Debug.LogWarning("UICamera: " + ev + " not delivered to " + (go != null ? go.name : "null") + " (" + why + ")"); return false; }
-		currentTouchID = 0;
 		if (currentTouch.pressed == null)
 		{
 			var c = currentCamera;
 			currentTouch.pos = c != null ? (Vector2)c.WorldToScreenPoint(go.transform.position) : Vector2.zero;
-			currentTouch.delta = currentTouch.totalDelta = Vector2.zero;
 		}
-		currentTouch.current = go;
 		return true;
 	}
 	static void Notify(GameObject go, string ev, object arg) => go.SendMessage(ev, arg, SendMessageOptions.DontRequireReceiver);
@@ -195,7 +175,6 @@ public class UICamera : MonoBehaviour
 			return true;
 		}
 		if (go == null) return false;
-		currentTouch.current = go;
 		if (currentTouch.dragStarted) Notify(go, "OnDragEnd", null);
 		currentTouch.pressed = null;
 		currentTouch.dragStarted = false;
@@ -210,8 +189,6 @@ public class UICamera : MonoBehaviour
 		if (!held) currentTouch.dragStarted = false;
 		if (!currentTouch.dragStarted) { currentTouch.dragStarted = true; Notify(go, "OnDragStart", null); }
 		currentTouch.pos += delta;
-		currentTouch.delta = delta;
-		currentTouch.totalDelta += delta;
 		Notify(go, "OnDrag", delta);
 		if (!held) { Notify(go, "OnDragEnd", null); currentTouch.dragStarted = false; }
 		return true;
@@ -222,18 +199,13 @@ public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
 	public delegate void BoolDelegate(GameObject go, bool state);
-	public delegate void VectorDelegate(GameObject go, Vector2 delta);
-	public VoidDelegate onClick, onDoubleClick, onDragStart, onDragEnd;
+	public VoidDelegate onClick, onDoubleClick;
 	public BoolDelegate onPress, onHover;
-	public VectorDelegate onDrag;
 	public static UIEventListener Get(GameObject go) => go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
 	void OnClick() => onClick?.Invoke(gameObject);
 	void OnDoubleClick() => onDoubleClick?.Invoke(gameObject);
 	void OnPress(bool b) => onPress?.Invoke(gameObject, b);
 	void OnHover(bool b) => onHover?.Invoke(gameObject, b);
-	void OnDragStart() => onDragStart?.Invoke(gameObject);
-	void OnDrag(Vector2 d) => onDrag?.Invoke(gameObject, d);
-	void OnDragEnd() => onDragEnd?.Invoke(gameObject);
 }
 
 public class UIEventTrigger : MonoBehaviour
@@ -245,12 +217,11 @@ public class UIEventTrigger : MonoBehaviour
 	void OnDoubleClick() => EventDelegate.Execute(onDoubleClick);
 }
 
-// Colours (and sprites) of the tween target's widget follow the state: normal, pressed, disabled.
+// Colours of the tween target's widget follow the state: normal, pressed, disabled; its sprite is the normal one.
 public class UIButton : MonoBehaviour
 {
 	public GameObject tweenTarget;
 	public Color pressed = new Color(0.72f, 0.64f, 0.48f), disabledColor = new Color(0.5f, 0.5f, 0.5f);
-	public string pressedSprite;
 	public float duration = 0.2f;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	Color mDefaultColor;
@@ -268,19 +239,14 @@ public class UIButton : MonoBehaviour
 	}
 	public Color defaultColor { get { Init(); return mDefaultColor; } set { Init(); mDefaultColor = value; Apply(0f); } }
 	public string normalSprite { get { Init(); return mNormalSprite; } set { Init(); mNormalSprite = value; Apply(0f); } }
-	public bool isEnabled
-	{
-		get { var c = GetComponent<Collider>(); return enabled && (c == null || c.enabled); }
-		set { var c = GetComponent<Collider>(); if (c != null) c.enabled = value; else enabled = value; Apply(0f); }
-	}
+	public bool isEnabled { get { var c = GetComponent<Collider>(); return enabled && (c == null || c.enabled); } }
 	void Apply(float time)
 	{
 		Init();
 		var w = Target;
 		if (w == null) return;
 		TweenColor.Begin(w.gameObject, time, !isEnabled ? disabledColor : mPressed ? pressed : mDefaultColor);
-		string sprite = mPressed && !string.IsNullOrEmpty(pressedSprite) ? pressedSprite : mNormalSprite;
-		if (w is UISprite s && !string.IsNullOrEmpty(sprite)) s.spriteName = sprite;
+		if (w is UISprite s && !string.IsNullOrEmpty(mNormalSprite)) s.spriteName = mNormalSprite;
 	}
 	void OnPress(bool isPressed) { if (!isEnabled) return; mPressed = isPressed; Apply(duration); }
 	void OnClick() { if (isEnabled) EventDelegate.Execute(onClick); }

@@ -25,7 +25,6 @@ public static class Localization
 		if (mLanguage == null && mLanguages.Length > 0) mLanguage = mLanguages[0];
 		return true;
 	}
-	public static string[] knownLanguages { get { Load(); return mLanguages; } }
 	// The first language of the file until one is set.
 	public static string language { get { Load(); return mLanguage ?? ""; } set => mLanguage = value; }
 	// The text for the key in the current language; the key itself when there is none.

@@ -17,17 +17,15 @@ public class UIWidget : UIRect
 	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 	public Color color = Color.white;
 	public int width = 100, height = 100;
-	public Pivot pivot = Pivot.Center;
 	public override float alpha { get => color.a; set => color.a = value; }
 	public virtual Texture mainTexture { get => null; set { } }
 	public bool isVisible => enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f;
-	// Local corners: bottom-left, top-left, top-right, bottom-right, placed by the pivot.
+	// Local corners: bottom-left, top-left, top-right, bottom-right, about the centre.
 	public Vector3[] localCorners
 	{
 		get
 		{
-			int p = (int)pivot;
-			float x0 = -(p % 3) * 0.5f * width, y0 = -(2 - p / 3) * 0.5f * height;
+			float x0 = -0.5f * width, y0 = -0.5f * height;
 			return new[] { new Vector3(x0, y0), new Vector3(x0, y0 + height), new Vector3(x0 + width, y0 + height), new Vector3(x0 + width, y0) };
 		}
 	}

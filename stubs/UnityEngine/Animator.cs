@@ -19,7 +19,6 @@ namespace UnityEngine
 	{
 		public List<AnimationClip> clips = new List<AnimationClip>();
 		public List<string> layers = new List<string>();
-		public string state;
 		[NonSerialized] public Dictionary<int, string> layerStates = new Dictionary<int, string>();
 		string[] StatesOf(int l) => layers.Count == 0 ? clips.Where(c => c != null).Select(c => c.name).ToArray() : l < layers.Count ? layers[l].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0];
 		public RuntimeAnimatorController runtimeAnimatorController => new RuntimeAnimatorController { name = name, animationClips = clips.ToArray() };
@@ -34,7 +33,7 @@ namespace UnityEngine
 		public void CrossFade(string stateName, float transition, int layer = -1)
 		{
 			if (layer < 0) layer = Math.Max(0, Enumerable.Range(0, Math.Max(1, layers.Count)).FirstOrDefault(l => StatesOf(l).Contains(stateName), -1));
-			layerStates[layer] = state = stateName;
+			layerStates[layer] = stateName;
 		}
 		public void SetIKPositionWeight(AvatarIKGoal g, float w) { }
 		public void SetIKRotationWeight(AvatarIKGoal g, float w) { }

@@ -13,23 +13,15 @@ namespace UnityEngine
 	{
 		static readonly string tmp = Path.Combine(Path.GetTempPath(), "unity-standin");
 		static string Dir(string p) { Directory.CreateDirectory(p); return p; }
-		static string data = Path.Combine(tmp, "data"), persistent = Path.Combine(tmp, "persistent"), cache = Path.Combine(tmp, "cache"), streaming;
+		static string data = Path.Combine(tmp, "data"), persistent = Path.Combine(tmp, "persistent");
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 		public static string dataPath { get => Dir(data); set => data = value; }
 		public static string persistentDataPath { get => Dir(persistent); set => persistent = value; }
-		public static string temporaryCachePath { get => Dir(cache); set => cache = value; }
-		public static string streamingAssetsPath { get => streaming ?? Path.Combine(dataPath, "StreamingAssets"); set => streaming = value; }
-		public static bool isPlaying => true;
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 		public static int loadedLevel { get; internal set; } = -1;
 		public static string loadedLevelName { get; internal set; } = "";
 		public static void LoadLevel(int index) => Engine.RequestLevel(index);
 		public static void LoadLevel(string name) => Engine.RequestLevel(Engine.LevelIndex(name));
 		public static AsyncOperation LoadLevelAsync(int index) => Engine.LoadLevelAsync(index);
-		public static AsyncOperation LoadLevelAsync(string name) => Engine.LoadLevelAsync(Engine.LevelIndex(name));
-		public static void Quit() => Engine.Quit();
-		public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
 		public static AsyncOperation RequestUserAuthorization(UserAuthorization mode) => new AsyncOperation { isDone = true, progress = 1 };
 		public static bool HasUserAuthorization(UserAuthorization mode) => true;
 	}

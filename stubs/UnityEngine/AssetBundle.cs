@@ -55,7 +55,6 @@ namespace UnityEngine
 		public Object LoadAsset(string name) => Find(name);
 		public Object LoadAsset(string name, Type type) => Find(name, type);
 		public AssetBundleRequest LoadAssetAsync(string name) => new AssetBundleRequest(Find(name), null);
-		public AssetBundleRequest LoadAssetAsync(string name, Type type) => new AssetBundleRequest(Find(name, type), null);
 		public AssetBundleRequest LoadAllAssetsAsync(Type type)
 		{
 			var all = assets.Select(kv => Resources.Fit(kv.Value, type)).Where(o => o != null).ToArray();

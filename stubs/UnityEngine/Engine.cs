@@ -1,6 +1,6 @@
 // Stand-in for the loop the Unity player keeps inside (Unity engine): levels, the frame step, the lifecycle messages found
 // by reflection, coroutines, Invoke timers and deferred Destroy; with Time and Debug, which the loop drives.
-// The host (player, tests) drives it: RegisterLevel, LoadLevel, Step/Run/RunUntil, OnLog, Exceptions, Reset.
+// The host (player, tests) drives it: RegisterLevel, LoadLevel, Step, OnLog, Exceptions, Reset.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,7 +11,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		internal sealed class Inv { public MonoBehaviour owner; public string method; public float at, repeat; public int frame; }
+		internal sealed class Inv { public MonoBehaviour owner; public string method; public float at; public int frame; }
 		enum Phase { Outside, Fixed, Update, EndOfFrame }
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -26,7 +26,6 @@ namespace UnityEngine
 		static int pendingLevel = -1;
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 		public static Action<string> OnLog = Console.WriteLine;
-		public static bool HasQuit { get; private set; }
 
 		public static void Reset()
 		{
@@ -34,12 +33,11 @@ namespace UnityEngine
 			objects.RemoveAll(g => g.destroyed);
 			behaviours.RemoveAll(m => m.destroyed);
 			coroutines.Clear(); invokes.Clear(); doomed.Clear(); asyncLoads.Clear(); Exceptions.Clear();
-			Time.Reset(); phase = Phase.Outside; pendingLevel = -1; deferred = null; HasQuit = false;
+			Time.Reset(); phase = Phase.Outside; pendingLevel = -1; deferred = null;
 			Application.loadedLevel = -1; Application.loadedLevelName = "";
 		}
 		public static void RegisterLevel(int index, string name, Action build) => levels[index] = new KeyValuePair<string, Action>(name, build);
 		public static int LevelIndex(string name) => levels.Where(l => l.Value.Key == name).Select(l => l.Key).DefaultIfEmpty(-1).First();
-		public static void LoadLevel(string name) => LoadLevel(LevelIndex(name));
 		// From the host: at once (inside a frame, at its end). Scripts' Application.LoadLevel: at the end of the (next) frame.
 		public static void LoadLevel(int index) { if (phase != Phase.Outside) pendingLevel = index; else DoLoad(index); }
 		public static void RequestLevel(int index) => pendingLevel = index;
@@ -52,7 +50,7 @@ namespace UnityEngine
 		static void DoLoad(int index)
 		{
 			if (!levels.TryGetValue(index, out var l)) { Debug.LogError("Level " + index + " couldn't be loaded because it has not been registered"); return; }
-			foreach (var go in Scene().Where(g => g.transform.parent == null && !g.keep).ToList()) DestroyNow(go);
+			foreach (var go in Scene().Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
 			Application.loadedLevel = index; Application.loadedLevelName = l.Key;
 			// As in a scene file, every object is wired before any Awake/OnEnable runs.
 			var woken = deferred = new List<MonoBehaviour>();
@@ -61,12 +59,6 @@ namespace UnityEngine
 			foreach (var m in woken.Distinct()) if (!m.destroyed && m.gameObject.activeInHierarchy) WakeOne(m);
 		}
 
-		public static void Run(float seconds, float dt = 1f / 30) { for (float t = 0; t < seconds - 1e-4f; t += dt) Step(dt); }
-		public static bool RunUntil(Func<bool> cond, float maxSeconds, float dt = 1f / 30)
-		{
-			for (float t = 0; !cond(); t += dt) { if (t >= maxSeconds) return false; Step(dt); }
-			return true;
-		}
 		public static void Step(float dt = 1f / 30)
 		{
 			Time.Advance(dt);
@@ -98,7 +90,7 @@ namespace UnityEngine
 			}
 			finally { phase = Phase.Outside; }
 			foreach (var a in asyncLoads.ToList())
-				if (a.Item3 < Time.frameCount && a.Item1.allowSceneActivation)
+				if (a.Item3 < Time.frameCount)
 				{
 					asyncLoads.Remove(a);
 					DoLoad(a.Item2);
@@ -111,13 +103,12 @@ namespace UnityEngine
 			foreach (var m in behaviours.ToArray())
 				if (m.started && !m.destroyed && m.enabledRaw && FindMethod(m.GetType(), method) is MethodInfo mi && m.gameObject.activeInHierarchy) Call(m, mi, null);
 		}
-		// Sends a message to every live behaviour (the host's OnApplicationFocus/OnApplicationPause, Application.Quit).
+		// Sends a message to every live behaviour (the host's OnApplicationFocus/OnApplicationPause).
 		public static void SendToAll(string method, object arg = null)
 		{
 			foreach (var m in behaviours.ToArray())
 				if (m.awoken && !m.destroyed && m.gameObject.activeInHierarchy) Lifecycle(m, method, arg);
 		}
-		internal static void Quit() { HasQuit = true; SendToAll("OnApplicationQuit"); }
 
 		public static IEnumerable<GameObject> Scene() => objects.ToArray().Where(g => !g.destroyed && !g.transform.root.gameObject.isTemplate);
 		internal static void Wake(GameObject go)
@@ -191,7 +182,7 @@ namespace UnityEngine
 		}
 		internal static void Lifecycle(MonoBehaviour m, string name, object arg = null)
 		{
-			if (FindMethod(m.GetType(), name) is MethodInfo mi && Call(m, mi, arg) is IEnumerator e) StartCoroutine(m, e, name);
+			if (FindMethod(m.GetType(), name) is MethodInfo mi && Call(m, mi, arg) is IEnumerator e) StartCoroutine(m, e);
 		}
 		internal static object Call(object target, MethodInfo mi, object arg)
 		{
@@ -215,7 +206,7 @@ namespace UnityEngine
 			return v;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour m, IEnumerator e, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour m, IEnumerator e)
 		{
 			if (e == null) return null;
 			if (!m.gameObject.activeInHierarchy)
@@ -223,7 +214,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + m.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = m, routine = e, method = name };
+			var c = new Coroutine { owner = m };
 			c.stack.Push(e);
 			coroutines.Add(c);
 			Advance(c);
@@ -280,15 +271,15 @@ namespace UnityEngine
 			return later;
 		}
 
-		internal static void AddInvoke(MonoBehaviour m, string method, float time, float repeat) =>
-			invokes.Add(new Inv { owner = m, method = method, at = Time.time + time, repeat = repeat, frame = Time.frameCount });
+		internal static void AddInvoke(MonoBehaviour m, string method, float time) =>
+			invokes.Add(new Inv { owner = m, method = method, at = Time.time + time, frame = Time.frameCount });
 		static void RunInvokes()
 		{
 			foreach (var i in invokes.ToArray())
 			{
 				if (!invokes.Contains(i) || Time.time < i.at - 1e-5f || Time.frameCount <= i.frame) continue;
-				if (i.repeat < 0) invokes.Remove(i); else i.at += Math.Max(i.repeat, 1e-3f);
-				if (i.owner.destroyed) { invokes.Remove(i); continue; }
+				invokes.Remove(i);
+				if (i.owner.destroyed) continue;
 				var mi = FindMethod(i.owner.GetType(), i.method);
 				if (mi == null) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
 				else Call(i.owner, mi, null);
@@ -300,17 +291,13 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float timeScale { get; set; } = 1;
 		public static int frameCount { get; private set; }
 		internal static void Advance(float dt)
 		{
-			realtimeSinceStartup += dt;
-			deltaTime = dt * timeScale; time += deltaTime;
+			deltaTime = dt; time += deltaTime;
 			frameCount++;
 		}
-		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; }
+		internal static void Reset() { time = deltaTime = 0; frameCount = 0; }
 	}
 
 	public static partial class Debug
@@ -319,7 +306,5 @@ namespace UnityEngine
 		public static void LogWarning(object message) => Log("Warning: " + message);
 		public static void LogError(object message) => Log("Error: " + message);
 		public static void LogException(Exception e) => LogError(e);
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0) { }
 	}
 }

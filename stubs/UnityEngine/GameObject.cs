@@ -12,7 +12,7 @@ namespace UnityEngine
 	public partial class GameObject : Object
 	{
 		internal readonly List<Component> comps = new List<Component>();
-		internal bool isTemplate, keep;
+		internal bool isTemplate;
 		bool active = true;
 		public Transform transform { get; }
 		public string tag { get; set; } = "Untagged";
@@ -24,7 +24,6 @@ namespace UnityEngine
 			transform = (Transform)AddRaw(typeof(Transform));
 			Engine.objects.Add(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
 		public GameObject gameObject => this;
 
 		// A template (prefab) hierarchy: kept outside the scene, never active, never updated; Instantiate clones it active.
@@ -46,7 +45,6 @@ namespace UnityEngine
 			if (was && !value) Engine.Deactivated(this);
 			else if (!was && activeInHierarchy) Engine.Wake(this);
 		}
-		public bool CompareTag(string t) => tag == t;
 
 		internal Component AddRaw(Type t)
 		{
@@ -69,14 +67,13 @@ namespace UnityEngine
 		public static GameObject CreatePrimitive(PrimitiveType type)
 		{
 			var go = new GameObject(type.ToString());
-			foreach (var n in new[] { "MeshFilter", "MeshRenderer", type == PrimitiveType.Sphere ? "SphereCollider" : type == PrimitiveType.Capsule ? "CapsuleCollider" : "BoxCollider" })
+			foreach (var n in new[] { "MeshFilter", "MeshRenderer", type == PrimitiveType.Capsule ? "CapsuleCollider" : "BoxCollider" })
 				if (typeof(GameObject).Assembly.GetType("UnityEngine." + n) is Type t) go.AddComponent(t);
 			return go;
 		}
 
 		public Component GetComponent(Type t) => comps.FirstOrDefault(t.IsInstanceOfType);
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-		public Component GetComponent(string type) => comps.FirstOrDefault(c => c.GetType().Name == type);
 		public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
 		// Like Unity's, the *InChildren/*InParent searches skip objects that are not active in the hierarchy.
 		IEnumerable<T> InChildren<T>(bool inactive) => transform.Walk().Where(x => inactive || x.gameObject.activeInHierarchy).SelectMany(x => x.gameObject.comps.OfType<T>());
@@ -105,7 +102,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Scene().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
@@ -130,12 +126,6 @@ namespace UnityEngine
 			bool any = false;
 			foreach (var t in transform.Walk().ToArray()) if (t.gameObject.activeInHierarchy) any |= t.gameObject.Deliver(method, value);
 			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + method + " has no receiver!");
-		}
-		public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			for (var t = transform; t != null; t = t.parent) any |= t.gameObject.Deliver(method, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + method + " has no receiver!");
 		}
 	}
 }

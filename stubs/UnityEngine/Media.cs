@@ -5,12 +5,11 @@ namespace UnityEngine
 	public struct WebCamDevice
 	{
 		public string name { get; internal set; }
-		public bool isFrontFacing { get; internal set; }
 	}
 
 	public partial class WebCamTexture : Texture
 	{
-		public static WebCamDevice[] devices => new[] { new WebCamDevice { name = "Back Camera" }, new WebCamDevice { name = "Front Camera", isFrontFacing = true } };
+		public static WebCamDevice[] devices => new[] { new WebCamDevice { name = "Back Camera" }, new WebCamDevice { name = "Front Camera" } };
 		public readonly string deviceName;
 		public bool isPlaying { get; private set; }
 		public WebCamTexture(string deviceName) { this.deviceName = deviceName; width = height = 16; }

@@ -15,13 +15,10 @@ namespace UnityEngine
 	{
 		public bool isDone { get; set; }
 		public float progress { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 	public sealed partial class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method;
-		internal IEnumerator routine;
 		internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
 		internal object wait;
 		internal int frame, phase;
@@ -32,24 +29,18 @@ namespace UnityEngine
 	public partial class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
-		public static void print(object message) => Debug.Log(message);
 
-		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
+		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
 			var mi = Engine.FindMethod(GetType(), methodName);
 			if (mi == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			var args = mi.GetParameters().Length == 0 ? null : new[] { Engine.Convert(value, mi.GetParameters()[0].ParameterType) };
-			return Engine.StartCoroutine(this, mi.Invoke(this, args) as IEnumerator, methodName);
+			return Engine.StartCoroutine(this, mi.Invoke(this, args) as IEnumerator);
 		}
-		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(c => c.owner == this && c.routine == routine);
-		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(c => c == routine);
-		public void StopCoroutine(string methodName) => Engine.StopCoroutines(c => c.owner == this && c.method == methodName);
 		public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
 
-		public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
+		public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 		public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.method == methodName);
 	}

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Object (Unity engine): names, ids, "destroyed == null", Destroy at end of frame, Instantiate
 // (deep clone of a GameObject hierarchy with references inside it remapped;
-// a script's fields are copied as Unity serializes them: public or [SerializeField], not delegates), DontDestroyOnLoad, FindObject(s)OfType.
+// a script's fields are copied as Unity serializes them: public or [SerializeField], not delegates), FindObject(s)OfType.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,7 +15,6 @@ namespace UnityEngine
 		string objName = "";
 		internal bool destroyed;
 		public virtual string name { get => objName; set => objName = value; }
-		public int GetInstanceID() => id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		public override bool Equals(object o) => o is Object b ? this == b : o == null && !this;
 		public override int GetHashCode() => id;
@@ -26,13 +25,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) => Destroy(o, 0);
 		public static void Destroy(Object o, float t) { if (Alive(o)) Engine.DestroyLater(o, t); }
-		public static void DestroyImmediate(Object o) { if (Alive(o)) Engine.DestroyNow(o); }
-		public static void DestroyImmediate(Object o, bool allowDestroyingAssets) => DestroyImmediate(o);
-		public static void DontDestroyOnLoad(Object o)
-		{
-			var go = o as GameObject ?? (o as Component)?.gameObject;
-			if (go) go.transform.root.gameObject.keep = true;
-		}
 		internal virtual void OnDestroyObject() { }
 
 		protected virtual Object CloneObject() { var c = (Object)MemberwiseClone(); c.id = ++nextId; return c; }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics, Collider, BoxCollider, SphereCollider, CapsuleCollider and Rigidbody (Unity engine):
+// Stand-in for UnityEngine.Physics, Collider, BoxCollider, CapsuleCollider and Rigidbody (Unity engine):
 // ray casts against the enabled colliders of active objects (boxes exactly, the others by their world bounds); no simulation.
 using System;
 using System.Collections.Generic;
@@ -21,8 +21,8 @@ namespace UnityEngine
 			{
 				Collider c = o as Collider;
 				if (c == null || !c.enabled || !c.gameObject.activeInHierarchy || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				if (c.Hit(ray, out float d, out Vector3 n) && d <= maxDistance)
-					hits.Add(new RaycastHit { collider = c, point = ray.GetPoint(d), normal = n, distance = d });
+				if (c.Hit(ray, out float d) && d <= maxDistance)
+					hits.Add(new RaycastHit { collider = c, distance = d });
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits.ToArray();
@@ -33,7 +33,7 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-		internal virtual bool Hit(Ray ray, out float distance, out Vector3 normal) => bounds.HitFromOutside(ray, out distance, out normal);
+		internal virtual bool Hit(Ray ray, out float distance) => bounds.HitFromOutside(ray, out distance);
 		// world bounds of a box given in local space
 		internal Bounds WorldBox(Vector3 center, Vector3 size)
 		{
@@ -50,25 +50,14 @@ namespace UnityEngine
 		public Vector3 size { get; set; } = Vector3.one;
 		public override Bounds bounds => WorldBox(center, size);
 		// exact: the box in its own space, the ray taken there
-		internal override bool Hit(Ray ray, out float distance, out Vector3 normal)
+		internal override bool Hit(Ray ray, out float distance)
 		{
 			Vector3 o = transform.InverseTransformPoint(ray.origin), e = transform.InverseTransformPoint(ray.GetPoint(1));
-			distance = 0; normal = Vector3.zero;
-			if (!new Bounds(center, size).HitFromOutside(new Ray(o, e - o), out float t, out Vector3 n)) return false;
+			distance = 0;
+			if (!new Bounds(center, size).HitFromOutside(new Ray(o, e - o), out float t)) return false;
 			Vector3 p = transform.TransformPoint(o + (e - o).normalized * t);
 			distance = Vector3.Distance(ray.origin, p);
-			normal = transform.TransformDirection(n).normalized;
 			return true;
-		}
-	}
-
-	public partial class SphereCollider : Collider
-	{
-		public Vector3 center { get; set; } = Vector3.zero;
-		public float radius { get; set; } = 0.5f;
-		public override Bounds bounds
-		{
-			get { Vector3 s = transform.lossyScale; return new Bounds(transform.TransformPoint(center), Vector3.one * (2 * radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))))); }
 		}
 	}
 

@@ -43,7 +43,6 @@ namespace UnityEngine
 				else { ey = (float)Math.Atan2(-r.z, r.x); ez = 0; }
 				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
 			}
-			set { this = Euler(value); }
 		}
 		static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; return a >= 360f ? 0 : a + 0f; }
 		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);

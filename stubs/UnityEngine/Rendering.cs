@@ -27,7 +27,6 @@ namespace UnityEngine
 		[SerializeField] Material shared;
 		bool own;
 		public bool enabled = true;
-		public Material sharedMaterial { get => shared; set { shared = value; own = false; } }
 		public Material material
 		{
 			get { if (!own) { shared = shared != null ? new Material(shared) { name = shared.name + " (Instance)" } : new Material(); own = true; } return shared; }

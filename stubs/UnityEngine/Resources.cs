@@ -28,12 +28,10 @@ namespace UnityEngine
 						if (Directory.Exists(Path.Combine(d.FullName, "src", "Resources"))) return root = Path.Combine(d.FullName, "src", "Resources");
 				return null;
 			}
-			set { root = value; }
 		}
 		public static void Register(string path, Object o) { registered[path] = o; }
 
 		public static Object Load(string path) => Load(path, typeof(Object));
-		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 		public static Object Load(string path, Type type)
 		{
 			if (registered.TryGetValue(path, out var o) && o) return Fit(o, type);

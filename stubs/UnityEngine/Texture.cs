@@ -1,23 +1,19 @@
-// Stand-in for UnityEngine.Texture, Texture2D, RenderTexture and the texture enums (Unity engine): a real RGBA pixel buffer, rows bottom-up;
-// PNG/JPG go through StbImageSharp/StbImageWriteSharp; ReadPixels reads the stand-in screen, which no renderer fills (blank).
+// Stand-in for UnityEngine.Texture, Texture2D and the texture enums (Unity engine): a real RGBA pixel buffer, rows bottom-up;
+// PNG/JPG are read through StbImageSharp, PNG written through StbImageWriteSharp; ReadPixels reads the stand-in screen, which no renderer fills (blank).
 using System;
 using System.IO;
 namespace UnityEngine
 {
 	public enum TextureFormat { Alpha8 = 1, ARGB4444, RGB24, RGBA32, ARGB32, RGB565 = 7, DXT1 = 10, DXT5 = 12, BGRA32 = 14 }
 	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
 
 	public partial class Texture : Object
 	{
 		public int width { get; set; }
 		public int height { get; set; }
 		public FilterMode filterMode = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode;
 		public float mipMapBias;
 	}
-
-	public partial class RenderTexture : Texture { }
 
 	public partial class Texture2D : Texture
 	{
@@ -30,8 +26,7 @@ namespace UnityEngine
 		Color32 Fit(Color32 c) { if (!HasAlpha) c.a = 255; return c; }
 		int Index(int x, int y)
 		{
-			if (wrapMode == TextureWrapMode.Clamp) { x = Mathf.Clamp(x, 0, width - 1); y = Mathf.Clamp(y, 0, height - 1); }
-			else { x = ((x % width) + width) % width; y = ((y % height) + height) % height; }
+			x = ((x % width) + width) % width; y = ((y % height) + height) % height;
 			return y * width + x;
 		}
 		public Color GetPixel(int x, int y) => px[Index(x, y)];
@@ -39,7 +34,6 @@ namespace UnityEngine
 		public Color32[] GetPixels32() => (Color32[])px.Clone();
 		public void SetPixels32(Color32[] c) { for (int i = 0; i < Math.Min(c.Length, px.Length); i++) px[i] = Fit(c[i]); }
 		public void Apply() { }
-		public bool Resize(int w, int h) { Alloc(w, h); return true; }
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
 			var blank = Fit(new Color32(0, 0, 0, 0));
@@ -64,25 +58,20 @@ namespace UnityEngine
 				}
 			return true;
 		}
-		byte[] Encode(bool png, int quality)
+		public byte[] EncodeToPNG()
 		{
-			int n = png ? 4 : 3;
-			var d = new byte[width * height * n];
+			var d = new byte[width * height * 4];
 			for (int y = 0; y < height; y++)
 				for (int x = 0; x < width; x++)
 				{
 					var c = px[(height - 1 - y) * width + x];
-					int o = (y * width + x) * n;
-					d[o] = c.r; d[o + 1] = c.g; d[o + 2] = c.b; if (png) d[o + 3] = c.a;
+					int o = (y * width + x) * 4;
+					d[o] = c.r; d[o + 1] = c.g; d[o + 2] = c.b; d[o + 3] = c.a;
 				}
 			using var ms = new MemoryStream();
-			var wr = new StbImageWriteSharp.ImageWriter();
-			if (png) wr.WritePng(d, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms);
-			else wr.WriteJpg(d, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlue, ms, quality);
+			new StbImageWriteSharp.ImageWriter().WritePng(d, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms);
 			return ms.ToArray();
 		}
-		public byte[] EncodeToPNG() => Encode(true, 0);
-		public byte[] EncodeToJPG(int quality = 75) => Encode(false, quality);
 
 		public static Texture2D Placeholder(string name)
 		{

@@ -61,16 +61,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) => Find(path);
-		public void DetachChildren() { foreach (var c in children.ToArray()) c.parent = null; }
-		public int GetSiblingIndex() => par != null ? par.children.IndexOf(this) : 0;
-		public void SetSiblingIndex(int i)
-		{
-			if (par == null) return;
-			par.children.Remove(this);
-			par.children.Insert(System.Math.Max(0, System.Math.Min(i, par.children.Count)), this);
-		}
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
 		public Vector3 position
 		{
@@ -82,10 +72,10 @@ namespace UnityEngine
 			get => par != null ? par.rotation * localRotation : localRotation;
 			set => localRotation = par != null ? Quaternion.Inverse(par.rotation) * value : value;
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => par != null ? Vector3.Scale(par.lossyScale, localScale) : localScale;
-		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
+		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 
@@ -102,10 +92,7 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public Vector3 TransformDirection(float x, float y, float z) => rotation * new Vector3(x, y, z);
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-		public void Translate(Vector3 v, Space s = Space.Self) => position += s == Space.Self ? TransformDirection(v) : v;
-		public void Translate(float x, float y, float z, Space s = Space.Self) => Translate(new Vector3(x, y, z), s);
 		public void Rotate(Vector3 euler, Space s = Space.Self)
 		{
 			var q = Quaternion.Euler(euler);
