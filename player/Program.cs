@@ -197,6 +197,7 @@ every other command is followed by 0.1 s of frames; # starts a comment";
 		if (go.GetComponent<UIInput>() is UIInput i) s.Append(", input \"" + i.value + "\"");
 		if (go.GetComponent<UIProgressBar>() is UIProgressBar pb) s.Append(", value " + pb.value.ToString("0.###", CultureInfo.InvariantCulture));
 		if (go.GetComponent<Light>() is Light lt) s.Append(string.Format(CultureInfo.InvariantCulture, ", light {0:0.###} colour {1}, ambient {2:0.###}", lt.intensity, lt.color, RenderSettings.ambientIntensity));
+		if (go.GetComponent<CC_Vintage>() is CC_Vintage fv) s.Append(", filter " + fv.filter);
 		if (go.GetComponent<Renderer>() is Renderer rr && rr.material != null) s.Append(", material colour " + rr.material.color);
 		var tex = TextureOf(go);
 		if (tex != null) s.Append(", texture " + tex.width + "x" + tex.height);

@@ -146,8 +146,8 @@ public static class Scene1
 
 		// Light: the presets (names as in the catalogue's light_preset_list), the custom panel with its two pickers.
 		var presets = Obj("LightPresets", lightC, typeof(SetPresetXML));
-		Add<LightPresetCtr>(Seg("Light_inhouse", presets, "LightSegItem", null, -200, 40).gameObject);
-		Add<LightPresetCtr>(Seg("Light_outdoor", presets, "LightSegItem", null, -70, 40).gameObject); Add<LightPresetCtr>(Seg("Light_night", presets, "LightSegItem", null, 70, 40).gameObject);
+		foreach (var (n, x) in new[] { ("Light_inhouse", -200f), ("Light_outdoor", -70f), ("Light_night", 70f) })
+		{ var g = Seg(n, presets, "LightSegItem", null, x, 40).gameObject; Add<LightPresetCtr>(g); Label("Label", g, Localization.Get(n), 0, 0, 110, 40); }
 		Seg("Light_custom", presets, "LightSegItem", null, 200, 40);
 		las.sliderLightAndEnvironmentAdjust = Slider("LightAndEnvironmentAdjust", lightC, null, null, 0.5f, 0, -80).gameObject;
 		var lcu = Sprite("LightCustom", bar, "panel", 640, 408, 0, -408); ui._lightCustom = lcu;

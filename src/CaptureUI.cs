@@ -227,6 +227,7 @@ public class CaptureUI : MonoBehaviour
                 // Cancel restores the stored filter, then moves the selection mark, the second
                 // UISprite in each FilterItem, to the item whose name matches that filter.
                 FilterInfor.GetInstance.ChangeFilter(FilterInfor.GetInstance._storeFilter);
+                FilterInfor.GetInstance._currentFilter = FilterInfor.GetInstance._storeFilter;
                 GameObject[] list = GameObject.FindGameObjectsWithTag("FilterItem");
                 foreach (GameObject i in list)
                 {

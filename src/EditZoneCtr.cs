@@ -184,6 +184,7 @@ public class EditZoneCtr : MonoBehaviour
 				FilterInfor.GetInstance._storeFilter = FilterInfor.GetInstance._currentFilter;
 			}else if (obj.name.Equals("FilterCancelBtn")){
 				FilterInfor.GetInstance.ChangeFilter(FilterInfor.GetInstance._storeFilter);
+				FilterInfor.GetInstance._currentFilter = FilterInfor.GetInstance._storeFilter;
 				foreach (GameObject filtertaitem in GameObject.FindGameObjectsWithTag("FilterItem")){
 					// This relies on each FilterItem having at least two UISprite children, with
 					// index 1 as the text background.

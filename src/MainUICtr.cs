@@ -2559,6 +2559,7 @@ public class MainUICtr : MonoBehaviour
                 // Cancel restores the saved filter and re-highlights only the item whose name
                 // matches it.
                 FilterInfor.GetInstance.ChangeFilter(FilterInfor.GetInstance._storeFilter);
+                FilterInfor.GetInstance._currentFilter = FilterInfor.GetInstance._storeFilter;
 
                 foreach (GameObject go in GameObject.FindGameObjectsWithTag("FilterItem"))
 

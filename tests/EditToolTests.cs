@@ -59,12 +59,15 @@ public class EditToolTests
 		Game.NoExceptions();
 	}
 
-	// The capture bar's panel: the filter chosen there is off while the picture is read, and back after it.
+	// The capture bar's panel: the filter chosen there is off while the picture is read, and back after it;
+	// a cancelled choice does not come back with the capture.
 	[Fact]
 	public void TheCaptureFilterIsOffDuringACapture()
 	{
 		Begin();
 		Game.Do("click CaptureBar/CallFilterBtn", "click CaptureFilterCtr/FilterScroll/FilterGrid/Pink", "click CaptureFilterCtr/FilterConfirmBtn");
+		Game.Do("click CaptureBar/CallFilterBtn", "click CaptureFilterCtr/FilterScroll/FilterGrid/Gothic", "click CaptureFilterCtr/FilterCancelBtn");
+		Assert.Equal(CC_Vintage.Filter.Pink, Filter);
 		var during = new List<CC_Vintage.Filter>();
 		CaptureScreen.IntFunction seen = i => during.Add(Filter);
 		CaptureScreen.CaptureComplete += seen;
