@@ -27,16 +27,20 @@ public static class Player
   wait SECONDS [NAME]                   runs frames for SECONDS (or until NAME is active)
   show NAME                             what a user sees of it: active, text, sprite, alpha, position, texture
   png NAME FILE                         writes the texture the object shows as PNG
+  gui [TEXT]                            lists the buttons, labels and boxes of the last OnGUI pass; TEXT presses that button
 every other command is followed by 0.1 s of frames; # starts a comment";
 
 	public static void Main(string[] args)
 	{
-		string script = Start(args);
+		string script;
+		try { script = Start(args); }
+		catch (ArgumentException e) { Print("player: " + e.Message); Environment.Exit(2); return; }
 		using (var r = script == null ? Console.In : new StreamReader(script))
 			for (string l; (l = r.ReadLine()) != null;) Exec(l);
 	}
 
-	// Options: --platform --server --data --album --token --sid --locale (EN|ZH|HK) --screen WxH; returns the script argument.
+	// Options: --platform --server --data --album --token --sid --locale (EN|ZH|HK) --screen WxH --dev SCRIPT[,SCRIPT...];
+	// returns the script argument.
 	public static string Start(params string[] args)
 	{
 		string script = null;
@@ -57,8 +61,10 @@ every other command is followed by 0.1 s of frames; # starts a comment";
 		Prefabs.Register();
 		Engine.RegisterLevel(0, "NativeScene", Scene0.Build);
 		Engine.RegisterLevel(1, "CameraScene", Scene1.Build);
-		Engine.LoadLevel(0);
+		if (Options.ContainsKey("dev")) SceneDev.Register(Options["dev"]);
+		Engine.LoadLevel(Options.ContainsKey("dev") ? SceneDev.Level : 0);
 		Frames(0.5f);
+		if (Options.ContainsKey("dev")) return script;
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			// The Android app's camera button: scene 0 refreshes the catalogue, then loads the camera scene.
@@ -144,6 +150,7 @@ every other command is followed by 0.1 s of frames; # starts a comment";
 				case "focus": Engine.SendToAll("OnApplicationFocus", bool.Parse(a[1])); break;
 				case "show": Print(Show(Need(a[1], false))); return;
 				case "png": Png(Need(a[1], false), a[2]); return;
+				case "gui": if (a.Count > 1) { GUI.Press = Rest(1); break; } Print(GUI.Drawn.Count == 0 ? "gui: nothing drawn" : string.Join("\n", GUI.Drawn)); return;
 				case "help": Print(Help); return;
 				default: Print("unknown command: " + line + " (help lists them)"); return;
 			}
@@ -197,6 +204,7 @@ every other command is followed by 0.1 s of frames; # starts a comment";
 		if (go.GetComponent<UIInput>() is UIInput i) s.Append(", input \"" + i.value + "\"");
 		if (go.GetComponent<UIProgressBar>() is UIProgressBar pb) s.Append(", value " + pb.value.ToString("0.###", CultureInfo.InvariantCulture));
 		if (go.GetComponent<Light>() is Light lt) s.Append(string.Format(CultureInfo.InvariantCulture, ", light {0:0.###} colour {1}, ambient {2:0.###}", lt.intensity, lt.color, RenderSettings.ambientIntensity));
+		if (go.GetComponent<Camera>() is Camera cm) s.Append(cm.enabled ? ", camera on" : ", camera off");
 		if (go.GetComponent<CC_Vintage>() is CC_Vintage fv) s.Append(", filter " + fv.filter);
 		if (go.GetComponent<Renderer>() is Renderer rr && rr.material != null) s.Append(", material colour " + rr.material.color);
 		var tex = TextureOf(go);

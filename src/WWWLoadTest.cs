@@ -78,7 +78,7 @@ public class WWWLoadTest : MonoBehaviour
         if (!localFilePath.Equals(string.Empty))
         {
             string assetPathFromXml = string.Empty;
-            int versionFromXml = GetVersionFromXML(localFilePath, ref assetPathFromXml);
+            int versionFromXml = GetVersionFromXML(new System.Uri(localFilePath).LocalPath, ref assetPathFromXml);
 
             AddStateInfo("version from xml = " + versionFromXml);
             AddStateInfo("assetPathFromXml = " + assetPathFromXml);

@@ -79,7 +79,9 @@ namespace UnityEngine
 				Resume();
 				RunInvokes();
 				Each("LateUpdate");
+				GUI.BeginPass();
 				Each("OnGUI");
+				GUI.EndPass();
 				phase = Phase.EndOfFrame;
 				Resume();
 				Input.EndFrame();
