@@ -59,12 +59,13 @@ every other command is followed by 0.1 s of frames; # starts a comment";
 		Screen.width = int.Parse(wh[0]); Screen.height = int.Parse(wh[1]);
 		Host.Init(Opt("token", ""), Opt("sid", ""), Opt("album", null), Opt("locale", "EN"));
 		Prefabs.Register();
-		Engine.RegisterLevel(0, "NativeScene", Scene0.Build);
-		Engine.RegisterLevel(1, "CameraScene", Scene1.Build);
-		if (Options.ContainsKey("dev")) SceneDev.Register(Options["dev"]);
-		Engine.LoadLevel(Options.ContainsKey("dev") ? SceneDev.Level : 0);
+		Action dev = Options.TryGetValue("dev", out var scripts) ? SceneDev.Dev(scripts) : null;
+		Engine.RegisterLevel(0, "NativeScene", Scene0.Build + dev);
+		Engine.RegisterLevel(1, "CameraScene", Scene1.Build + dev);
+		if (dev != null) Engine.RegisterLevel(SceneDev.Level, "Dev", SceneDev.Build + dev);
+		Engine.LoadLevel(dev != null ? SceneDev.Level : 0);
 		Frames(0.5f);
-		if (Options.ContainsKey("dev")) return script;
+		if (dev != null) return script;
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			// The Android app's camera button: scene 0 refreshes the catalogue, then loads the camera scene.

@@ -10,13 +10,13 @@ public static class SceneDev
 {
 	public const int Level = 2;
 
-	public static void Register(string components)
+	// The object "Dev" with the named scripts, added to each level's build.
+	public static Action Dev(string components)
 	{
 		var types = components.Split(',').Select(n => typeof(MainUICtr).Assembly.GetType(n.Trim()) is Type t && typeof(MonoBehaviour).IsAssignableFrom(t)
 			? t : throw new ArgumentException("--dev: " + n + " is no script (MonoBehaviour) of src/")).ToArray();
-		Action dev = () => Inspector(Obj("Dev", (Transform)null, types));
-		Engine.RegisterLevel(0, Scene0.Name, Scene0.Build + dev);
-		Engine.RegisterLevel(1, "CameraScene", Scene1.Build + dev);
-		Engine.RegisterLevel(Level, "Dev", () => { Tag(Obj("Main Camera", (Transform)null, typeof(Camera)), "MainCamera"); dev(); });
+		return () => Inspector(Obj("Dev", (Transform)null, types));
 	}
+
+	public static void Build() => Tag(Obj("Main Camera", (Transform)null, typeof(Camera)), "MainCamera");
 }
