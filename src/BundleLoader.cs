@@ -8,7 +8,7 @@ public class BundleLoader : MonoBehaviour
 		#if UNITY_ANDROID
 		"jar:file://" + Application.dataPath + "!/assets/";
 		#elif UNITY_IPHONE
-		Application.dataPath + "/Raw/";
+		"file://" + Application.dataPath + "/Raw/";
 		#elif UNITY_STANDALONE_WIN || UNITY_EDITOR
 		"file://" + System.IO.Path.Combine (Application.dataPath, "StreamingAssets") + "/";
 		#else
@@ -61,6 +61,7 @@ public class BundleLoader : MonoBehaviour
 		yield return Instantiate(bundle.assetBundle.mainAsset);
 		
 		bundle.assetBundle.Unload(false);	
+		bundle.Dispose();
 	}
 
 
@@ -95,7 +96,10 @@ public class BundleLoader : MonoBehaviour
 		{
 			yield return www;
 			if (www.error != null)
+			{
 				Debug.LogError("WWW download had an error:" + www.error);
+				yield break;
+			}
 
 			AssetBundle bundle = www.assetBundle;
 

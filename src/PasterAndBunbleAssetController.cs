@@ -122,8 +122,6 @@ public class PasterAndBunbleAssetController : MonoBehaviour {
 			yield break;
 		}
 		
-		Debug.Log ("PasterAndBunbleAtlas.xml created");
-		CFileFunctions.CreateFile(savePath,"PasterAndBunbleAtlas","xml",w_xml.bytes);
 	
 		
 		
@@ -145,6 +143,8 @@ public class PasterAndBunbleAssetController : MonoBehaviour {
 		
 		Debug.Log("PasterAndBunble.assetbundle created");
 		CFileFunctions.CreateFile(savePath,"PasterAndBunble","assetbundle",data);
+		Debug.Log ("PasterAndBunbleAtlas.xml created");
+		CFileFunctions.CreateFile(savePath,"PasterAndBunbleAtlas","xml",w_xml.bytes);
 		
 		
 		// 解析数据

@@ -61,7 +61,7 @@ public class PasterAssetController : MonoBehaviour
 	{
 		assetInfoServerPath = "http://assets.example/test/testpaster/pasterAssetInfo.xml";
 		
-		if(Application.platform == RuntimePlatform.OSXEditor){
+		if(Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor){
 			assetInfoLocalPath =  Application.dataPath + "/StreamingAssets/CharacterCamera/pasterasset/";
 		}
 		else if(Application.platform == RuntimePlatform.IPhonePlayer){
@@ -179,6 +179,7 @@ public class PasterAssetController : MonoBehaviour
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;
 		xmlDoc.LoadXml(wXml.text);
+		wXml.Dispose();
 		
 		XmlNodeList nodeList = xmlDoc.SelectSingleNode("paster_asset_info").ChildNodes;
 
@@ -340,6 +341,7 @@ public class PasterAssetController : MonoBehaviour
 				_assetInfo.state = PasterAssetController.state_unDownload;
 			}
 		}
+		w.Dispose();
 	}
 	
 	private bool IsInAssetFolder(string _path){

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using System.Collections.Generic;
 
 public class SetPresetXML : MonoBehaviour
@@ -57,23 +58,23 @@ public class SetPresetXML : MonoBehaviour
                 Light_Preset_Object obj_preset = new Light_Preset_Object();
                 obj_preset.name = elementPreset.GetAttribute("name");
 
-                // float.Parse throws on a missing or malformed attribute. It uses the current
-                // culture, so a comma-decimal locale changes how values such as "0.5" are read.
-                obj_preset.shadowIntensity = float.Parse(elementPreset.GetAttribute("shadowIntensity"));
+                // float.Parse throws on a missing or malformed attribute. The XML's values use a
+                // dot decimal, so they are read with the invariant culture on every locale.
+                obj_preset.shadowIntensity = float.Parse(elementPreset.GetAttribute("shadowIntensity"), CultureInfo.InvariantCulture);
 
-                obj_preset.lightIntensity = float.Parse(elementPreset.GetAttribute("lightIntensity"));
+                obj_preset.lightIntensity = float.Parse(elementPreset.GetAttribute("lightIntensity"), CultureInfo.InvariantCulture);
 
-                obj_preset.lightColor = float.Parse(elementPreset.GetAttribute("lightColor"));
+                obj_preset.lightColor = float.Parse(elementPreset.GetAttribute("lightColor"), CultureInfo.InvariantCulture);
 
-                obj_preset.shadowQuality = float.Parse(elementPreset.GetAttribute("shadowQuality"));
+                obj_preset.shadowQuality = float.Parse(elementPreset.GetAttribute("shadowQuality"), CultureInfo.InvariantCulture);
 
-                obj_preset.environmentIntensity = float.Parse(elementPreset.GetAttribute("environmentIntensity"));
+                obj_preset.environmentIntensity = float.Parse(elementPreset.GetAttribute("environmentIntensity"), CultureInfo.InvariantCulture);
 
                 // Optional attributes fall back to the same values used in defaultObj (270 and
                 // 0.5), so older XML without them still loads.
                 if (elementPreset.HasAttribute("shadowAngle"))
                 {
-                    obj_preset.shadowAngle = float.Parse(elementPreset.GetAttribute("shadowAngle"));
+                    obj_preset.shadowAngle = float.Parse(elementPreset.GetAttribute("shadowAngle"), CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -82,7 +83,7 @@ public class SetPresetXML : MonoBehaviour
 
                 if (elementPreset.HasAttribute("shadowDistance"))
                 {
-                    obj_preset.shadowDistance = float.Parse(elementPreset.GetAttribute("shadowDistance"));
+                    obj_preset.shadowDistance = float.Parse(elementPreset.GetAttribute("shadowDistance"), CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -90,7 +91,7 @@ public class SetPresetXML : MonoBehaviour
                 }
                 if (elementPreset.HasAttribute("lightColorSaturationNew"))
                 {
-                    obj_preset.lightColorSaturationNew = float.Parse(elementPreset.GetAttribute("lightColorSaturationNew"));
+                    obj_preset.lightColorSaturationNew = float.Parse(elementPreset.GetAttribute("lightColorSaturationNew"), CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -206,14 +207,14 @@ public class SetPresetXML : MonoBehaviour
         foreach (LightPresetCtr pr in presets)
         {
             XmlElement xmlLight_preset_Office1 = xmlDoc.CreateElement(pr.name);
-            xmlLight_preset_Office1.SetAttribute("lightDirection_H", pr.lightDirection_H.ToString());
-            xmlLight_preset_Office1.SetAttribute("lightDirection_V", pr.lightDirection_V.ToString());
-            xmlLight_preset_Office1.SetAttribute("shadowIntensity", pr.shadowIntensity.ToString());
-            xmlLight_preset_Office1.SetAttribute("lightColorSaturation", pr.lightColorSaturation.ToString());
-            xmlLight_preset_Office1.SetAttribute("lightIntensity", pr.lightIntensity.ToString());
-            xmlLight_preset_Office1.SetAttribute("modelBrightness", pr.modelBrightness.ToString());
-            xmlLight_preset_Office1.SetAttribute("lightColor", pr.lightColor.ToString());
-            xmlLight_preset_Office1.SetAttribute("shadowQuality", pr.shadowQuality.ToString());
+            xmlLight_preset_Office1.SetAttribute("lightDirection_H", pr.lightDirection_H.ToString(CultureInfo.InvariantCulture));
+            xmlLight_preset_Office1.SetAttribute("lightDirection_V", pr.lightDirection_V.ToString(CultureInfo.InvariantCulture));
+            xmlLight_preset_Office1.SetAttribute("shadowIntensity", pr.shadowIntensity.ToString(CultureInfo.InvariantCulture));
+            xmlLight_preset_Office1.SetAttribute("lightColorSaturation", pr.lightColorSaturation.ToString(CultureInfo.InvariantCulture));
+            xmlLight_preset_Office1.SetAttribute("lightIntensity", pr.lightIntensity.ToString(CultureInfo.InvariantCulture));
+            xmlLight_preset_Office1.SetAttribute("modelBrightness", pr.modelBrightness.ToString(CultureInfo.InvariantCulture));
+            xmlLight_preset_Office1.SetAttribute("lightColor", pr.lightColor.ToString(CultureInfo.InvariantCulture));
+            xmlLight_preset_Office1.SetAttribute("shadowQuality", pr.shadowQuality.ToString(CultureInfo.InvariantCulture));
             xmlLight_preset.AppendChild(xmlLight_preset_Office1);
         }
 

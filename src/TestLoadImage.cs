@@ -30,6 +30,7 @@ public class TestLoadImage : MonoBehaviour
 			WWW www=new WWW(url);
 			yield return www;
 			www.LoadImageIntoTexture(tex);
+			www.Dispose();
 		}
 	}
 

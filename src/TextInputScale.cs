@@ -1,4 +1,5 @@
 using System.Xml;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -63,10 +64,10 @@ public class TextInputScale : MonoBehaviour
                 //construct item
                 sTextSize newItem = new sTextSize();
                 newItem.spriteName = name;
-                newItem.widthRatio = float.Parse(ratiow);
-                newItem.heightRatio = float.Parse(ratioh);
-                newItem.posXbias = float.Parse(xbias);
-                newItem.posYbias = float.Parse(ybias);
+                newItem.widthRatio = float.Parse(ratiow, CultureInfo.InvariantCulture);
+                newItem.heightRatio = float.Parse(ratioh, CultureInfo.InvariantCulture);
+                newItem.posXbias = float.Parse(xbias, CultureInfo.InvariantCulture);
+                newItem.posYbias = float.Parse(ybias, CultureInfo.InvariantCulture);
 
                 Debug.Log("newItem.spriteName = " + newItem.spriteName +
                     "\nnewItem.widthRatio = " + newItem.widthRatio +

@@ -178,6 +178,7 @@ public class WWWLoadTest : MonoBehaviour
         if (!string.IsNullOrEmpty(www.error))
         {
             Debug.LogError("-------------" + www.error);
+            yield break;
         }
 
         int start = assetUrl.LastIndexOf('/') + 1;
@@ -189,6 +190,7 @@ public class WWWLoadTest : MonoBehaviour
 
         TextAsset txt = www.assetBundle.LoadAsset(encodedAssetName, typeof(TextAsset)) as TextAsset;
         byte[] data = txt.bytes;
+        www.assetBundle.Unload(false);
         byte[] decryptedData = Decryption(data);
 
         AddStateInfo("decryptedData length:" + decryptedData.Length);
@@ -260,6 +262,7 @@ public class WWWLoadTest : MonoBehaviour
         if (!string.IsNullOrEmpty(www.error))
         {
             Debug.LogError("-------------" + www.error);
+            yield break;
         }
 
         int pos1 = assetUrl.LastIndexOf('/') + 1;
@@ -272,6 +275,7 @@ public class WWWLoadTest : MonoBehaviour
 
         TextAsset txt = www.assetBundle.LoadAsset(encodedAssetName, typeof(TextAsset)) as TextAsset;
         byte[] data = txt.bytes;
+        www.assetBundle.Unload(false);
         byte[] decryptedData = Decryption(data);
 
         Debug.Log("decryptedData length:" + decryptedData.Length);
@@ -290,6 +294,7 @@ public class WWWLoadTest : MonoBehaviour
         AssetBundle bundle = acr.assetBundle;
         GameObject ch = Instantiate(bundle.LoadAsset(assetName)) as GameObject;
         ch.AddComponent<AnimationController_Base>().Init("pose");
+        bundle.Unload(false);
 
         Debug.Log("--------------------Step4 Over--------------");
         AddStateInfo("--------------------Step4 Over--------------");

@@ -72,8 +72,7 @@ public class CaptureTests
 		Assert.True(Game.Until(Captured, 3));
 		Assert.Equal(120, Shown("AlbumQuad").width);
 		Assert.Equal(90, Shown("AlbumQuad").height);
-		// The editor has no sticker folder (PasterAssetController.Start fails there); nothing else may throw.
-		Assert.DoesNotContain(Engine.Exceptions, e => !e.StackTrace.Contains("PasterAssetController.Start"));
+		Game.NoExceptions();
 	}
 
 	[Fact]

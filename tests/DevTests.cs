@@ -22,6 +22,20 @@ public class DevTests
 		Game.NoExceptions();
 	}
 
+	// A character whose XML downloads but whose bundle does not: the load stops at the failed download.
+	[Fact]
+	public void WWWLoadTestStopsWhenTheBundleDownloadFails()
+	{
+		Game.Start("--dev", "WWWLoadTest");
+		var info = new GlobleAssetManager.AssetInfo { version = "1", xmlURL = "http://assets.example/characterCamera/os/001/charactersInfo.xml",
+			assetBundleURL = "http://assets.example/characterCamera/os/002/maidou.assetbundle" };
+		Game.Get<WWWLoadTest>("Dev").LoadAsset("002", info);
+		Assert.True(Game.Until(() => Game.Logged("404")));
+		Game.Do("wait 1");
+		Assert.False(Game.Logged("Step4 Over"));
+		Game.NoExceptions();
+	}
+
 	[Fact]
 	public void UpdateCameraButtonsCloseAndOpenTheCameras()
 	{

@@ -1,4 +1,5 @@
 // Light and shadow: the catalogue's presets, the custom light panel, the shadow level/intensity/height, the refused Light tab.
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -62,6 +63,22 @@ public class LightTests
 		Assert.False(plane.activeSelf);
 		Near(0.2f, plane.GetComponent<Renderer>().material.color.a);
 		Game.NoExceptions();
+	}
+
+	// On a comma-decimal locale (de-DE) the catalogue's dot decimals are read the same.
+	[Fact]
+	public void PresetFromTheCatalogueIsReadTheSameOnACommaDecimalLocale()
+	{
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			var l = PlaceAndOpenLight("1");
+			Game.Do("click Light_night", "wait 0.5");
+			Near(0.5f * 0.8f, l.intensity);
+			Near(0.25f, RenderSettings.ambientIntensity);
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]

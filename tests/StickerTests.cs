@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using Encryption;
 using UnityEngine;
@@ -127,6 +129,40 @@ public class StickerTests
 		Game.Do("click BubbleConfirmBtn", "click CallTextBtn", "click BubbleGrid/bubble_shout", "click BubbleCancelBtn");
 		Assert.Equal("Hello there", Tagged("BunbleItemSure").Single().GetComponentInChildren<UILabel>().text);
 		Assert.Empty(Tagged("BunbleItem"));
+		Game.NoExceptions();
+	}
+
+	// On a comma-decimal locale (de-DE) the textset's dot decimals size the bubble the same; the textset is read afresh,
+	// as at a launch (the process keeps it once read).
+	[Fact]
+	public void ABubbleIsSizedTheSameOnACommaDecimalLocale()
+	{
+		var culture = CultureInfo.CurrentCulture;
+		var read = typeof(TextInputScale).GetField("HasInitValue", BindingFlags.NonPublic | BindingFlags.Static);
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		read.SetValue(null, false);
+		try
+		{
+			Edit("CallTextBtn");
+			Game.Do("click BubbleGrid/bubble_cloud");
+			var label = Game.Get<UILabel>("PlaceHolder/Bunble/Bunble/Label");
+			Assert.Equal((180, 120, 30f), (label.width, label.height, label.transform.localPosition.y));
+		}
+		finally { CultureInfo.CurrentCulture = culture; read.SetValue(null, false); }
+	}
+
+	// The sticker and bubble atlases: when the new bundle fails to download after its XML, the saved XML stays the old
+	// one, so the next start does not take the old bundle for the new version.
+	[Fact]
+	public void AFailedAtlasBundleDownloadKeepsTheSavedXml()
+	{
+		Game.Start("--dev", "PasterAndBunbleAssetController");
+		var c = Game.Get<PasterAndBunbleAssetController>("Dev");
+		Directory.CreateDirectory(Path.GetDirectoryName(c.xmlLocalPath));
+		File.WriteAllText(c.xmlLocalPath, "<atlas version=\"1\"/>");
+		c.onInit("http://assets.example/characterCamera/os/001/charactersInfo.xml", "2", "", "http://assets.example/none.assetbundle");
+		Assert.True(Game.Until(() => Game.Logged("404")));
+		Assert.Equal("<atlas version=\"1\"/>", File.ReadAllText(c.xmlLocalPath));
 		Game.NoExceptions();
 	}
 
