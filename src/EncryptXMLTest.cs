@@ -36,9 +36,8 @@ public class EncryptXMLTest : MonoBehaviour {
 	{
 		try{
 			
-			// This opens the file with ReadWrite access, so read-only files fail. Only
-			// FileNotFoundException is caught, so other IO errors propagate.
-			FileStream fsread = new FileStream(filePath, FileMode.Open, FileAccess.ReadWrite);
+			// Opened for reading only. Only FileNotFoundException is caught, so other IO errors propagate.
+			FileStream fsread = new FileStream(filePath, FileMode.Open, FileAccess.Read);
 			
 			// The cast limits files to 2 GB. A single Read may return fewer bytes than requested.
 			int fileLength =(int) fsread.Length;
@@ -56,9 +55,8 @@ public class EncryptXMLTest : MonoBehaviour {
 			string _strHas = string.Empty;
 			foreach(Byte N in _bytes)
 			{
-				// Each byte is converted without padding, so 0x0A becomes "a" rather than "0a".
-				// The result can be shorter than 32 characters and may not match standard MD5 hex.
-				_strHas+=System.Convert.ToString(N,16);
+				// Two hex digits a byte, so 0x0A becomes "0a": the standard 32-character MD5 hex.
+				_strHas+=N.ToString("x2");
 			}
 			
 			return _strHas;

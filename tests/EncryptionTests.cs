@@ -24,4 +24,22 @@ public class EncryptionTests
 		byte[] decrypted = DES.Decrypt_lit(encrypted, "WRONGKEY");
 		Assert.True(decrypted == null || !decrypted.SequenceEqual(plain));
 	}
+
+	// Random key bytes stay key characters, not mostly '?' for the bytes past ASCII.
+	[Fact]
+	public void GeneratedKeysAreNotMostlyPlaceholders()
+	{
+		string keys = string.Concat(Enumerable.Range(0, 100).Select(i => new MD5().GenerateKey()));
+		Assert.Equal(800, keys.Length);
+		Assert.True(keys.Count(c => c == '?') < 80, keys);
+	}
+
+	// "a" hashes to 0c…: every byte as two hex digits.
+	[Fact]
+	public void AFileHashIsTheStandardMD5Hex()
+	{
+		string file = System.IO.Path.GetTempFileName();
+		System.IO.File.WriteAllText(file, "a");
+		Assert.Equal("0cc175b9c0f1b6a831c399e269772661", EncryptXMLTest.getFileHash(file));
+	}
 }

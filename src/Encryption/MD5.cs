@@ -20,9 +20,11 @@ namespace Encryption
         ///<returns>随机生成的密钥</returns>
         public string GenerateKey()
         {
-            DESCryptoServiceProvider desCrypto = (DESCryptoServiceProvider)DESCryptoServiceProvider.Create();
+            DESCryptoServiceProvider desCrypto = new DESCryptoServiceProvider();
             ASCIIEncoding asciiEncoding = new ASCIIEncoding();
-            return asciiEncoding.GetString(desCrypto.Key);
+            byte[] key = desCrypto.Key;
+            for (int i = 0; i < key.Length; i++) key[i] &= 0x7F;
+            return asciiEncoding.GetString(key);
         }
 
         /// <summary>   
