@@ -11,7 +11,7 @@ public class FilesCheckCtr : MonoBehaviour
 {
 	static FilesCheckCtr _filecheckctr;
 	public static string SeriesInfoListPath = "series_info_list.txt";
-	public static string SeriesInfoListUrl =  "http://api.seriesdata.example/index.php/Api/Getmemberxml/get_xml.html";
+	public static string SeriesInfoListUrl =  "https://api.seriesdata.example/index.php/Api/Getmemberxml/get_xml.html";
 	public static string TotalXmlPath = string.Empty;
 	public static string BasicCheckFilePath = string.Empty;
 	public static FilesCheckCtr GetInstance
@@ -53,7 +53,7 @@ IEnumerator GetSeriesInfoList()
 		iOSBinding.callHubWithNote (Localization.Get ("Notice_GetCharacterInfo"));
 	}
 	string progress = string.Empty;
-	yield return getData.isDone;
+	yield return getData;
 	Debug.Log ("XML has been download!");
 	if(Application.platform == RuntimePlatform.IPhonePlayer)
 	{

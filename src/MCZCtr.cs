@@ -753,10 +753,10 @@ public class MCZCtr : MonoBehaviour {
 	List<string> seriesList_hot;
 	
 	
-	string getSerieTypeListUrl = "http://www.api-host.example/index.php/Api/Index/get_series_list.html?";
+	string getSerieTypeListUrl = "https://www.api-host.example/index.php/Api/Index/get_series_list.html?";
 	IEnumerator GetSerieTypeList(string _order, string _token, List<string> _list){
 		
-		string url = getSerieTypeListUrl + "order="+_order+"&token="+_token;
+		string url = getSerieTypeListUrl + "order="+_order+"&token="+WWW.EscapeURL(_token);
 			
 		WWW w = new WWW(url);
 		yield return w;

@@ -18,7 +18,7 @@ public class NativeScene : MonoBehaviour {
 	}
 	
 	public string SeriesInfoListPath = "series_info_list.txt";
-	public string SeriesInfoListUrl = "http://www.photo-service.example/index.php/Api/Getmemberxml/get_xml.html";
+	public string SeriesInfoListUrl = "https://www.photo-service.example/index.php/Api/Getmemberxml/get_xml.html";
 	
 	public string TotalXmlPath = string.Empty;
 	public string BasicCheckFilePath = string.Empty;
@@ -455,7 +455,7 @@ public class NativeScene : MonoBehaviour {
 		form.AddField("description",string.Empty);
 		form.AddField("characterid",string.Empty);
 		form.AddBinaryData("photo",bytes);
-		WWW submit = new WWW("http://www.photo-service.example/index.php/Api/Uploadphoto/upload.html",form);
+		WWW submit = new WWW("https://www.photo-service.example/index.php/Api/Uploadphoto/upload.html",form);
 		string progress = string.Empty;
 		
 		while(!submit.isDone)

@@ -74,6 +74,7 @@ public class SubmitCtr : MonoBehaviour {
         }
 
         characters.Clear();
+        currentcontest = null;
 
         currentTexture.mainTexture = null;
         curreninput.value = string.Empty;
@@ -138,7 +139,7 @@ public class SubmitCtr : MonoBehaviour {
 			iOSBinding.callHubWithNote(Localization.Get("IOSBinding_Submit_PreparePhoto"));
 		}
 
-		yield return www.isDone;
+		yield return www;
 
 		Debug.Log ("Photo has been prepared!");
 
@@ -306,7 +307,7 @@ public class SubmitCtr : MonoBehaviour {
 		{
 			ToolScript.getInstance.saveRecData (new object[] {
 				TestUserInfoCtr.GetInstance.GetUserToken(),
-				currentcontest.contest_id,
+				currentcontest == null ? string.Empty : currentcontest.contest_id,
 				curreninput.value,
 				CreatJsonCharacters()
 			});
@@ -362,7 +363,7 @@ public class SubmitCtr : MonoBehaviour {
 		WWWForm form = new WWWForm();
 
 		form.AddField ("token", TestUserInfoCtr.GetInstance.GetUserToken());
-		form.AddField ("contestid", currentcontest.contest_id);
+		form.AddField ("contestid", currentcontest == null ? string.Empty : currentcontest.contest_id);
 		form.AddField ("description", curreninput.value);
 
 		Debug.Log (CreatJsonCharacters());
@@ -371,7 +372,7 @@ public class SubmitCtr : MonoBehaviour {
 
 		form.AddBinaryData("photo", bytes);
 
-		WWW submit = new WWW ("http://www.app.example/index.php/Api/Uploadphoto/upload.html", form);
+		WWW submit = new WWW ("https://www.app.example/index.php/Api/Uploadphoto/upload.html", form);
 
 
 		if (Application.platform == RuntimePlatform.IPhonePlayer)

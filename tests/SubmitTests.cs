@@ -66,6 +66,8 @@ public class SubmitTests
 		Assert.True(Game.Logged("Matchlist has been get!") && Game.Log.Contains("null"));
 		Assert.Empty(GameObject.FindGameObjectsWithTag("ContestUIItem"));
 		Assert.Null(SubmitCtr.GetInstance.currentcontest);
+		Game.Do("click SubmitBtn");
+		Assert.True(Game.Logged("host: saveRecData(\"tok1\", \"\", \"\", \"[\"1\"]\")") && Game.Logged("host: UploadPicture()"));
 		Game.NoExceptions();
 	}
 
@@ -77,6 +79,23 @@ public class SubmitTests
 		Assert.Equal("12", SubmitCtr.GetInstance.currentcontest.contest_id);
 		Assert.Equal(ColorCtr.GetInstance._hightLightBtnColor, Highlight(2).color);
 		Assert.Equal(ColorCtr.GetInstance._unhightLightBtnColor, Highlight(1).color);
+		Game.NoExceptions();
+	}
+
+	// Back to the camera, a series without contests: its photo goes without the first series' contest.
+	[Fact]
+	public void AContestIsNotKeptForAnotherSeries()
+	{
+		ToSubmit("1");
+		Game.Do("click BackBtn", "wait 2", "click BackBtn", "wait 2", "click CaptureBtn", "click CallModelBtn", "wait 1", "click SerieItem2", "wait 1");
+		Await(() => Game.Find("CharacterItem1") != null);
+		Game.Do("click CharacterItem1");
+		Await(() => Game.Logged("2_1_"));
+		Game.Log.Clear();
+		Game.Do("wait 1", "click CaptureBtn", "wait 1", "click NextBtn", "wait 1", "click NextBtn");
+		Await(() => Game.Log.Contains("null"));
+		Game.Do("wait 1", "click SubmitBtn");
+		Assert.True(Game.Logged("host: saveRecData(\"tok1\", \"\", \"\""), string.Join("\n", Game.Log.TakeLast(5)));
 		Game.NoExceptions();
 	}
 

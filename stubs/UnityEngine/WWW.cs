@@ -89,6 +89,7 @@ namespace UnityEngine
 		public void LoadImageIntoTexture(Texture2D t) { if (error != null) Debug.LogError("WWW: " + url + ": " + error); else if (!t.LoadImage(bytes)) Debug.LogError("WWW: data at " + url + " is not an image"); }
 		public AssetBundle assetBundle => bundle ??= AssetBundle.FromBytes(bytes);
 		public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
+		public static string EscapeURL(string s) => System.Web.HttpUtility.UrlEncode(s);
 		public void Dispose() { }
 	}
 
