@@ -70,7 +70,7 @@ public class ActiveEffect : MonoBehaviour {
 			{
 				// An older tween is removed first, so a repeat selection restarts the flash and
 				// does not stack tweens.
-				Destroy(tw);
+				DestroyImmediate(tw);
 			}
 			
 			TweenColor.Begin(sm.gameObject,spaceTime,Color.white);
@@ -92,7 +92,7 @@ public class ActiveEffect : MonoBehaviour {
 		}
 		if(oldMaterial)
 		{
-			newMaterial.color = oldMaterial.color;
+			newMaterial.color = oldColer;
 		}
 	}
 

@@ -72,18 +72,17 @@ public class CCameraController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The gyroscope component is added only after SwitchGravitySensor(true) has run, and that call
-	/// does nothing while useGyroscope is null, so the first Start leaves the sensor off until the
-	/// next switch.
+	/// SwitchGravitySensor(true) does nothing while useGyroscope is null, so it runs after the
+	/// gyroscope component is added.
 	/// </summary>
 	void Start () {
 		deviceImageContainer.SetActive(true);
 		webCam = deviceImageContainer.GetComponentInChildren<WebCam>();
 		webCam.OnInit();
-		SwitchGravitySensor(true);
 		albumPhotoContainer.SetActive(false);
 		ReleaseNewBG();
 		useGyroscope  =Camera.main.gameObject.AddComponent<UsetGyroscope>();
+		SwitchGravitySensor(true);
 		InitButton();
 	}
 	private bool isShowNotice = true;

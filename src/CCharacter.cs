@@ -46,7 +46,8 @@ public class CCharacter : MonoBehaviour
         {
             AllCharacterList = new List<CCharacter>();
         }
-        AllCharacterList.Add(_character);
+        if (!AllCharacterList.Contains(_character))
+            AllCharacterList.Add(_character);
 
         Debug.Log(_character.name + " was added");
 
@@ -181,6 +182,7 @@ public class CCharacter : MonoBehaviour
         {
             Destroy(ap);
         }
+        anim_pose = anim_face = anim_special = null;
         MakeInScreen m = gameObject.GetComponent<MakeInScreen>();
         if (m != null)
         {
@@ -455,21 +457,18 @@ public class CCharacter : MonoBehaviour
         XmlDocument xd = new XmlDocument();
         xd.LoadXml(xml);
 
-        XmlNodeList nodeList = xd.SelectSingleNode("character_info").ChildNodes;
+        XmlNodeList nodeList = xd.SelectSingleNode("character_info").SelectNodes("*");
         
-        // The root is taken to be the first child of the document, so an XML declaration before
-        // character_info would make this cast fail.
-        XmlElement xe1 = (XmlElement)xd.ChildNodes[0];
+        XmlElement xe1 = xd.DocumentElement;
         characterDetail.version = xe1.GetAttribute("version");
         characterDetail.character_id = xe1.GetAttribute("character_id");
         characterDetail.serie_id = xe1.GetAttribute("serie_id");
-        // Casting each child to XmlElement throws when a comment or text node sits between the
-        // elements.
+        // Only child elements are listed, so comments between them are skipped.
         foreach (XmlElement xe2 in nodeList)//用foreach语句来遍历
         {
             if (xe2.Name.Equals("animations"))
             {
-                XmlNodeList nodes = xe2.ChildNodes;
+                XmlNodeList nodes = xe2.SelectNodes("*");
                 foreach (XmlElement xe3 in nodes)
                 {
                     CAnimations anm = new CAnimations();
@@ -510,7 +509,7 @@ public class CCharacter : MonoBehaviour
                 // Segment order matters: the first entry configures neck to head and the second
                 // spine1 to spine2, and any further entries are ignored.
                 segList.Clear();
-                XmlNodeList nodes = xe2.ChildNodes;
+                XmlNodeList nodes = xe2.SelectNodes("*");
                 foreach (XmlElement xe3 in nodes)
                 {
                     s_segmentValue st = new s_segmentValue();

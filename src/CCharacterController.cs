@@ -297,6 +297,9 @@ public class CCharacterController : MonoBehaviour {
                 } else {
                     GameObject.Destroy(_newCharacter);
                     Debug.LogError("wrong data , can not load xml");
+                    // Ends as for no character: no button or notice for the destroyed one.
+                    LoadNewCharacterFromLocal(null, _roleId);
+                    return;
                 }
             }
 
@@ -542,8 +545,10 @@ public class CCharacterController : MonoBehaviour {
             NoticeUICtr.GetInstance.ShowNotice(Localization.Get("Notice_Change_Character_Complete"), 1.5f);
 
             // The watermark comes from currentSerieItem, not from the character, so after a clone
-            // or a switch it shows whatever series was loaded last.
-            WaterMarkController.GetInstance.ShowWaterMark(currentSerieItem._serie_id);
+            // or a switch it shows whatever series was loaded last; none after all were deleted.
+            if (currentSerieItem != null) {
+                WaterMarkController.GetInstance.ShowWaterMark(currentSerieItem._serie_id);
+            }
 
             bool _temp = CCharacter.CurrentControlled.hasLookCameraFunction;
             // A character without look-at-camera support is forced to state 2, the same state

@@ -18,7 +18,8 @@ public class IKCtrl : MonoBehaviour
 	
 	void Update()
 	{
-		neck.localRotation = rightHandObj.localRotation;
+		if(neck != null && rightHandObj != null)
+			neck.localRotation = rightHandObj.localRotation;
 	}
 	
 	

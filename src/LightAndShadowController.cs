@@ -404,13 +404,17 @@ public class LightAndShadowController : MonoBehaviour
 		StartCoroutine (startUpdate());
 	}
 
+	float currentShadowIntensity, shadowUpdateEnd;
 	/// <summary>
 	/// Drops shadow strength to zero for half a second, then restores the value saved before the
 	/// drop.
 	/// </summary>
 	IEnumerator startUpdate(
 		){
-		float currentShadowIntensity = LASS_current.shadowIntensity;
+		// A call within an earlier one's half second keeps that one's saved value, not its zero.
+		if (Time.time >= shadowUpdateEnd)
+			currentShadowIntensity = LASS_current.shadowIntensity;
+		shadowUpdateEnd = Time.time + 0.5f;
 		// Saved first because ChangeShadowIntensity overwrites LASS_current.shadowIntensity.
 		ChangeShadowIntensity(0);
 		yield return new WaitForSeconds(0.5f);

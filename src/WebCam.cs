@@ -127,7 +127,7 @@ public class WebCam : MonoBehaviour
 		WebCamDevice[] devices = WebCamTexture.devices;
 		
 		// 获取前摄像
-		deviceName = devices[1].name;
+		deviceName = devices[Mathf.Min(1, devices.Length - 1)].name;
 		tex = new WebCamTexture(deviceName);
 		GetComponent<Renderer>().material.mainTexture = tex;
 

@@ -119,6 +119,24 @@ public class CaptureTests
 		Game.NoExceptions();
 	}
 
+	// The launch turns the gyroscope on with the live camera's limited box; a phone with one camera keeps it for the front side.
+	[Fact]
+	public void TheLaunchTurnsTheGyroscopeOnAndOneCameraStaysOnForTheFrontSide()
+	{
+		Game.Start();
+		Assert.True(CCameraController.GetInstance.isUsingGyroscope);
+		Assert.True(Game.Logged("ChangeBoundaryType== limited"));
+		if (!CCameraController.isCamraDirectionFront) Game.Do("click DirectionBtn");
+		var two = WebCamTexture.devices;
+		WebCamTexture.devices = new[] { two[0] };
+		try { Game.Do("click DirectionBtn"); }
+		finally { WebCamTexture.devices = two; }
+		var cam = Game.Get<WebCam>("WebCamQuad");
+		Assert.True(cam.tex.isPlaying);
+		Assert.Equal("Back Camera", cam.tex.deviceName);
+		Game.NoExceptions();
+	}
+
 	[Fact]
 	public void SliderTurnsAndGrowsTheBackgroundAndRotate90TurnsAQuarter()
 	{

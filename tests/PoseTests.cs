@@ -172,6 +172,52 @@ public class PoseTests
 		Game.NoExceptions();
 	}
 
+	// Init again, with a declaration before the detail: the character stays listed once, with three live controllers.
+	[Fact]
+	public void InitAgainKeepsOneEntryAndItsAnimationControllers()
+	{
+		var c = Begin();
+		c.Init("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" + c.detailXml);
+		Game.Do("wait 0.1");
+		Assert.Equal("1", c.GetCharacterDetail.character_id);
+		Assert.Equal(new[] { c }, CCharacter.AllCharacterList);
+		Assert.Equal(3, c.GetComponents<AnimationController_Base>().Length);
+		Game.NoExceptions();
+	}
+
+	// A model whose detail is missing gets no button; a model made after all were deleted has no series to mark.
+	[Fact]
+	public void AModelWithoutDetailAddsNoButtonAndOneAfterAllWereDeletedLoads()
+	{
+		var a = Begin();
+		string xml = a.detailXml;
+		var b = UnityEngine.Object.Instantiate(a.gameObject).GetComponent<CCharacter>();
+		CCharacterController.LoadNewCharacterFromLocal(UnityEngine.Object.Instantiate(a.gameObject), "s9c9");
+		Game.Do("wait 1");
+		Assert.Equal(new[] { a }, CCharacter.AllCharacterList);
+		Assert.Equal(new[] { a.name, "" }, new[] { Slot(0), Slot(1) });
+		Touch(a);
+		Edit("btn_delete");
+		b.Init(xml);
+		Assert.Same(b, CCharacter.CurrentControlled);
+		Game.NoExceptions();
+	}
+
+	// The selection flash, ended half way, leaves the model's own colour.
+	[Fact]
+	public void TheSelectionFlashEndsOnTheModelsColour()
+	{
+		var c = Begin();
+		var m = c.transform.Find("Body").GetComponent<Renderer>().material;
+		m.color = new Color(0.5f, 0.2f, 0.1f, 1);
+		c.ActivateEffect();
+		Game.Do("wait 0.3");
+		Assert.NotEqual(new Color(0.5f, 0.2f, 0.1f, 1), m.color);
+		c.DeacteiveEffect();
+		Assert.Equal(new Color(0.5f, 0.2f, 0.1f, 1), m.color);
+		Game.NoExceptions();
+	}
+
 	[Fact]
 	public void NoMoreThanFiveCharacters()
 	{

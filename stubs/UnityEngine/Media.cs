@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's WebCamTexture/WebCamDevice, AudioSource/AudioClip, GUI/GUILayout/GUIStyle and SystemInfo
-// (Unity engine): two cameras (back, front), no frames; sound plays nothing; the immediate-mode GUI draws nothing but
-// keeps, for the host, the buttons, labels and boxes of the last OnGUI pass, and presses a button the host names.
+// (Unity engine): two cameras (back, front; a host may set others), no frames; sound plays nothing; the immediate-mode
+// GUI draws nothing but keeps, for the host, the buttons, labels and boxes of the last OnGUI pass, and presses a button
+// the host names.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,7 +13,7 @@ namespace UnityEngine
 
 	public partial class WebCamTexture : Texture
 	{
-		public static WebCamDevice[] devices => new[] { new WebCamDevice { name = "Back Camera" }, new WebCamDevice { name = "Front Camera" } };
+		public static WebCamDevice[] devices = { new WebCamDevice { name = "Back Camera" }, new WebCamDevice { name = "Front Camera" } };
 		public readonly string deviceName;
 		public bool isPlaying { get; private set; }
 		public WebCamTexture(string deviceName) { this.deviceName = deviceName; width = height = 16; }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Object (Unity engine): names, ids, "destroyed == null", Destroy at end of frame, Instantiate
-// (deep clone of a GameObject hierarchy with references inside it remapped;
+// Stand-in for UnityEngine.Object (Unity engine): names, ids, "destroyed == null", Destroy at end of frame
+// (DestroyImmediate at once), Instantiate (deep clone of a GameObject hierarchy with references inside it remapped;
 // a script's fields are copied as Unity serializes them: public or [SerializeField], not delegates), FindObject(s)OfType.
 using System;
 using System.Collections;
@@ -25,6 +25,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) => Destroy(o, 0);
 		public static void Destroy(Object o, float t) { if (Alive(o)) Engine.DestroyLater(o, t); }
+		public static void DestroyImmediate(Object o) { if (Alive(o)) Engine.DestroyNow(o); }
 		internal virtual void OnDestroyObject() { }
 
 		protected virtual Object CloneObject() { var c = (Object)MemberwiseClone(); c.id = ++nextId; return c; }
