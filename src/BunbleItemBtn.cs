@@ -87,7 +87,7 @@ public class BunbleItemBtn : MonoBehaviour
 				
 				// A release only counts as a tap when the mouse has not moved since the press, so
 				// dragging never deselects.
-				if (Input.GetMouseButtonUp(0) && !isCloseContains  && !isScaleContains && !isRotateContains && touchBeginPosition == Input.mousePosition)
+				if (Input.GetMouseButtonUp(0) && !isBunbleContains && !isCloseContains  && !isScaleContains && !isRotateContains && touchBeginPosition == Input.mousePosition)
 				{
 					HideBunble();
 					TouchCtrlUI.GetInstance.optionObj = null;

@@ -20,8 +20,8 @@ public class CaptureScreen : MonoBehaviour {
 		StartCoroutine("InitCaptureScreen");
 	}
 	/// <summary>
-	/// Waiting for the end of the first frame means the screen size is settled. Each texture is one
-	/// pixel narrower and shorter than the rect, and ReadPixels writes into it from its origin.
+	/// Waiting for the end of the first frame means the screen size is settled. Each texture is the
+	/// rect's size, and ReadPixels writes into it from its origin.
 	/// </summary>
 	IEnumerator InitCaptureScreen()
 	{
@@ -33,8 +33,8 @@ public class CaptureScreen : MonoBehaviour {
 		for(int i =0; i < 2; i++)
 		{
 		Texture2D mTexture2D_ = new Texture2D(
-												Mathf.FloorToInt(rect.width)-1,
-												Mathf.FloorToInt(rect.height)-1,
+												Mathf.FloorToInt(rect.width),
+												Mathf.FloorToInt(rect.height),
 												TextureFormat.RGB24,false);
 		
 		Debug.Log("mTexture2D_("+mTexture2D_.width+","+mTexture2D_.height+")");
@@ -108,8 +108,7 @@ public class CaptureScreen : MonoBehaviour {
 	}
 	#endregion
 	/// <summary>
-	/// A call made while a capture is running does not start another. It clears the busy flag, so
-	/// the call after it can start one next to the capture still running.
+	/// A call made while a capture is running does not start another.
 	/// </summary>
 	public void ClickToCapture(int saveIndex)
 	{
@@ -119,7 +118,7 @@ public class CaptureScreen : MonoBehaviour {
 		isCaptureingImage=true;
 		StartCoroutine("StartCapture",saveIndex);
 		}
-		else{ isCaptureingImage=false;Debug.LogError("capture failed");}
+		else{ Debug.LogError("capture failed");}
 	}
 	public void ClickToCapture(int saveIndex,bool isShowSplashEffect)
 	{
@@ -129,7 +128,7 @@ public class CaptureScreen : MonoBehaviour {
 			isCaptureingImage=true;
 			StartCoroutine("StartCapture",saveIndex);
 		}
-		else{ isCaptureingImage=false;Debug.LogError("capture failed");}
+		else{ Debug.LogError("capture failed");}
 	}
 	
 	public void ReleaseTex(ref Texture2D tex)

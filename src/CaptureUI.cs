@@ -554,7 +554,7 @@ public class CaptureUI : MonoBehaviour
     {
 
         // The grid is disabled before moving on, so it cannot appear in the edited image or the
-        // saved screenshot.
+        // saved screenshot; the grid button enables it again.
         if (_gridTexture.enabled)
         {
             _gridTexture.enabled = false;
@@ -675,6 +675,7 @@ public class CaptureUI : MonoBehaviour
         }
         else
         {
+            _gridTexture.enabled = true;
             TweenAlpha.Begin(_gridTexture.gameObject, 0.2f, 1);
         }
     }
@@ -769,6 +770,7 @@ public class CaptureUI : MonoBehaviour
 
         CCameraController.GetInstance.SelectFromAlbum(loadedTexture);
 
+        www.Dispose();
         www = null;
         
         // Puts the screen into the same captured state as WhenCaptureBtnOnClick with _isCaptured

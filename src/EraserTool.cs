@@ -78,7 +78,7 @@ public class EraserTool : MonoBehaviour
 		}
 		isTranslucent = false;
 		//求出当前区域的xy方向的比值，短边拉伸
-		float scaleValue = ((1136*Screen.width/Screen.height)-640)*0.5f;
+		float scaleValue = ((1136f*Screen.width/Screen.height)-640)*0.5f;
 		Rect captureArea = CaptureScreen.CaculateCameraViewRect();
 		eraserRect = new Rect(captureArea.x, captureArea.y, captureArea.width+scaleValue, captureArea.height);
 		_currentOption = new OneEraserOperation();
@@ -476,7 +476,7 @@ public class EraserTool : MonoBehaviour
 							continue;
 						}
 						//判断当前点有没有越过边界
-						if (i < -mWidth / 2 || i > mWidth / 2 || j < -mHeight / 2 || j > mHeight / 2)
+						if (i < -mWidth / 2 || i >= mWidth - mWidth / 2 || j < -mHeight / 2 || j >= mHeight - mHeight / 2)
 						{
 							continue;
 						}

@@ -2310,9 +2310,9 @@ public class MainUICtr : MonoBehaviour
 
     {
 
-        // Caps the bar at six character buttons; a seventh add is dropped silently, so
-        // arrBtnSelectAddedCharacter must never be indexed at 6 or above here.
-        if (nextInsetIndexOfBtns >= 6)//5 是因为之前有一个镜头按钮 skewbar, 做成选择人物之后 要多加一个 为6个
+        // Caps the bar at its character buttons (six at most); a further add is dropped silently,
+        // so arrBtnSelectAddedCharacter is never indexed past its length here.
+        if (nextInsetIndexOfBtns >= arrBtnSelectAddedCharacter.Length)//5 是因为之前有一个镜头按钮 skewbar, 做成选择人物之后 要多加一个 为6个
 
         {
 

@@ -127,7 +127,8 @@ public class MakeInScreen : MonoBehaviour
             return;
         }
         // Each axis is checked against the screen position taken before any correction, and
-        // corrections put the target at depth CenterPosZ, not its current depth.
+        // corrections put the target at depth CenterPosZ, not its current depth; a y correction
+        // keeps the x that an x correction set.
         Vector3 targetPosInScreen = Camera.main.WorldToScreenPoint(target.position);
         if (targetPosInScreen.x < screenBoundary_current.xMin * Screen.width)
         {
@@ -141,12 +142,12 @@ public class MakeInScreen : MonoBehaviour
 
         if (targetPosInScreen.y < screenBoundary_current.yMin * Screen.height)
         {
-            target.position = Camera.main.ScreenToWorldPoint(new Vector3(targetPosInScreen.x, screenBoundary_current.yMin * Screen.height, CenterPosZ));
+            target.position = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.WorldToScreenPoint(target.position).x, screenBoundary_current.yMin * Screen.height, CenterPosZ));
         }
 
         if (targetPosInScreen.y > screenBoundary_current.yMax * Screen.height)
         {
-            target.position = Camera.main.ScreenToWorldPoint(new Vector3(targetPosInScreen.x, screenBoundary_current.yMax * Screen.height, CenterPosZ));
+            target.position = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.WorldToScreenPoint(target.position).x, screenBoundary_current.yMax * Screen.height, CenterPosZ));
         }
 
 

@@ -93,8 +93,8 @@ public class PlayImages : MonoBehaviour {
 		IsStartPlay = true;
 		playorder = 1;
 		// The first Update step adds before loading, so beginIndex itself is never shown; the
-		// first frame drawn is beginIndex + 1.
-		imageIndex = beginIndex;
+		// first frame drawn is beginIndex + 1 (endIndex - 1 in reverse, which counts down).
+		imageIndex = playMode == ImageArrayPlayMode.reverse ? endIndex : beginIndex;
 		hasDelayed = false;
 	}
 	

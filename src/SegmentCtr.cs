@@ -66,6 +66,7 @@ public class SegmentCtr : MonoBehaviour
     public void OnClick()
     {
         Debug.Log("~~~~~~get message in segmentctr");
+        bool _noLight = false;
         if (_segTag.Equals("ModelSegItem"))
         {
             // Names must be unique inside a tag group, since the clicked button is found by name.
@@ -84,11 +85,11 @@ public class SegmentCtr : MonoBehaviour
                         CCharacterController.GetInstance.currentSerieItem.ShowSerieItemDetail();
                     }
                     // A serie flagged "0" has no light content; the notice replaces showing it and
-                    // the return skips _segInfor.
+                    // _segInfor is skipped, while the other buttons are still reset.
                     if (_modelSegs[i].name.Equals("SegLight") && CCharacterController.GetInstance.currentSerieItem != null && CCharacterController.GetInstance.currentSerieItem._serie_light_flag.Equals("0"))
                     {
                         NoticeUICtr.GetInstance.ShowNotice(Localization.Get("Notice_Copyright"), 1.5f);
-                        return;
+                        _noLight = true;
                     }
                     else
                     {
@@ -255,8 +256,8 @@ public class SegmentCtr : MonoBehaviour
             }
         }
 
-        // Empty info means no notice is shown for this button.
-        if(_segInfor.Equals(string.Empty))
+        // Empty info means no notice is shown for this button, nor after the light notice.
+        if(_segInfor.Equals(string.Empty) || _noLight)
         {
             return;
         }

@@ -22,10 +22,9 @@ public class UIMoveEffect : MonoBehaviour
 
     public const int Move_Left = 0;
     public const int Move_Right = 1;
-    void Start()
+    void Awake()
     {
-        // Runs after OnInitEffect when both happen in the same frame, and would then overwrite the
-        // posOut passed in.
+        // Runs as GetEffect adds the component, before any OnInitEffect sets its own posOut.
         posOut = new Vector3(-852f, 0f);
     }
 

@@ -121,7 +121,7 @@ public class Wipe : MonoBehaviour
 				// gestures to InputCtrl scaling.
 				if (Application.platform == RuntimePlatform.OSXEditor) {
 					if (Input.mousePosition.x > touchRect.x &&
-						Input.mousePosition.x < touchRect.width &&
+						Input.mousePosition.x < touchRect.x + touchRect.width &&
 						Input.mousePosition.y > touchRect.y &&
 						Input.mousePosition.y < touchRect.y + touchRect.height) {
 
@@ -130,10 +130,14 @@ public class Wipe : MonoBehaviour
 						// started inside the rect.
 						if (Input.GetMouseButton (0) && mouseMode) {
 							CheckPoint (Input.mousePosition, mode, goback, brushSize);
+							_currentEraserOption._dots.Add (Input.mousePosition);
 						}
 						if (Input.GetMouseButtonDown (0)) {
 							Debug.Log ("GETMOUSEDOWN");
+							_currentEraserOption = new EraserOption { _mode = mode, _goback = goback, _brushSize = brushSize, _dots = new List<Vector3> () };
+							_eraserOptionsList.Insert (++_eraserOptionIndex, _currentEraserOption);
 							CheckPoint (Input.mousePosition, mode, goback, brushSize);
+							_currentEraserOption._dots.Add (Input.mousePosition);
 							mouseMode = true;
 						}
 
@@ -146,18 +150,22 @@ public class Wipe : MonoBehaviour
 				} else {
 					if (Input.touchCount == 1) {
 						if (Input.GetTouch (0).position.x > touchRect.x && 
-							Input.mousePosition.x < touchRect.width &&
-							Input.mousePosition.y > touchRect.y &&
-							Input.mousePosition.y < touchRect.y + touchRect.height) {
+							Input.GetTouch (0).position.x < touchRect.x + touchRect.width &&
+							Input.GetTouch (0).position.y > touchRect.y &&
+							Input.GetTouch (0).position.y < touchRect.y + touchRect.height) {
 
 							if (Input.GetTouch (0).phase == TouchPhase.Moved) {
 								CheckPoint (Input.GetTouch (0).position, mode, goback, brushSize);
+								_currentEraserOption._dots.Add (Input.GetTouch (0).position);
 							} else if (Input.GetTouch (0).phase == TouchPhase.Began) {
-								if (Input.mousePosition.x > touchRect.x &&
-									Input.mousePosition.x < touchRect.width &&
-									Input.mousePosition.y > touchRect.y &&
-									Input.mousePosition.y < touchRect.y + touchRect.height) {
+								_currentEraserOption = new EraserOption { _mode = mode, _goback = goback, _brushSize = brushSize, _dots = new List<Vector3> () };
+								_eraserOptionsList.Insert (++_eraserOptionIndex, _currentEraserOption);
+								if (Input.GetTouch (0).position.x > touchRect.x &&
+									Input.GetTouch (0).position.x < touchRect.x + touchRect.width &&
+									Input.GetTouch (0).position.y > touchRect.y &&
+									Input.GetTouch (0).position.y < touchRect.y + touchRect.height) {
 									CheckPoint (Input.GetTouch (0).position, mode, goback, brushSize);
+									_currentEraserOption._dots.Add (Input.GetTouch (0).position);
 								}
 							}
 
@@ -255,7 +263,7 @@ public class Wipe : MonoBehaviour
 						Mathf.Pow (i - tPos.x, 2) + Mathf.Pow (j - tPos.y, 2) > Mathf.Pow (pBrushSize, 2))
 						continue;
 
-					if (i < -(mWidth / 2) || i > mWidth / 2 || j < -(mHeight / 2) || j > mHeight / 2)
+					if (i < -(mWidth / 2) || i >= mWidth - mWidth / 2 || j < -(mHeight / 2) || j >= mHeight - mHeight / 2)
 						continue;
 					// Local coordinates are centre-based, so half the size is added to get pixel
 					// indices.

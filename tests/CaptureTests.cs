@@ -16,8 +16,8 @@ public class CaptureTests
 		Game.Start();
 		TakePhoto();
 		Assert.Same(Shots.texList[0], Shown("CapturedBG"));
-		Assert.Equal(749, Shots.texList[0].width);
-		Assert.Equal(749, Shots.texList[0].height);
+		Assert.Equal(750, Shots.texList[0].width);
+		Assert.Equal(750, Shots.texList[0].height);
 		Assert.False(Game.Find("deviceCamera").activeSelf);
 		Assert.True(MainUICtr.GetInstance._captureState);
 		Assert.Equal("capture_unhighlight", Game.Get<UIButton>("CaptureBtn").normalSprite);
@@ -36,6 +36,19 @@ public class CaptureTests
 		Assert.Equal("capture_highlight", Game.Get<UIButton>("CaptureBtn").normalSprite);
 		Assert.Null(Game.Get<BtnScaleEffect>("NextBtn"));
 		Game.NoExceptions();
+	}
+
+	// Quick taps: capture, retake, capture (refused, the first still runs), retake, capture (refused too).
+	[Fact]
+	public void TapsWhileACaptureRunsStartNoOther()
+	{
+		Game.Start();
+		int done = 0;
+		CaptureScreen.IntFunction seen = i => done++;
+		CaptureScreen.CaptureComplete += seen;
+		try { Game.Do("click CaptureBtn", "click CaptureBtn", "click CaptureBtn", "click CaptureBtn", "click CaptureBtn", "wait 2"); }
+		finally { CaptureScreen.CaptureComplete -= seen; }
+		Assert.Equal(1, done);
 	}
 
 	[Fact]
@@ -161,7 +174,7 @@ public class CaptureTests
 		Assert.True(Game.Until(() => Game.Get<UITexture>("EditTexSurface").mainTexture != null, 2));
 		var surface = (Texture2D)Game.Get<UITexture>("EditTexSurface").mainTexture;
 		Assert.NotSame(Shots.texList[0], surface);
-		Assert.Equal(749, surface.width);
+		Assert.Equal(750, surface.width);
 		Assert.Equal(Shots.texList[1].GetPixels32(), surface.GetPixels32());
 		Assert.True(Game.Get<UISprite>("EditCtr").isVisible);
 		Assert.False(Captured());

@@ -147,6 +147,24 @@ public class EditToolTests
 		Game.NoExceptions();
 	}
 
+	// The wipe brush on the edit surface: a touch erases, undo brings the pixels back.
+	[Fact]
+	public void AWipeStrokeIsUndone()
+	{
+		ToEdit();
+		var surf = Game.Find("EditTexSurface");
+		var wipe = surf.AddComponent<Wipe>();
+		wipe.mainTexture = surf; wipe._uiCamera = Game.Get<Camera>("uiCamera");
+		Game.Do("wait 0.1");
+		wipe.ResetTexture();
+		Wipe._canEraser = true;
+		try { Game.Do("touch 300.5 800.4", "wait 0.1"); } finally { Wipe._canEraser = false; }
+		Assert.NotEmpty(Clear(Surface));
+		wipe.EraserUndo();
+		Assert.Empty(Clear(Surface));
+		Game.NoExceptions();
+	}
+
 	[Fact]
 	public void SaveKeepsTheErasedPhotoAndCancelBringsBackTheSavedOne()
 	{

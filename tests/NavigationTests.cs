@@ -113,6 +113,20 @@ public class NavigationTests
 		Assert.Equal("Chinese_Simplified", Localization.language);
 	}
 
+	// A reverse image sequence started with its defaults counts down from its end.
+	[Fact]
+	public void AReverseImageSequenceStartsAtItsEnd()
+	{
+		Start();
+		var frames = new GameObject("Frames").AddComponent<UITexture>().gameObject.AddComponent<PlayImages>();
+		frames.playMode = PlayImages.ImageArrayPlayMode.reverse;
+		Game.Do("wait 0.1");
+		frames.StartDefaultSettingAnimation();
+		Game.Do("wait 0.3");
+		Assert.False(Game.Logged("played over!"));
+		Game.NoExceptions();
+	}
+
 	// Back to the native scene, the keypad's token is stored and opens the camera; the next catalogue request carries it.
 	[Fact]
 	public void TheKeypadStoresItsTokenAndOpensTheCamera()
