@@ -72,8 +72,8 @@ namespace UnityEngine
 					foreach (var m in todo) if (!m.started && m.isActiveAndEnabled && !m.destroyed) { m.started = true; Lifecycle(m, "Start"); }
 				}
 				phase = Phase.Fixed;
-				Each("FixedUpdate");
-				Resume();
+				// As Unity: FixedUpdate runs zero, one or more times a frame, once per fixed step (0.02 s) of game time.
+				for (; Time.FixedStep(); Resume()) Each("FixedUpdate");
 				phase = Phase.Update;
 				Each("Update");
 				Resume();
@@ -294,12 +294,21 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static int frameCount { get; private set; }
+		static float fixedTime, frameDelta;
 		internal static void Advance(float dt)
 		{
-			deltaTime = dt; time += deltaTime;
+			deltaTime = frameDelta = dt; time += deltaTime;
 			frameCount++;
 		}
-		internal static void Reset() { time = deltaTime = 0; frameCount = 0; }
+		// One fixed step if one is due (Time.deltaTime is then the fixed step, 0.02 s); else the frame's deltaTime again.
+		internal static bool FixedStep()
+		{
+			bool due = fixedTime + 0.02f <= time + 1e-5f;
+			if (due) fixedTime += 0.02f;
+			deltaTime = due ? 0.02f : frameDelta;
+			return due;
+		}
+		internal static void Reset() { time = deltaTime = fixedTime = 0; frameCount = 0; }
 	}
 
 	public static partial class Debug
