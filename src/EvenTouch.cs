@@ -97,10 +97,10 @@ public class EvenTouch : MonoBehaviour {
     }
 
     /// <summary>
-    /// All gesture handling runs in FixedUpdate. Touch deltas are therefore sampled at the physics
-    /// rate, not once per rendered frame.
+    /// All gesture handling runs in Update, so each rendered frame's touches and deltas are read
+    /// once.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
         if (optionObj == null) return;
         if (canInputCtrl == false) return;
@@ -152,10 +152,11 @@ public class EvenTouch : MonoBehaviour {
         {
             Touch touch = Input.GetTouch(0);
             // A touch outside the camera view clears the state and skips all later handling this
-            // step, including the two-finger code.
+            // step, including the two-finger code; the next two-finger gesture starts afresh.
             if (!cameraViewRect.Contains(touch.position))
             {
                 currentEventState = EventTouchState.none;
+                IsFirstFrameOfTwoFingers = true;
                 if (OnTouchHint != null)
                 {
                     OnTouchHint(EventTouchState.none, EventTouchState.none);
@@ -395,14 +396,14 @@ public class EvenTouch : MonoBehaviour {
                     if (offset > 0)
                     {
                         currentEventState = EventTouchState.scaleLarge;
-                        // The scale factor is 1 plus the change over the current span. Growing
-                        // from 200 to 220 px multiplies the scale by about 1.09.
-                        optionObj.transform.localScale *= 1 + offset / tempDistance;
+                        // The scale factor is 1 plus the change over the last span. Growing
+                        // from 200 to 220 px multiplies the scale by 1.1.
+                        optionObj.transform.localScale *= 1 + offset / lastDistance;
                     }
                     else if(offset < 0)
                     {
                         currentEventState = EventTouchState.scaleSmall;
-                        optionObj.transform.localScale *= 1 + offset / tempDistance;
+                        optionObj.transform.localScale *= 1 + offset / lastDistance;
                     }
                     // This is true only when both fingers moved since the last sample.
                     if (oldPosition1 != oldTouchPos1 && oldPosition2 != oldTouchPos2) { isDoubleTouch = true; }
@@ -510,13 +511,13 @@ public class EvenTouch : MonoBehaviour {
         {
             optionObj.RotateAround(center.position, center.forward, -205f * Time.deltaTime);
         }
-        // Held scaling adds 5% of the selection's original scale each frame. If the scale is
-        // subtracted past zero, the object mirrors.
+        // Held scaling adds 5% of the selection's original scale each frame. Shrinking stops at a
+        // tenth of that scale, so it never reaches zero.
         if (isScaleAdd)
         {
             optionObj.localScale += tempScaleOrigin * 0.05f;
         }
-        else if (isScaleSub)
+        else if (isScaleSub && optionObj.localScale.x > tempScaleOrigin.x * 0.1f)
         {
             optionObj.localScale -= tempScaleOrigin * 0.05f;
         }
@@ -711,7 +712,7 @@ public class EvenTouch : MonoBehaviour {
         }
         else if (option == "PScaleSub")
         {
-            optionObj.localScale -= tempScaleOrigin * 0.01f;
+            if (optionObj.localScale.x > tempScaleOrigin.x * 0.1f) optionObj.localScale -= tempScaleOrigin * 0.01f;
             yield return new WaitForSeconds(time);
             isScaleSub = true;
         }

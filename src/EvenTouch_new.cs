@@ -99,7 +99,7 @@ public class EvenTouch_new : MonoBehaviour
         }
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (optionObj == null)
         {
@@ -358,14 +358,14 @@ public class EvenTouch_new : MonoBehaviour
                         float tempScale = tempDistance - tempOldDistance;
                         if (tempScale > 0) {
                             currentEventState = EventTouchState.scaleLarge;
-                             // The factor is relative to the current spread. Going from 200 to 220
-                             // pixels gives 1 + 20/220, about 1.091. A pinch from 220 to 200 gives
-                             // 1 - 20/200 = 0.9.
-                             optionObj.transform.localScale *= 1 + (tempScale / tempDistance);
+                             // The factor is relative to the last spread. Going from 200 to 220
+                             // pixels gives 1 + 20/200 = 1.1, and a pinch from 220 back to 200 gives
+                             // 1 - 20/220, so the scale comes back to where it was.
+                             optionObj.transform.localScale *= 1 + (tempScale / tempOldDistance);
                         }
                         else if (tempScale < 0) {
                             currentEventState = EventTouchState.scaleSmall;
-                             optionObj.transform.localScale *= 1 + (tempScale / tempDistance);
+                             optionObj.transform.localScale *= 1 + (tempScale / tempOldDistance);
                         }
                         // True only when both fingers moved since the last scaling frame.
                         if(oldPosition1 != oneFingerPosition && oldPosition2 != twoFingerPosition) {
@@ -494,9 +494,9 @@ public class EvenTouch_new : MonoBehaviour
 	    {
             optionObj.localScale += tempScaleOrigin * 0.05f;
 	    }
-        else if (isScaleSub)
+        else if (isScaleSub && optionObj.localScale.x > tempScaleOrigin.x * 0.1f)
 	    {
-            // Repeated shrinking can take the scale through zero into negative values.
+            // Shrinking stops at a tenth of the base scale, so it never reaches zero.
             optionObj.localScale -= tempScaleOrigin * 0.05f;
 	    }
     }
@@ -655,7 +655,7 @@ public class EvenTouch_new : MonoBehaviour
             }
             else if (option == "PScaleSub")
             {
-                optionObj.localScale -= tempScaleOrigin*0.01f;
+                if (optionObj.localScale.x > tempScaleOrigin.x * 0.1f) optionObj.localScale -= tempScaleOrigin*0.01f;
                 yield return new WaitForSeconds(time);
                 isScaleSub = true;
             }

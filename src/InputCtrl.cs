@@ -53,7 +53,7 @@ public class InputCtrl : MonoBehaviour {
     /// Android uses a multiplier of 7 for movement and scaling and a lower rotation threshold,
     /// tuned for its touch deltas.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
 		float _speedK = 1.0f;
 		if(Application.platform == RuntimePlatform.Android)
@@ -97,6 +97,8 @@ public class InputCtrl : MonoBehaviour {
         }
         if (Input.touchCount > 1)//双指操作
         {
+            // A second finger coming down starts a new pinch from where both fingers are now.
+            if (Input.GetTouch(1).phase == TouchPhase.Began) { oldPosition1 = Input.GetTouch(0).position; oldPosition2 = Input.GetTouch(1).position; }
             if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
             {
                 Vector2 tempPosition1 = Input.GetTouch(0).position;
@@ -138,8 +140,8 @@ public class InputCtrl : MonoBehaviour {
                     if (Application.platform == RuntimePlatform.Android)
                         modeSpeed = 0.1f;
 					
-                    // oldPosition1 and oldPosition2 are only updated on two-finger frames, so the
-                    // first frame compares against an old or zero pair.
+                    // oldPosition1 and oldPosition2 are from the last two-finger frame, or from
+                    // where the fingers came down.
                     if (isEnlarge(oldPosition1, oldPosition2, tempPosition1, tempPosition2) == 0)
                     {
                         Debug.Log("relative z:" + relativePosition.z.ToString());

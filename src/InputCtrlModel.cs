@@ -50,7 +50,7 @@ public class InputCtrlModel : MonoBehaviour {
         }
     }
 
-	void FixedUpdate () 
+	void Update () 
 	{
         float speedFacotr = 1f;
         if (Application.platform == RuntimePlatform.Android)
@@ -86,6 +86,8 @@ public class InputCtrlModel : MonoBehaviour {
 
         if (Input.touchCount > 1)
         {
+            // A second finger coming down starts a new pinch from where both fingers are now.
+            if (Input.GetTouch(1).phase == TouchPhase.Began) { oldPosition1 = Input.GetTouch(0).position; oldPosition2 = Input.GetTouch(1).position; }
             if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
             {
                 Vector2 oP1 = Input.GetTouch(0).position;
@@ -119,8 +121,8 @@ public class InputCtrlModel : MonoBehaviour {
                     float scaleSpeed = 0.2f;
                     if(Application.platform == RuntimePlatform.Android)
                         scaleSpeed = 0.1f;
-                    // oldPosition values are from the previous two-finger step, or zero on the
-                    // first, so the first pinch step compares with the origin.
+                    // oldPosition values are from the previous two-finger step, or from where
+                    // the fingers came down.
                     if(isEnlarge(oldPosition1,oldPosition2,oP1,oP2) == 0)
                     {
                         Debug.Log("relative z:" + relativePosition.z.ToString());

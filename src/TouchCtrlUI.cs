@@ -60,7 +60,7 @@ public class TouchCtrlUI : MonoBehaviour {
 			new Vector3(Input.mousePosition.x,Input.mousePosition.y,depthZ));
 	}
 
-	void FixedUpdate ()
+	void Update ()
 	{
 		if(optionObj ==null)
 			return;
@@ -97,11 +97,15 @@ public class TouchCtrlUI : MonoBehaviour {
 		{
 			Touch touchTemp= Input.GetTouch(0);
 			// A single touch outside the camera rect is ignored, and the early return also skips
-			// the selection-change check and the two-finger handling for this frame.
+			// the selection-change check and the two-finger handling for this frame; the next
+			// two-finger gesture starts afresh.
 			if(cameraViewRect.Contains (touchTemp.position)==false)
+			{
+				IsFirstFrameOfTwoFingers = true;
 				return;
-			// The offset is also set on the first one-finger frame, because the Began phase can be
-			// missed when FixedUpdate does not run every rendered frame.
+			}
+			// The offset is also set on the first one-finger frame, in case the finger came down
+			// outside the camera rect and slid in.
 			if(IsFirstFrameOfOneFinger)
 			{
 				if(optionObj!=null)
@@ -239,9 +243,9 @@ public class TouchCtrlUI : MonoBehaviour {
 						if(optionObj.GetComponent<UIWidget>())// 控件或者多角星
 						{
 							// The size grows by the relative spread: from 200 with a 20-pixel
-							// spread at a 100-pixel distance, 200*1.2 = 240. The float tempSize is
+							// spread from a 100-pixel distance, 200*1.2 = 240. The float tempSize is
 							// kept so flooring errors do not build up.
-							tempSize *= 1+pinchAmount/oldDis;
+							tempSize *= 1+pinchAmount/newDis;
 							optionObj.GetComponent<UIWidget>().width = Mathf.FloorToInt(tempSize);
 							optionObj.GetComponent<UIWidget>().height = Mathf.FloorToInt(tempSize);
 						}
@@ -250,7 +254,7 @@ public class TouchCtrlUI : MonoBehaviour {
 					{
 						if(optionObj.GetComponent<UIWidget>())
 						{
-							tempSize *= 1+pinchAmount/oldDis;
+							tempSize *= 1+pinchAmount/newDis;
 							optionObj.GetComponent<UIWidget>().width = Mathf.FloorToInt(tempSize);
 							optionObj.GetComponent<UIWidget>().height = Mathf.FloorToInt(tempSize);
 						}

@@ -126,9 +126,9 @@ public class UIDragScaleAndRotate : MonoBehaviour
                 if (mPlane.Raycast(ray, out dist))
 				{
 					// Always scales from the size at drag start, not the previous frame, so errors
-					// don't build up. The result is not clamped to min or max.
-					target.width = Mathf.CeilToInt(mWidth * distanceScale);
-					target.height = Mathf.CeilToInt(mHeight * distanceScale);
+					// don't build up. The result is clamped to the min and max fields.
+					target.width = Mathf.Clamp(Mathf.CeilToInt(mWidth * distanceScale), minWidth, maxWidth);
+					target.height = Mathf.Clamp(Mathf.CeilToInt(mHeight * distanceScale), minHeight, maxHeight);
 
 					// Puts the widget back at its original position, because a width change can
 					// move it depending on the pivot.
@@ -140,10 +140,10 @@ public class UIDragScaleAndRotate : MonoBehaviour
 					// Vector3.Angle has no sign, so the Z of the cross product decides the
 					// direction of the turn.
 					if(Vector3.Cross(curDragDirection,lastDragDirection).z < 0){
-						target.transform.Rotate(target.transform.forward,rotateDif);
+						target.transform.Rotate(target.transform.forward,rotateDif*rotateSpeed);
 
 					}else{
-						target.transform.Rotate(target.transform.forward,-rotateDif);
+						target.transform.Rotate(target.transform.forward,-rotateDif*rotateSpeed);
 					}
 	
 					
@@ -159,8 +159,9 @@ public class UIDragScaleAndRotate : MonoBehaviour
 
 	void OnDragEnd()
 	{
-        // Reenables touch input even if the drag never got a plane hit.
+        // Reenables touch input even if the drag never got a plane hit, and has it take the new size.
         TouchCtrlUI.GetInstance.canInputCtrl = true;
+        TouchCtrlUI.GetInstance.OptionObjectChange();
 		mDragging = false;
 	}
 }

@@ -165,6 +165,19 @@ public class EditToolTests
 		Game.NoExceptions();
 	}
 
+	// The photo's own touch control (InputCtrl) given the photo as its target: a spread grows it 1.4 x 7 x 8 x 0.1 = 7.84
+	// a second (Android), once each frame of it: 10 frames of 1/30 s.
+	[Fact]
+	public void ASpreadOnThePhotoGrowsItOnceAFrame()
+	{
+		ToEdit();
+		var surf = Game.Find("EditTexSurface").transform;
+		Game.Get<InputCtrl>("EditTexSurface").Target = surf;
+		Game.Do("swipe 300 855 250 855 450 855 500 855");
+		Assert.Equal(1 + 7.84f / 3, surf.localScale.x, 0.01f);
+		Game.NoExceptions();
+	}
+
 	[Fact]
 	public void TheSeriesWatermarkStaysAndHidesDuringACapture()
 	{

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -42,17 +43,23 @@ public class PoseTests
 		var b = c.GetComponent<Collider>().bounds;
 		Near(b.center + cam.transform.up * b.extents.magnitude, Game.Find("SelectEffect").transform.position);
 
-		// Fingers 100 px apart spread to 200 px in 10 steps; the first moving frame is the baseline, each later one
-		// scales by 1 + step/new spread: (130/120)(140/130)...(210/200) = 210/120.
+		// Fingers 100 px apart spread to 200 px in 10 steps; the first moving frame (110 px) is the baseline, each later
+		// one scales by the new spread over the last: 200/110. Pinched back from 210 px (baseline 200) to 110 px, it is as
+		// it was; a fast pinch (500 px to 20, baseline 452) shrinks it by 20/452, never through zero.
 		float k = c.transform.localScale.x;
 		Game.Do("swipe 325 300 275 300 425 300 475 300");
-		Assert.Equal(k * 210 / 120, c.transform.localScale.x, 3);
-		// On Android fingers turning about each other twist it about the view axis (straight down here: it stays upright).
-		Vector3 up = c.transform.up, fw = c.transform.forward;
-		Game.Do("swipe 300 300 300 350 450 300 450 250");
+		Assert.Equal(k * 200 / 110, c.transform.localScale.x, 3);
+		Game.Do("swipe 270 300 320 300 480 300 430 300");
+		Assert.Equal(k, c.transform.localScale.x, 3);
+		Game.Do("swipe 125 300 365 300 625 300 385 300");
+		Assert.Equal(k * 20 / 452, c.transform.localScale.x, 3);
+		// On Android fingers turning about each other twist it about the view axis (straight down here: it stays upright),
+		// by 4 times the turn of the line between them, once a frame: 4 atan(40/150) = 59.7 degrees.
+		Vector3 up = c.transform.up;
+		var r = c.transform.rotation;
+		Game.Do("swipe 300 300 300 320 450 300 450 280");
 		Near(up, c.transform.up);
-		Assert.True(Vector3.Angle(fw, c.transform.forward) > 30);
-		Assert.Equal(k * 210 / 120, c.transform.localScale.x, 3);
+		Assert.Equal(4 * Mathf.Atan2(40, 150) * Mathf.Rad2Deg, Quaternion.Angle(r, c.transform.rotation), 0.5f);
 		// Dragged off the left edge, MakeInScreen puts it back at a fifth of the screen's width (the limited box a launch
 		// starts with: the box is static, and an earlier test in this process may have left it limitless).
 		MakeInScreen.ChangeBoundaryType(true);
@@ -76,11 +83,43 @@ public class PoseTests
 		var p1 = c.transform.position;
 		Game.Do("wait 1");
 		Near(p1, c.transform.position);
+		// Held shrinking (5% of the scale a frame) stops at a tenth of it, never through zero.
+		float k = c.transform.localScale.x;
+		Game.Do("press btn_scale_sub", "wait 2", "release btn_scale_sub");
+		Assert.InRange(c.transform.localScale.x, 0.05f * k, 0.1f * k);
 		Edit("btn_reset");
 		Game.Do("wait 1");
 		Near(p0, c.transform.position, 0.02f);
 		Game.NoExceptions();
 	}
+
+	// The project's other touch scripts on the object of an empty scene (player option --dev), a box 5 units before the
+	// camera. EvenTouch: a drag from empty space turns the box 720/screen height degrees a pixel, once a frame, and a
+	// pinch out and back leaves its scale as it was. InputCtrlModel: each frame of a steady drag moves it the same.
+	[Fact]
+	public void TheOtherTouchScriptsTakeEachFrameOnce()
+	{
+		Game.Start("--dev", "EvenTouch,InputCtrlModel");
+		var box = new GameObject("Box").AddComponent<BoxCollider>().transform;
+		box.position = new Vector3(0, 0, 5);
+		var t = Game.Get<EvenTouch>("Dev");
+		t.optionObj = box;
+		Game.Do("wait 0.1");
+		var r = box.rotation;
+		Game.Do("swipe 100 1100 200 1100");
+		Assert.Equal(100 * 720f / Screen.height, Quaternion.Angle(r, box.rotation), 0.5f);
+		Game.Do("swipe 325 700 275 700 425 700 475 700", "swipe 270 700 320 700 480 700 430 700");
+		Assert.Equal(1, box.localScale.x, 3);
+		t.canInputCtrl = false;
+		Game.Get<InputCtrlModel>("Dev").Target = box;
+		var track = box.gameObject.AddComponent<Track>();
+		Game.Do("swipe 100 1100 200 1100");
+		var d = track.At.Zip(track.At.Skip(1), (a, b) => (b - a).magnitude).Where(x => x > 1e-5f).ToArray();
+		Assert.Equal(10, d.Length);
+		Assert.True(d.Max() < 1.01f * d.Min(), string.Join(" ", d));
+		Game.NoExceptions();
+	}
+	class Track : MonoBehaviour { public readonly List<Vector3> At = new List<Vector3>(); void LateUpdate() => At.Add(transform.position); }
 
 	[Fact]
 	public void CloneSwitchTopAndDeleteUpdateTheListLayersAndButtons()

@@ -65,17 +65,25 @@ public class StickerTests
 
 		Game.Do("drag PlaceHolder/Paster/Paster 60 30");
 		Assert.True(pic.transform.localPosition.x > 40 && pic.transform.localPosition.y > 20);
+		// Two fingers on the photo spreading (the first moving frame, 160 px, the baseline) and back: as it was.
+		int w = pic.width;
+		Game.Do("swipe 300 855 250 855 450 855 500 855", "swipe 245 855 295 855 505 855 455 855");
+		Assert.InRange(pic.width, w - 1, w);
 		// The Scale handle dragged away from the centre along its diagonal: larger, not turned.
 		Game.Do("drag PlaceHolder/Paster/Paster/Scale 50 -50");
 		Assert.True(pic.width > 350 && pic.width == pic.height, "width " + pic.width);
 		Assert.Equal(0, pic.transform.localEulerAngles.z, 1);
+		// Spreading from 160 to 250 px then scales that size.
+		w = pic.width;
+		Game.Do("swipe 300 855 250 855 450 855 500 855");
+		Assert.Equal(w * 250 / 160, pic.width);
 		// Across it: turned.
 		Game.Do("drag PlaceHolder/Paster/Paster/Scale 0 120");
 		Assert.NotEqual(0, pic.transform.localEulerAngles.z, 1);
-		// Two fingers spreading on the photo.
-		int w = pic.width;
-		Game.Do("swipe 300 855 250 855 450 855 500 855");
-		Assert.True(pic.width > w, pic.width + " after a pinch from " + w);
+		// Two fingers turning about each other (Android): 4 times the turn of the line between them, once a frame.
+		var r = pic.transform.rotation;
+		Game.Do("swipe 300 855 300 875 450 855 450 835");
+		Assert.Equal(4 * Mathf.Atan2(40, 150) * Mathf.Rad2Deg, Quaternion.Angle(r, pic.transform.rotation), 0.5f);
 
 		Game.Do("click PlaceHolder/Paster/Paster/Rotate");
 		Assert.Equal(UIBasicSprite.Flip.Horizontally, pic.flip);
