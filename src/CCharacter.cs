@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
 using System;
+using System.Globalization;
 
 public class CCharacter : MonoBehaviour
 {
@@ -398,7 +399,7 @@ public class CCharacter : MonoBehaviour
         CAnimations anmInfo = characterDetail.GetAnimationInfo(_stateName);
         if (anmInfo != null)
         {
-            float f = float.Parse(anmInfo.look_camera_effect);
+            float f = float.Parse(anmInfo.look_camera_effect, CultureInfo.InvariantCulture);
             ChangeLookCameraEffect(f);
         }
     }
@@ -515,27 +516,27 @@ public class CCharacter : MonoBehaviour
                     s_segmentValue st = new s_segmentValue();
                     if (xe3.HasAttribute("thresholdAngleDifference"))
                     {
-                        st.thresholdAngleDifference = float.Parse(xe3.GetAttribute("thresholdAngleDifference"));
+                        st.thresholdAngleDifference = float.Parse(xe3.GetAttribute("thresholdAngleDifference"), CultureInfo.InvariantCulture);
                     }
                     if (xe3.HasAttribute("bendingMultiplier"))
                     {
-                        st.bendingMultiplier = float.Parse(xe3.GetAttribute("bendingMultiplier"));
+                        st.bendingMultiplier = float.Parse(xe3.GetAttribute("bendingMultiplier"), CultureInfo.InvariantCulture);
                     }
                     if (xe3.HasAttribute("maxAngleDifference"))
                     {
-                        st.maxAngleDifference = float.Parse(xe3.GetAttribute("maxAngleDifference"));
+                        st.maxAngleDifference = float.Parse(xe3.GetAttribute("maxAngleDifference"), CultureInfo.InvariantCulture);
                     }
                     if (xe3.HasAttribute("maxBendingAngle"))
                     {
-                        st.maxBendingAngle = float.Parse(xe3.GetAttribute("maxBendingAngle"));
+                        st.maxBendingAngle = float.Parse(xe3.GetAttribute("maxBendingAngle"), CultureInfo.InvariantCulture);
                     }
                     if (xe3.HasAttribute("responsiveness"))
                     {
-                        st.responsiveness = float.Parse(xe3.GetAttribute("responsiveness"));
+                        st.responsiveness = float.Parse(xe3.GetAttribute("responsiveness"), CultureInfo.InvariantCulture);
                     }
                     if (xe3.HasAttribute("effect"))
                     {
-                        st.effect = float.Parse(xe3.GetAttribute("effect"));
+                        st.effect = float.Parse(xe3.GetAttribute("effect"), CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -551,7 +552,7 @@ public class CCharacter : MonoBehaviour
             {
                 if (xe2.HasAttribute("value"))
                 {
-                    ColorIntensityStrength = float.Parse(xe2.GetAttribute("value"));
+                    ColorIntensityStrength = float.Parse(xe2.GetAttribute("value"), CultureInfo.InvariantCulture);
                 }
             }
         }

@@ -65,7 +65,7 @@ public class LightTests
 		Game.NoExceptions();
 	}
 
-	// On a comma-decimal locale (de-DE) the catalogue's dot decimals are read the same.
+	// On a comma-decimal locale (de-DE) the catalogue's and the character detail's dot decimals are read the same.
 	[Fact]
 	public void PresetFromTheCatalogueIsReadTheSameOnACommaDecimalLocale()
 	{
@@ -77,6 +77,8 @@ public class LightTests
 			Game.Do("click Light_night", "wait 0.5");
 			Near(0.5f * 0.8f, l.intensity);
 			Near(0.25f, RenderSettings.ambientIntensity);
+			// The character's detail too: its first head-look segment has bendingMultiplier 0.7.
+			Near(0.7f, CCharacter.CurrentControlled.GetComponent<HeadLookController>().segments[0].bendingMultiplier);
 		}
 		finally { CultureInfo.CurrentCulture = culture; }
 	}
