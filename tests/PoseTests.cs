@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Posing the characters in the camera scene (issue 7): a character from series 1 is downloaded through the chooser, then
+// Posing the characters in the camera scene: a character from series 1 is downloaded through the chooser, then
 // touched, moved with the hold buttons, cloned, switched, layered, deleted, posed and made to look at the camera.
 public class PoseTests
 {

@@ -1,4 +1,4 @@
-// The start job: scene 0 (NativeScene) refreshes the series catalogue and loads the camera scene.
+// The start: scene 0 (NativeScene) refreshes the series catalogue and loads the camera scene.
 using System.IO;
 using UnityEngine;
 using Xunit;

@@ -6,7 +6,7 @@ using System.Diagnostics;
 using UnityEngine;
 using Xunit;
 
-// Save and submit (issue 11): the screenshot, the contests, the share toggles, the upload through the native scene, back and home.
+// Save and submit: the screenshot, the contests, the share toggles, the upload through the native scene, back and home.
 public class SubmitTests
 {
 	// Capture, Next (Edit), Next (Submit) after loading character 1 of the series (none: no character); returns the data folder.
