@@ -36,9 +36,9 @@ public abstract class UITweener : MonoBehaviour
 	public void Sample(float factor, bool isFinished)
 	{
 		float f = Mathf.Clamp01(factor);
-		if (method == Method.EaseIn) f = 1f - Mathf.Cos(f * 3.14159265f * 0.5f);
-		else if (method == Method.EaseOut) f = Mathf.Sin(f * 3.14159265f * 0.5f);
-		else if (method == Method.EaseInOut) f = 0.5f - 0.5f * Mathf.Cos(f * 3.14159265f);
+		if (method == Method.EaseIn) f = 1f - Mathf.Cos(f * Mathf.PI * 0.5f);
+		else if (method == Method.EaseOut) f = Mathf.Sin(f * Mathf.PI * 0.5f);
+		else if (method == Method.EaseInOut) f = 0.5f - 0.5f * Mathf.Cos(f * Mathf.PI);
 		OnUpdate(f, isFinished);
 	}
 	protected abstract void OnUpdate(float factor, bool isFinished);
