@@ -39,9 +39,9 @@ namespace UnityEngine
 			if (src == null) return o.CloneObject();
 			var map = new Dictionary<Object, Object>();
 			var root = CloneTree(src.transform, map);
-			var ms = new Cloner(map);
+			var cloner = new Cloner(map);
 			foreach (var kv in map.ToList())
-				if (kv.Key is Component c && !(c is Transform)) ms.CopyFields(c, kv.Value);
+				if (kv.Key is Component c && !(c is Transform)) cloner.CopyFields(c, kv.Value);
 			var go = root.gameObject;
 			go.activeSelf = src.isTemplate || src.activeSelf;
 			go.name = src.name + "(Clone)";
