@@ -893,33 +893,33 @@ public class MainUICtr : MonoBehaviour
 
             //清理动态包，清理预览框
 
-            GameObject[] temp = GameObject.FindGameObjectsWithTag("PasterItemSure");
+            GameObject[] pasterItems = GameObject.FindGameObjectsWithTag("PasterItemSure");
 
-            foreach (GameObject obj1 in temp)
+            foreach (GameObject pasterItem in pasterItems)
 
             {
 
-                if (obj1 != null)
+                if (pasterItem != null)
 
                 {
 
-                    Destroy(obj1);
+                    Destroy(pasterItem);
 
                 }
 
             }
 
-            GameObject[] temp1 = GameObject.FindGameObjectsWithTag("BunbleItemSure");
+            GameObject[] bunbleItems = GameObject.FindGameObjectsWithTag("BunbleItemSure");
 
-            foreach (GameObject obj2 in temp1)
+            foreach (GameObject bunbleItem in bunbleItems)
 
             {
 
-                if (obj2 != null)
+                if (bunbleItem != null)
 
                 {
 
-                    Destroy(obj2);
+                    Destroy(bunbleItem);
 
                 }
 
