@@ -1759,9 +1759,9 @@ public class MainUICtr : MonoBehaviour
 
             UIStateCtr.GetInstance.SetUIState(UIStateCtr.UIState.Capture, UIStateCtr.UISubState.LightCtr);
 
-            TweenPosition tempobj1 = TweenPosition.Begin(_lightCustom.gameObject, 0.2f, new Vector3(0, 0));
+            TweenPosition tween = TweenPosition.Begin(_lightCustom.gameObject, 0.2f, new Vector3(0, 0));
 
-            tempobj1.PlayForward();
+            tween.PlayForward();
 
 
 
@@ -1779,9 +1779,9 @@ public class MainUICtr : MonoBehaviour
 
             // Moving the panel down by its own height takes it off screen; ModelCtrIsShow relies
             // on y being exactly 0 when shown.
-            TweenPosition tempobj = TweenPosition.Begin(_lightCustom.gameObject, 0.2f, new Vector3(0, -_lightCustom.height));
+            TweenPosition tween = TweenPosition.Begin(_lightCustom.gameObject, 0.2f, new Vector3(0, -_lightCustom.height));
 
-            tempobj.PlayForward();
+            tween.PlayForward();
 
 
 
@@ -1815,9 +1815,9 @@ public class MainUICtr : MonoBehaviour
 
         {
 
-            TweenPosition tempobj = TweenPosition.Begin(_lightCustom.gameObject, 0.2f, new Vector3(0, -_lightCustom.height));
+            TweenPosition tween = TweenPosition.Begin(_lightCustom.gameObject, 0.2f, new Vector3(0, -_lightCustom.height));
 
-            tempobj.PlayForward();
+            tween.PlayForward();
 
 
 
@@ -1929,9 +1929,9 @@ public class MainUICtr : MonoBehaviour
 
         {
 
-            TweenPosition tempobj1 = TweenPosition.Begin(_modelCtr.gameObject, 0.2f, new Vector3(0, -_modelCtr.height));
+            TweenPosition tween = TweenPosition.Begin(_modelCtr.gameObject, 0.2f, new Vector3(0, -_modelCtr.height));
 
-            tempobj1.PlayForward();
+            tween.PlayForward();
 
 
 
@@ -1984,9 +1984,9 @@ public class MainUICtr : MonoBehaviour
 
         _modelCtrZone.enabled = true;
 
-        TweenPosition tempobj1 = TweenPosition.Begin(_modelCtr.gameObject, 0.2f, new Vector3(0, 0));
+        TweenPosition tween = TweenPosition.Begin(_modelCtr.gameObject, 0.2f, new Vector3(0, 0));
 
-        tempobj1.PlayForward();
+        tween.PlayForward();
 
         if (_hideModelCtrBtn != null)
 
@@ -2010,9 +2010,9 @@ public class MainUICtr : MonoBehaviour
 
         {
 
-            TweenPosition tempobj1 = TweenPosition.Begin(_modelCtr.gameObject, 0.2f, new Vector3(0, -_modelCtr.height));
+            TweenPosition tween = TweenPosition.Begin(_modelCtr.gameObject, 0.2f, new Vector3(0, -_modelCtr.height));
 
-            tempobj1.PlayForward();
+            tween.PlayForward();
 
 
 
@@ -2605,9 +2605,9 @@ public class MainUICtr : MonoBehaviour
 
 
 
-            TweenPosition tempobj1 = TweenPosition.Begin(_filterCtr.gameObject, 0.2f, new Vector3(0, 0));
+            TweenPosition tween = TweenPosition.Begin(_filterCtr.gameObject, 0.2f, new Vector3(0, 0));
 
-            tempobj1.PlayForward();
+            tween.PlayForward();
 
             
 
@@ -2617,9 +2617,9 @@ public class MainUICtr : MonoBehaviour
 
         {
 
-            TweenPosition tempobj1 = TweenPosition.Begin(_filterCtr.gameObject, 0.2f, new Vector3(0, -_filterCtr.height));
+            TweenPosition tween = TweenPosition.Begin(_filterCtr.gameObject, 0.2f, new Vector3(0, -_filterCtr.height));
 
-            tempobj1.PlayForward();
+            tween.PlayForward();
 
         }
 
