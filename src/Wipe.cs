@@ -190,12 +190,12 @@ public class Wipe : MonoBehaviour
 	/// </summary>
 	public void setBeizer (Vector3 c, Vector3 t)
 	{
-		float yang = Mathf.Abs (currentPos.y - tempPos.y);
-		float hang = Mathf.Abs (currentPos.x - tempPos.x);
+		float lengthY = Mathf.Abs (currentPos.y - tempPos.y);
+		float lengthX = Mathf.Abs (currentPos.x - tempPos.x);
 
-		if (hang > yang) {
+		if (lengthX > lengthY) {
 			//如果 横坐标的长度大于纵坐标的长度，则把两点之间纵坐标每一单位长度用横坐标的值和他们的比值表示出来
-			for (int i = 0; i <= hang; i++) {			
+			for (int i = 0; i <= lengthX; i++) {			
 				float x;
 				if (currentPos.x < tempPos.x) {
 					x = tempPos.x - i;
@@ -204,10 +204,10 @@ public class Wipe : MonoBehaviour
 				}	
 				float y;
 				if (currentPos.y < tempPos.y) {
-					y = t.y - yang / hang * i;
+					y = t.y - lengthY / lengthX * i;
 
 				} else {
-					y = t.y + yang / hang * i;
+					y = t.y + lengthY / lengthX * i;
 
 				}					
 				Vector3 v = new Vector3 (x, y, 0);
@@ -215,14 +215,14 @@ public class Wipe : MonoBehaviour
 			}
 		} else {
 			//否者把横坐标按照纵坐标的长度分份，以纵坐标的值表示处理所对于的横坐标的值
-			for (int i = 0; i <= (int)yang; i++) {
+			for (int i = 0; i <= (int)lengthY; i++) {
 		
 				float x;
 				if (c.x < t.x) {
-					x = t.x - hang / yang * i;
+					x = t.x - lengthX / lengthY * i;
 					
 				} else {
-					x = t.x + hang / yang * i;
+					x = t.x + lengthX / lengthY * i;
 					
 				}
 				float y;
@@ -267,23 +267,23 @@ public class Wipe : MonoBehaviour
 						continue;
 					// Local coordinates are centre-based, so half the size is added to get pixel
 					// indices.
-					Color aC = tex.GetPixel (i + mWidth / 2, j + mHeight / 2);
+					Color pixel = tex.GetPixel (i + mWidth / 2, j + mHeight / 2);
 					if (pGoBack == true)
-						aC.a = 1;
+						pixel.a = 1;
 					else if (pMode.Equals ("Alpha")) {
 						
 						Vector2 v1 = new Vector2 (tPos.x, tPos.y);
 						
 						Vector2 v2 = new Vector2 (i, j);
 
-						float m1 = (v1 - v2).magnitude;
+						float distance = (v1 - v2).magnitude;
 						// Alpha mode fades by distance and never raises alpha. At 10 px it caps
 						// alpha at 0.3; beyond about 33 px it leaves pixels unchanged.
-						aC.a = Mathf.Min (m1 * 0.03f, aC.a);
+						pixel.a = Mathf.Min (distance * 0.03f, pixel.a);
 					} else
-						aC.a = 0.0f;
+						pixel.a = 0.0f;
 
-					tex.SetPixel (i + mWidth / 2, j + mHeight / 2, aC);
+					tex.SetPixel (i + mWidth / 2, j + mHeight / 2, pixel);
 				}
 			}
 			// One Apply per dab rather than per pixel keeps the GPU upload to once per point.
