@@ -53,11 +53,11 @@ public class PlayImages : MonoBehaviour {
 	/// <summary>
 	/// Seconds per frame, recomputed in Start; 30 fps gives about 0.0333.
 	/// </summary>
-	private float frameRate = 0.033333335f;
+	private float secondsPerFrame = 0.033333335f;
 	private bool IsStartPlay = false;
 	private int playorder = 1;
 
-	private Texture2D tex1;
+	private Texture2D frameTex;
 	private Material thisPlaneMtr;
 	private UITexture thisUItexture;
 	private int imageIndex;
@@ -77,7 +77,7 @@ public class PlayImages : MonoBehaviour {
 		}
 
 		// Example: framesPreSecond 60 gives 1/60, about 0.0167 seconds between frames.
-		frameRate = 1.0f / (float)framesPreSecond;
+		secondsPerFrame = 1.0f / (float)framesPreSecond;
 
 		// With no receiver set, the end-of-play message goes to this object, which answers it with
 		// an empty PlayOverMessage.
@@ -102,7 +102,7 @@ public class PlayImages : MonoBehaviour {
 	{
 		// The old texture is detached before UnloadUnusedAssets so it is no longer referenced and
 		// can be freed.
-		if(tex1 != null)
+		if(frameTex != null)
 		{
 			if (playOn == ImageArrayShowMode.plane) 
 			{
@@ -116,15 +116,15 @@ public class PlayImages : MonoBehaviour {
 		}
 		
 		// A missing resource yields null, which leaves the target blank.
-		tex1 = LoadImages(pathName + fileName + _num.ToString(ToStringFormat));
+		frameTex = LoadImages(pathName + fileName + _num.ToString(ToStringFormat));
 		
 		if (playOn == ImageArrayShowMode.plane) 
 		{
-			thisPlaneMtr.mainTexture = tex1;
+			thisPlaneMtr.mainTexture = frameTex;
 		}
 		else if (playOn == ImageArrayShowMode.uitexture)
 		{
-			thisUItexture.mainTexture = tex1;
+			thisUItexture.mainTexture = frameTex;
 		}
 	}
 	
@@ -136,7 +136,7 @@ public class PlayImages : MonoBehaviour {
 		playorder = 1;
 		imageIndex = beginIndex;
 		// Dropping the reference lets the next unload free the last frame.
-		tex1 = null;
+		frameTex = null;
 		
 		if (thisUItexture)
 		{
@@ -218,7 +218,7 @@ public class PlayImages : MonoBehaviour {
 		imageIndex += 1 * playorder;
 		if (imageIndex <= endIndex)
 		{
-			if(tex1 != null)
+			if(frameTex != null)
 			{
 				if (playOn == ImageArrayShowMode.plane) 
 				{
@@ -231,15 +231,15 @@ public class PlayImages : MonoBehaviour {
 				Resources.UnloadUnusedAssets();
 			}
 		
-			tex1 = LoadImages(pathName + fileName + imageIndex.ToString(ToStringFormat));
+			frameTex = LoadImages(pathName + fileName + imageIndex.ToString(ToStringFormat));
 		
 			if (playOn == ImageArrayShowMode.plane) 
 			{
-				thisPlaneMtr.mainTexture = tex1;
+				thisPlaneMtr.mainTexture = frameTex;
 			}
 			else if (playOn == ImageArrayShowMode.uitexture)
 			{
-				thisUItexture.mainTexture = tex1;
+				thisUItexture.mainTexture = frameTex;
 			}
 		}
 		else
@@ -256,7 +256,7 @@ public class PlayImages : MonoBehaviour {
 		imageIndex += 1 * playorder;
 		if (imageIndex <= endIndex)
 		{
-			if(tex1 != null)
+			if(frameTex != null)
 			{
 				if (playOn == ImageArrayShowMode.plane) 
 				{
@@ -269,15 +269,15 @@ public class PlayImages : MonoBehaviour {
 				Resources.UnloadUnusedAssets();
 			}
 			
-			tex1 = LoadImages(pathName + fileName + imageIndex.ToString(ToStringFormat));
+			frameTex = LoadImages(pathName + fileName + imageIndex.ToString(ToStringFormat));
 			
 			if (playOn == ImageArrayShowMode.plane) 
 			{
-				thisPlaneMtr.mainTexture = tex1;
+				thisPlaneMtr.mainTexture = frameTex;
 			}
 			else if (playOn == ImageArrayShowMode.uitexture)
 			{
-				thisUItexture.mainTexture = tex1;
+				thisUItexture.mainTexture = frameTex;
 			}
 		}
 		else
@@ -298,7 +298,7 @@ public class PlayImages : MonoBehaviour {
 		{
 			if (imageIndex <= endIndex)
 			{
-				if(tex1 != null)
+				if(frameTex != null)
 				{
 					if (playOn == ImageArrayShowMode.plane) 
 					{
@@ -311,15 +311,15 @@ public class PlayImages : MonoBehaviour {
 					Resources.UnloadUnusedAssets();
 				}
 				
-				tex1 = LoadImages(pathName + fileName + imageIndex.ToString(ToStringFormat));
+				frameTex = LoadImages(pathName + fileName + imageIndex.ToString(ToStringFormat));
 				
 				if (playOn == ImageArrayShowMode.plane) 
 				{
-					thisPlaneMtr.mainTexture = tex1;
+					thisPlaneMtr.mainTexture = frameTex;
 				}
 				else if (playOn == ImageArrayShowMode.uitexture)
 				{
-					thisUItexture.mainTexture = tex1;
+					thisUItexture.mainTexture = frameTex;
 				}
 			}
 			else
@@ -335,7 +335,7 @@ public class PlayImages : MonoBehaviour {
 			// Coming down, beginIndex itself is drawn, unlike on the way up.
 			if (imageIndex >= beginIndex)
 			{
-				if(tex1 != null)
+				if(frameTex != null)
 				{
 					if (playOn == ImageArrayShowMode.plane) 
 					{
@@ -348,15 +348,15 @@ public class PlayImages : MonoBehaviour {
 					Resources.UnloadUnusedAssets();
 				}
 				
-				tex1 = LoadImages(pathName + fileName + imageIndex.ToString(ToStringFormat));
+				frameTex = LoadImages(pathName + fileName + imageIndex.ToString(ToStringFormat));
 				
 				if (playOn == ImageArrayShowMode.plane) 
 				{
-					thisPlaneMtr.mainTexture = tex1;
+					thisPlaneMtr.mainTexture = frameTex;
 				}
 				else if (playOn == ImageArrayShowMode.uitexture)
 				{
-					thisUItexture.mainTexture = tex1;
+					thisUItexture.mainTexture = frameTex;
 				}
 			}
 			else
@@ -381,7 +381,7 @@ public class PlayImages : MonoBehaviour {
 		{
 			Debug.Log("imageIndex = " + imageIndex);
 
-			if(tex1 != null)
+			if(frameTex != null)
 			{
 				if (playOn == ImageArrayShowMode.plane) 
 				{
@@ -394,15 +394,15 @@ public class PlayImages : MonoBehaviour {
 				Resources.UnloadUnusedAssets();
 			}
 			
-			tex1 = LoadImages(pathName + fileName + imageIndex.ToString(ToStringFormat));
+			frameTex = LoadImages(pathName + fileName + imageIndex.ToString(ToStringFormat));
 			
 			if (playOn == ImageArrayShowMode.plane) 
 			{
-				thisPlaneMtr.mainTexture = tex1;
+				thisPlaneMtr.mainTexture = frameTex;
 			}
 			else if (playOn == ImageArrayShowMode.uitexture)
 			{
-				thisUItexture.mainTexture = tex1;
+				thisUItexture.mainTexture = frameTex;
 			}
 		}
 		else
@@ -446,7 +446,7 @@ public class PlayImages : MonoBehaviour {
 				timeAcclumulate += Time.deltaTime;
 				// The counter is reset to zero instead of subtracting, so at most one frame
 				// advances per Update and leftover time is lost; low frame rates play slower.
-				if (timeAcclumulate > frameRate)
+				if (timeAcclumulate > secondsPerFrame)
 				{
 					timeAcclumulate = 0;
 
