@@ -32,13 +32,13 @@ public class CaptureScreen : MonoBehaviour {
 		Debug.Log("rect("+rect.width+","+rect.height+")");
 		for(int i =0; i < 2; i++)
 		{
-		Texture2D mTexture2D_ = new Texture2D(
+		Texture2D tex = new Texture2D(
 												Mathf.FloorToInt(rect.width),
 												Mathf.FloorToInt(rect.height),
 												TextureFormat.RGB24,false);
 		
-		Debug.Log("mTexture2D_("+mTexture2D_.width+","+mTexture2D_.height+")");
-		texList.Add(mTexture2D_);	
+		Debug.Log("mTexture2D_("+tex.width+","+tex.height+")");
+		texList.Add(tex);	
 		}
 	}
 	#region C
@@ -174,13 +174,13 @@ public class CaptureScreen : MonoBehaviour {
 	{
 		float uiExpectWidth =1136f * Screen.width/Screen.height;
 		float uiExpectHeight = 1136;
-		float uiExpectSize =  (1136f * Screen.width/Screen.height - 640)*0.5f;
+		float offsetX =  (1136f * Screen.width/Screen.height - 640)*0.5f;
 		float posy = 408;
-		uiExpectSize = Mathf.FloorToInt(Screen.width*uiExpectSize/uiExpectWidth) +2;
+		offsetX = Mathf.FloorToInt(Screen.width*offsetX/uiExpectWidth) +2;
 		posy = Mathf.FloorToInt(Screen.height*posy/uiExpectHeight)+2;
 		float _rectWidth = Mathf.CeilToInt(Screen.width*640f/uiExpectWidth) - 5;
 		
-		Rect rect = new Rect(uiExpectSize,posy,_rectWidth,_rectWidth);
+		Rect rect = new Rect(offsetX,posy,_rectWidth,_rectWidth);
 		
 		Debug.Log("~~~~~~~~~~~screenWidth/height = "+ Screen.width+"/"+ Screen.height);
 		Debug.Log("~~~~~~~~~~~returnRect = "+rect.ToString());
