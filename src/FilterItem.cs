@@ -21,12 +21,12 @@ public class FilterItem : MonoBehaviour {
 		FilterInfor.GetInstance.ChangeFilter(this.gameObject.name);
 		
 		GameObject[] items = GameObject.FindGameObjectsWithTag("FilterItem");
-		foreach (GameObject i in items) {
+		foreach (GameObject item in items) {
 			
-			i.GetComponentsInChildren<UISprite>()[1].color = ColorCtr.GetInstance._unseletFilterTextBgColor;
+			item.GetComponentsInChildren<UISprite>()[1].color = ColorCtr.GetInstance._unseletFilterTextBgColor;
 			
 			//UILabel
-			i.GetComponentInChildren<UILabel>().color = ColorCtr.GetInstance._unhightLightTextColor;
+			item.GetComponentInChildren<UILabel>().color = ColorCtr.GetInstance._unhightLightTextColor;
 		}
 		
 		this.GetComponentsInChildren<UISprite>()[1].color = ColorCtr.GetInstance._hightLightTextColor;

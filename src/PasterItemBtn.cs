@@ -157,17 +157,17 @@ public class PasterItemBtn : MonoBehaviour
 		
 		if (this.gameObject.name.Equals("Paster"))
 		{
-			UIWidget[] uiTexture = this.GetComponentsInChildren<UIWidget>();
+			UIWidget[] widgets = this.GetComponentsInChildren<UIWidget>();
 			
-			foreach (UIWidget i in uiTexture)
+			foreach (UIWidget widget in widgets)
 			{
-				if (i.name.Equals("Paster"))
+				if (widget.name.Equals("Paster"))
 				{
-					i.enabled = true;
+					widget.enabled = true;
 				}
 				else
 				{
-					i.enabled = state;
+					widget.enabled = state;
 				}
 			}
 		}
@@ -181,23 +181,23 @@ public class PasterItemBtn : MonoBehaviour
 	{
 		isShowBtn = false;
 		
-		foreach(GameObject i in GameObject.FindGameObjectsWithTag("PasterItem"))
+		foreach(GameObject item in GameObject.FindGameObjectsWithTag("PasterItem"))
 		{
-			if(i == null)
+			if(item == null)
 				return;
 			
-			i.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<PasterItemBtn>().state = false;
-			i.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<PasterItemBtn>().DisplayChildrenBtns();
+			item.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<PasterItemBtn>().state = false;
+			item.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<PasterItemBtn>().DisplayChildrenBtns();
 			
 		}
 		
-		foreach(GameObject i in GameObject.FindGameObjectsWithTag("PasterItemSure"))
+		foreach(GameObject item in GameObject.FindGameObjectsWithTag("PasterItemSure"))
 		{
-			if(i == null)
+			if(item == null)
 				return;
 			
-			i.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<PasterItemBtn>().state = false;
-			i.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<PasterItemBtn>().DisplayChildrenBtns();
+			item.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<PasterItemBtn>().state = false;
+			item.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<PasterItemBtn>().DisplayChildrenBtns();
 			
 		}
 		

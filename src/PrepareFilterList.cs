@@ -46,14 +46,14 @@ public class PrepareFilterList: MonoBehaviour {
 		int count = 0;
 		float _width = this.GetComponent<UIGrid>().cellWidth;
 		
-		foreach (string i in fileNames) {
+		foreach (string fileName in fileNames) {
 			GameObject item = (GameObject)Instantiate(Resources.Load("FilterItem"));
 			item.transform.parent = this.transform as Transform;
 			item.transform.localPosition = new Vector3(count * _width ,0f,0f);
 			item.transform.localScale = new Vector3(1f,1f,1f);
 			
 			//For OnClick
-			item.name = i;
+			item.name = fileName;
 			
 			// "None" starts out highlighted to match the initial selection. The other items keep
 			// their prefab colours.
@@ -63,10 +63,10 @@ public class PrepareFilterList: MonoBehaviour {
 				item.GetComponentInChildren<UILabel>().color = ColorCtr.GetInstance._whitColor;
 			}
 			
-			item.GetComponent<UISprite>().spriteName = i;
+			item.GetComponent<UISprite>().spriteName = fileName;
 			
 			//语言
-			item.GetComponentInChildren<UILabel>().text = Localization.Get (i);
+			item.GetComponentInChildren<UILabel>().text = Localization.Get (fileName);
 			
 			count++;
 		}
