@@ -48,7 +48,7 @@ public class PrepareFilterList: MonoBehaviour {
 		
 		foreach (string fileName in fileNames) {
 			GameObject item = (GameObject)Instantiate(Resources.Load("FilterItem"));
-			item.transform.parent = this.transform as Transform;
+			item.transform.parent = this.transform;
 			item.transform.localPosition = new Vector3(count * _width ,0f,0f);
 			item.transform.localScale = new Vector3(1f,1f,1f);
 			
