@@ -103,19 +103,17 @@ public class UIDragScaleAndRotate : MonoBehaviour
 	{
 		if (mDragging && target != null)  {
 
-			Vector3 rotateEuler = target.transform.position;
-
 			float dist;
 			Ray ray = UICamera.currentRay;
 
 			if (mPlane.Raycast(ray, out dist)) {
-				Vector3 mRayPosNow = ray.GetPoint(dist);
+				Vector3 rayPosNow = ray.GetPoint(dist);
 
-				Vector3 curDragDirection=mRayPosNow-targetCenter;
+				Vector3 curDragDirection=rayPosNow-targetCenter;
 
 				float rotateDif=Vector3.Angle(curDragDirection,lastDragDirection);
 
-                float distanceNow = Vector3.Distance(targetCenter, mRayPosNow);
+                float distanceNow = Vector3.Distance(targetCenter, rayPosNow);
 
                 // Size scales with the ratio of the pointer's distance from the centre. Starting
                 // 50 units out and moving to 100 doubles the width and height. A start exactly on
