@@ -38,8 +38,8 @@ public class AnimationController_Base : MonoBehaviour {
 		{
 			// The plain clip name is hashed; HasState succeeds only when the state has the same
 			// name as the clip.
-			int fullPathHash = Animator.StringToHash ( animations[_index].name);
-			if (anim.HasState(layerIndex, fullPathHash))
+			int stateHash = Animator.StringToHash ( animations[_index].name);
+			if (anim.HasState(layerIndex, stateHash))
 			{
 				anim.CrossFade(animations[_index].name,crossFadeTime);
 				Debug.Log("anim.CrossFade (animations [_index].name, crossFadeTime); = "+_index);
@@ -80,8 +80,8 @@ public class AnimationController_Base : MonoBehaviour {
 		{
 			if(GUILayout.Button(clip.name,GUILayout.Height(35)))
 			{
-				int fullPathHash = Animator.StringToHash ( clip.name);
-				if (anim.HasState(layerIndex, fullPathHash))
+				int stateHash = Animator.StringToHash ( clip.name);
+				if (anim.HasState(layerIndex, stateHash))
 				{
 					anim.CrossFade(clip.name,crossFadeTime);
 				}else{
