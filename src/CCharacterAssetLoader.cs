@@ -124,7 +124,7 @@ public class CCharacterAssetLoader : MonoBehaviour
 			inner = request.assetBundle;
 		}
 		GameObject prefab = inner != null ? inner.LoadAsset(_assetName) as GameObject : null;
-		GameObject model = prefab != null ? (GameObject)Instantiate(prefab) : null;
+		GameObject model = prefab != null ? Instantiate(prefab) : null;
 		if (outer != null)
 			outer.Unload(false);
 		if (inner != null)

@@ -408,7 +408,7 @@ public class CaptureUI : MonoBehaviour
                 // The texture is cleared before reassigning the saved surface, texList[1].
                 // ResetTexture then rebuilds the Wipe state from it, which drops unsaved strokes.
                 _editTextureSurface.mainTexture = null;
-                _editTextureSurface.mainTexture = CCameraController.GetInstance.gameObject.GetComponent<CaptureScreen>().texList[1] as Texture2D;
+                _editTextureSurface.mainTexture = CCameraController.GetInstance.gameObject.GetComponent<CaptureScreen>().texList[1];
                 _editTextureSurface.gameObject.GetComponent<Wipe>().ResetTexture();
             }
             //保存橡皮擦效果
@@ -871,8 +871,8 @@ public class CaptureUI : MonoBehaviour
         {
             // texList[0] is the background and texList[1] is the erasable surface. Wipe is reset
             // after the surface is assigned, so it works on the new texture.
-            _editTextureBG.mainTexture = CCameraController.GetInstance.GetComponent<CaptureScreen>().texList[0] as Texture2D;
-            _editTextureSurface.mainTexture = CCameraController.GetInstance.GetComponent<CaptureScreen>().texList[1] as Texture2D;
+            _editTextureBG.mainTexture = CCameraController.GetInstance.GetComponent<CaptureScreen>().texList[0];
+            _editTextureSurface.mainTexture = CCameraController.GetInstance.GetComponent<CaptureScreen>().texList[1];
             _editTextureSurface.gameObject.GetComponent<Wipe>().ResetTexture();
             PopEditOptions(true);
         }

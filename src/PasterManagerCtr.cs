@@ -68,7 +68,7 @@ public class PasterManagerCtr : MonoBehaviour {
         foreach (CPasterAssetInfo p in list)
         {
             p.LogData();
-            GameObject temp = (GameObject)Instantiate(Resources.Load("PasterDownloadUIItem")) as GameObject;
+            GameObject temp = (GameObject)Instantiate(Resources.Load("PasterDownloadUIItem"));
 
             PasterSerieUIItemCtr ctr = temp.GetComponent<PasterSerieUIItemCtr>();
             ctr._ps = p; 
