@@ -52,21 +52,18 @@ public class GlobleAssetManager : MonoBehaviour {
 	}
 	public static string GetCharacterAssetSavePath(string _id)
 	{
-		string path = GetCharacterRootPath + _id + "/";
-		return path;
+		return GetCharacterRootPath + _id + "/";
 	}
 	
 	public static string GetServerPath(string platForm,string series_id,string role_id)
 	{
-		string path = "http://assets.example/characterCamera/"+platForm+"/"+series_id+"/"+role_id+"/";
-		return path;
+		return "http://assets.example/characterCamera/"+platForm+"/"+series_id+"/"+role_id+"/";
 	}
 	
 	
 	public static string GetIDName(string _seriesId,string _characterId)
 	{
-		string str = "s" + _seriesId + "c" + _characterId;
-		return str;
+		return "s" + _seriesId + "c" + _characterId;
 	}
 
 	// Use this for initialization

@@ -317,9 +317,7 @@ public class MCZCtr : MonoBehaviour {
 		
 		
 		//Split by xml meaning.
-		XmlDocument xmlDoc = new XmlDocument();
-		
-		xmlDoc = FilesCheckCtr.GetInstance.PrepareDataForLoadSeriesInfoList();
+		XmlDocument xmlDoc = FilesCheckCtr.GetInstance.PrepareDataForLoadSeriesInfoList();
 		
 		Debug.Log("FilesCheckCtr.GetInstance.PrepareDataForLoadSeriesInfoList()");
 		if(xmlDoc == null){

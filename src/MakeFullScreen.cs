@@ -88,8 +88,7 @@ public class MakeFullScreen : MonoBehaviour {
 		// units up from the bottom.
 		float newWidth=Mathf.FloorToInt(Screen.width*640f/viewWidth);
 
-		Rect camera3DViewRect3D=new Rect(viewX,viewY,newWidth,newWidth);
-		return camera3DViewRect3D;
+		return new Rect(viewX,viewY,newWidth,newWidth);
 	}
 
 

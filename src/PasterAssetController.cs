@@ -240,8 +240,7 @@ public class PasterAssetController : MonoBehaviour
 			return;
 		}
 		
-		Encoding enc = Encoding.UTF8;
-		string str = enc.GetString(data);
+		string str = Encoding.UTF8.GetString(data);
 		
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;
@@ -521,8 +520,7 @@ public class PasterAssetController : MonoBehaviour
 			if(CurrentBundle != null){
 				if(CurrentBundle.Contains(spriteName)){
 					
-					Texture _img = CurrentBundle.LoadAssetAsync(spriteName).asset as Texture;
-					return _img;
+					return CurrentBundle.LoadAssetAsync(spriteName).asset as Texture;
 	
 				}else{
 					Debug.LogError("not have the asset : " + spriteName );
