@@ -83,10 +83,10 @@ public class TouchCtrlUI : MonoBehaviour {
 			}
 			if(Input.GetMouseButton(0) )
 			{
-				Vector3 trnsToP = relativeCam.ScreenToWorldPoint(
+				Vector3 worldPos = relativeCam.ScreenToWorldPoint(
 					new Vector3(Input.mousePosition.x,Input.mousePosition.y,depthZ));
 				
-				optionObj.position = trnsToP+tempOffset;// 移动
+				optionObj.position = worldPos+tempOffset;// 移动
 			}
 		}
 		#endregion
@@ -130,9 +130,9 @@ public class TouchCtrlUI : MonoBehaviour {
 			}
 			if(Input.GetTouch (0).phase == TouchPhase.Moved )
 			{
-				Vector3 trnsToP = relativeCam.ScreenToWorldPoint(
+				Vector3 worldPos = relativeCam.ScreenToWorldPoint(
 					new Vector3(touchTemp.position.x,touchTemp.position.y,depthZ));
-				optionObj.position = trnsToP+tempOffset;// 移动
+				optionObj.position = worldPos+tempOffset;// 移动
 			}
 		}
 		else
@@ -212,13 +212,13 @@ public class TouchCtrlUI : MonoBehaviour {
 					}
 					isRotating=true;
 					//获取fromVector到toVector的旋转角度值
-					float angel =Mathf.Acos(dot)*Mathf.Rad2Deg;
+					float angle =Mathf.Acos(dot)*Mathf.Rad2Deg;
 					if(Application.platform == RuntimePlatform.Android)
-						angel*=4;
+						angle*=4;
 					if(Vector3.Cross(From,To).z>0)
-						optionObj.RotateAround(optionObj.position, optionObj.forward, -angel);	// 旋转
+						optionObj.RotateAround(optionObj.position, optionObj.forward, -angle);	// 旋转
 					else
-						optionObj.RotateAround(optionObj.position, optionObj.forward, angel);
+						optionObj.RotateAround(optionObj.position, optionObj.forward, angle);
 				}
 				else
 				{
@@ -231,11 +231,10 @@ public class TouchCtrlUI : MonoBehaviour {
 					}
 					isScaling=true;
 					//缩放比
-					float oldDis = Vector2.Distance(curPos1, curPos2);	// 两点距离
-					float newDis = Vector2.Distance(oldPosition1, oldPosition2);	// 两点距离
-					// Positive means the fingers spread, negative means they pinched. The name
-					// oldDis actually holds the current distance.
-					float pinchAmount = oldDis - newDis;	// 距离变化差
+					float curDis = Vector2.Distance(curPos1, curPos2);	// 两点距离
+					float lastDis = Vector2.Distance(oldPosition1, oldPosition2);	// 两点距离
+					// Positive means the fingers spread, negative means they pinched.
+					float pinchAmount = curDis - lastDis;	// 距离变化差
 					
 					// 距离变小，缩小物体
 					
@@ -245,7 +244,7 @@ public class TouchCtrlUI : MonoBehaviour {
 							// The size grows by the relative spread: from 200 with a 20-pixel
 							// spread from a 100-pixel distance, 200*1.2 = 240. The float tempSize is
 							// kept so flooring errors do not build up.
-							tempSize *= 1+pinchAmount/newDis;
+							tempSize *= 1+pinchAmount/lastDis;
 							optionObj.GetComponent<UIWidget>().width = Mathf.FloorToInt(tempSize);
 							optionObj.GetComponent<UIWidget>().height = Mathf.FloorToInt(tempSize);
 						}
@@ -254,7 +253,7 @@ public class TouchCtrlUI : MonoBehaviour {
 					{
 						if(optionObj.GetComponent<UIWidget>())
 						{
-							tempSize *= 1+pinchAmount/newDis;
+							tempSize *= 1+pinchAmount/lastDis;
 							optionObj.GetComponent<UIWidget>().width = Mathf.FloorToInt(tempSize);
 							optionObj.GetComponent<UIWidget>().height = Mathf.FloorToInt(tempSize);
 						}
@@ -292,10 +291,10 @@ public class TouchCtrlUI : MonoBehaviour {
 	Transform GetRayHitTransfrom(Vector3 screenPos)//从屏幕射出的射线
 	{
 		Ray rayTemp = relativeCam.ScreenPointToRay(screenPos );
-		RaycastHit hitHit;
-		if(Physics.Raycast(rayTemp, out hitHit, 100.0f))
+		RaycastHit hit;
+		if(Physics.Raycast(rayTemp, out hit, 100.0f))
 		{
-			return hitHit.transform;
+			return hit.transform;
 		}
 		return null;
 	}
