@@ -321,17 +321,17 @@ public class NativeScene : MonoBehaviour {
 			string s = ES2.Load<string>(SeriesInfoListPath);
 			Debug.Log("CheckCharacterFilesBySeriesList" + s);
 			xml.LoadXml(s);
-			XmlNodeList serieNodelist = xml.SelectSingleNode("series_list").ChildNodes;
+			XmlNodeList listNodelist = xml.SelectSingleNode("series_list").ChildNodes;
 
-			foreach (XmlElement serieDOM in serieNodelist) {
-				if(serieDOM.Name.Equals("series")){
-					XmlNodeList characterNodelist = serieDOM.ChildNodes;
+			foreach (XmlElement listDOM in listNodelist) {
+				if(listDOM.Name.Equals("series")){
+					XmlNodeList serieNodelist = listDOM.ChildNodes;
 						
-						foreach (XmlElement characterDOM in characterNodelist) {
+						foreach (XmlElement serieDOM in serieNodelist) {
 							SerieItem sItem = new SerieItem();
-							sItem._serie_id = characterDOM.GetAttribute("serie_id");
-							sItem._lightPresetType = characterDOM.GetAttribute("light_xml");
-							XmlNodeList cList = characterDOM.ChildNodes;
+							sItem._serie_id = serieDOM.GetAttribute("serie_id");
+							sItem._lightPresetType = serieDOM.GetAttribute("light_xml");
+							XmlNodeList cList = serieDOM.ChildNodes;
 
 							foreach (XmlElement cDOM in cList) {
 								CharacterItem cItem = new CharacterItem();
@@ -348,8 +348,8 @@ public class NativeScene : MonoBehaviour {
 								}
 							}
 					}
-				}else if(serieDOM.Name.Equals("light_preset_list")){
-					SetPresetXML.GetLightPresetDictionary(serieDOM);
+				}else if(listDOM.Name.Equals("light_preset_list")){
+					SetPresetXML.GetLightPresetDictionary(listDOM);
 				}
 			}
 			
@@ -373,9 +373,9 @@ public class NativeScene : MonoBehaviour {
 		}
 	}
 	
-	public	bool CheckCatalogAndFile (string _cName,string _fName){
+	public	bool CheckCatalogAndFile (string _serieId,string _characterId){
 		
-		if(File.Exists(BasicCheckFilePath + "/s" + _cName + "c" + _fName + "/s" + _cName + "c" + _fName + ".assetbundle")){
+		if(File.Exists(BasicCheckFilePath + "/s" + _serieId + "c" + _characterId + "/s" + _serieId + "c" + _characterId + ".assetbundle")){
 			return true;
 		}else {
 			return false;
