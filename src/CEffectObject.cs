@@ -72,7 +72,7 @@ public class CEffectObject : MonoBehaviour
             Vector3 cameraUpDir = Camera.main.transform.TransformDirection(Vector3.up);
             Vector3 cameraDir = Camera.main.transform.TransformDirection(-Camera.main.transform.forward);
             float[] dis = new float[3] { followObj_col.bounds.extents.x, followObj_col.bounds.extents.y, followObj_col.bounds.extents.z };
-            float minExtents = Mathf.Max(dis);
+            float maxExtents = Mathf.Max(dis);
             // The marker sits above the bounds centre along the camera's up direction, at the
             // half-diagonal length. For extents (1, 2, 2) that is 3 units above the centre.
             transform.position = centerPos + cameraUpDir * followObj_col.bounds.extents.magnitude ;

@@ -185,16 +185,16 @@ public class EditZoneCtr : MonoBehaviour
 			}else if (obj.name.Equals("FilterCancelBtn")){
 				FilterInfor.GetInstance.ChangeFilter(FilterInfor.GetInstance._storeFilter);
 				FilterInfor.GetInstance._currentFilter = FilterInfor.GetInstance._storeFilter;
-				foreach (GameObject filtertaitem in GameObject.FindGameObjectsWithTag("FilterItem")){
+				foreach (GameObject filterItem in GameObject.FindGameObjectsWithTag("FilterItem")){
 					// This relies on each FilterItem having at least two UISprite children, with
 					// index 1 as the text background.
-					filtertaitem.GetComponentsInChildren<UISprite>()[1].color = ColorCtr.GetInstance._unseletFilterTextBgColor;
-					filtertaitem.GetComponentInChildren<UILabel>().color = ColorCtr.GetInstance._unhightLightTextColor;
+					filterItem.GetComponentsInChildren<UISprite>()[1].color = ColorCtr.GetInstance._unseletFilterTextBgColor;
+					filterItem.GetComponentInChildren<UILabel>().color = ColorCtr.GetInstance._unhightLightTextColor;
 					// Filter item GameObjects are named after their filter, so the name can be
 					// matched against _storeFilter.
-					if (filtertaitem.name.Equals(FilterInfor.GetInstance._storeFilter)){
-						filtertaitem.GetComponentsInChildren<UISprite>()[1].color = ColorCtr.GetInstance._hightLightTextColor;
-						filtertaitem.GetComponentInChildren<UILabel>().color = ColorCtr.GetInstance._whitColor;
+					if (filterItem.name.Equals(FilterInfor.GetInstance._storeFilter)){
+						filterItem.GetComponentsInChildren<UISprite>()[1].color = ColorCtr.GetInstance._hightLightTextColor;
+						filterItem.GetComponentInChildren<UILabel>().color = ColorCtr.GetInstance._whitColor;
 					}
 				}
 			}
@@ -255,8 +255,8 @@ public class EditZoneCtr : MonoBehaviour
 				
 				UIStateCtr.GetInstance.SetUIState(UIStateCtr.UIState.Edit, UIStateCtr.UISubState.Edit);
 			}else if (obj.name.Equals("PasterCancelBtn")){
-				GameObject[] bunbleitems = GameObject.FindGameObjectsWithTag("PasterItem");
-				foreach (GameObject item in bunbleitems){
+				GameObject[] pasteritems = GameObject.FindGameObjectsWithTag("PasterItem");
+				foreach (GameObject item in pasteritems){
 					if(item != null)
 					{
 						// Destroy is deferred until the end of the frame, so the search that

@@ -765,14 +765,14 @@ public class MCZCtr : MonoBehaviour {
 		    yield break;
 		} 
 		
-		SimpleJSON.JSONNode contestNode =  SimpleJSON.JSON.Parse(w.text);
-		SimpleJSON.JSONArray contestArray = contestNode.AsArray;
+		SimpleJSON.JSONNode orderNode =  SimpleJSON.JSON.Parse(w.text);
+		SimpleJSON.JSONArray orderArray = orderNode.AsArray;
 		
 		Debug.Log("url = "+getSerieTypeListUrl);
 		Debug.Log(_order+"~~~~~~~~");
-		for(var i=0;i<contestArray.Count;i++)
+		for(var i=0;i<orderArray.Count;i++)
 		{
-			string serie_id = (string)contestArray[i]["serie_id"];
+			string serie_id = (string)orderArray[i]["serie_id"];
 			_list.Add(serie_id);
 			
 			Debug.Log(i+" : serie "+serie_id);

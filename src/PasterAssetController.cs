@@ -376,10 +376,10 @@ public class PasterAssetController : MonoBehaviour
 		SaveXMLFile(LocalPasterAssetList, xmlLocalPath);
 		
 		//显示版本下载按钮以及界面上当前item的变化
-		GameObject newPasterSeriesChooseItem = GameObject.Find("PasterDownloadItem"+_assetInfo.id);
-		newPasterSeriesChooseItem.GetComponentInChildren<UITexture>().color = new Color (1.0f,1.0f,1.0f,1.0f);
-		newPasterSeriesChooseItem.GetComponentInChildren<UISlider>().gameObject.GetComponent<UISprite>().alpha = 0.0f;
-		foreach (UISprite sprite in  newPasterSeriesChooseItem.GetComponentsInChildren<UISprite>())
+		GameObject downloadItem = GameObject.Find("PasterDownloadItem"+_assetInfo.id);
+		downloadItem.GetComponentInChildren<UITexture>().color = new Color (1.0f,1.0f,1.0f,1.0f);
+		downloadItem.GetComponentInChildren<UISlider>().gameObject.GetComponent<UISprite>().alpha = 0.0f;
+		foreach (UISprite sprite in  downloadItem.GetComponentsInChildren<UISprite>())
 		{
 			if (sprite.gameObject.name.Equals("new")){
 				
@@ -387,7 +387,7 @@ public class PasterAssetController : MonoBehaviour
 			}
 		}
 		
-		foreach (UISprite sprite in newPasterSeriesChooseItem.GetComponentsInChildren<UISprite>())
+		foreach (UISprite sprite in downloadItem.GetComponentsInChildren<UISprite>())
 		{
 			if (sprite.gameObject.name.Equals("update")){
 				sprite.enabled = false;
