@@ -491,7 +491,7 @@ public class CaptureUI : MonoBehaviour
 	
 	private void GetCaptureSizeFixed()
 	{
-			int v1 = _topbar.height;
+			int topBarHeight = _topbar.height;
 
 			// Builds the capture rect in UIRoot units. The height is the root's activeHeight and
 			// the width keeps the screen aspect. For example, activeHeight 1136 on a 750x1334
@@ -500,7 +500,7 @@ public class CaptureUI : MonoBehaviour
 			float iPhone5Height = UIRoot.list[0].activeHeight;
 			float iPhone5Width = iPhone5Height * Screen.width *1.0f / Screen.height;
 
-			rect_capture = new Rect (0, v1, iPhone5Width ,iPhone5Height);
+			rect_capture = new Rect (0, topBarHeight, iPhone5Width ,iPhone5Height);
 	}
 
 	private IEnumerator GetScreenshot()

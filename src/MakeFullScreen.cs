@@ -9,14 +9,14 @@ public class MakeFullScreen : MonoBehaviour {
 	/// <summary>
 	/// 让一个物体全屏（让屏幕宽度和物体宽度一样）
 	/// </summary>
-	public static void MakeFull(Camera relativeCamera,GameObject targetTransfrom,float depth)
+	public static void MakeFull(Camera relativeCamera,GameObject targetObj,float depth)
 	{
 		// Three hidden cubes mark corners of the camera rect in world space; they are destroyed
 		// before this method returns.
 		Transform topLeftPoint = GameObject.CreatePrimitive(PrimitiveType.Cube).transform;
 		Transform topRight = GameObject.CreatePrimitive(PrimitiveType.Cube).transform;
 		Transform bottomLeft = GameObject.CreatePrimitive(PrimitiveType.Cube).transform;
-		Vector3 _removeScale,_targetPosition;
+		Vector3 _targetScale,_targetPosition;
 		topLeftPoint.gameObject.layer=10;
 		topLeftPoint.name="topLeft";
 		topRight.gameObject.layer=10;
@@ -44,24 +44,24 @@ public class MakeFullScreen : MonoBehaviour {
 		bottomLeft.position=relativeCamera.ViewportToWorldPoint(new Vector3(rectLeft,rectBottom,depth));
 		// Parenting the markers to the target's parent makes their localPosition comparable with
 		// the target's localPosition below.
-		topLeftPoint.parent=targetTransfrom.transform.parent;
-		topRight.parent=targetTransfrom.transform.parent;
-		bottomLeft.parent=targetTransfrom.transform.parent;
+		topLeftPoint.parent=targetObj.transform.parent;
+		topRight.parent=targetObj.transform.parent;
+		bottomLeft.parent=targetObj.transform.parent;
 		#endregion
 
 		#region //计算人铺底的缩放以及位置
-		float distanec_LeftToBottomLeft = Vector3.Distance (topLeftPoint.position, bottomLeft.position);
+		float distance_LeftToBottomLeft = Vector3.Distance (topLeftPoint.position, bottomLeft.position);
 		// X and Y scale both come from the left edge height, so the target stays square; width is
 		// not measured separately.
-		_removeScale=new Vector3(distanec_LeftToBottomLeft,distanec_LeftToBottomLeft,1);
+		_targetScale=new Vector3(distance_LeftToBottomLeft,distance_LeftToBottomLeft,1);
 		// Position is the centre of the three markers plus a small 0.01 upward nudge; Z is the raw
 		// depth value used as a local coordinate.
 		_targetPosition=new Vector3((topLeftPoint.localPosition.x+topRight.localPosition.x)*0.5f,(topLeftPoint.localPosition.y+bottomLeft.localPosition.y)*0.5f+0.01f,depth);
 		#endregion
 
 		#region//设置铺底缩放和位置
-		targetTransfrom.transform.localScale = _removeScale;
-		targetTransfrom.transform.localPosition =_targetPosition;
+		targetObj.transform.localScale = _targetScale;
+		targetObj.transform.localPosition =_targetPosition;
 		#endregion
 
 		#region //删除点

@@ -460,9 +460,9 @@ public class PasterAssetController : MonoBehaviour
 		byte [] data = IsInAssetFolder(localAssetPath) ? CFileFunctions.ReadFile(localAssetPath) : null;
 		if(data != null){
 			byte [] decryptedData = DES.Decrypt_lit(data, MD5.GetICMkey());
-			AssetBundleCreateRequest ACR = AssetBundle.CreateFromMemory(decryptedData);
-			yield return ACR;
-			CurrentBundle = ACR.assetBundle;
+			AssetBundleCreateRequest request = AssetBundle.CreateFromMemory(decryptedData);
+			yield return request;
+			CurrentBundle = request.assetBundle;
 			
 			LoadAtlasFromCurrentAssetBundle();
 			data = null;
@@ -482,10 +482,10 @@ public class PasterAssetController : MonoBehaviour
 			
 			if(CurrentBundle.Contains("pasterAtlas_prefab") && CurrentBundle.Contains("pasterAtlas_image") && CurrentBundle.Contains("pasterAtlas_material")){
 				
-				GameObject PRE = CurrentBundle.LoadAssetAsync("pasterAtlas_prefab").asset as GameObject;
+				GameObject atlasPrefab = CurrentBundle.LoadAssetAsync("pasterAtlas_prefab").asset as GameObject;
 				Texture img = CurrentBundle.LoadAssetAsync("pasterAtlas_image").asset as Texture;
 				Material mat = CurrentBundle.LoadAssetAsync("pasterAtlas_material").asset as Material;
-				UIAtlas _atlas = PRE.GetComponent<UIAtlas>();
+				UIAtlas _atlas = atlasPrefab.GetComponent<UIAtlas>();
 				LinkAtlasPrefab(_atlas, mat, img);
 				PreparePasterList.GetInstance.UpdatePasterList(_atlas);
 				

@@ -9,7 +9,7 @@ public class SliderRotate90 : MonoBehaviour
 	/// <summary>
 	/// This is the base orientation that Rotate90 builds on. It is captured once in onInit.
 	/// </summary>
-	Quaternion currentRotateion = Quaternion.identity;
+	Quaternion currentRotation = Quaternion.identity;
 	
 	float scrInitValue = 0.5f;
 	
@@ -20,7 +20,7 @@ public class SliderRotate90 : MonoBehaviour
 			return;
 		}
 		
-		currentRotateion = transform.localRotation;
+		currentRotation = transform.localRotation;
 		
 		if (scr == null)
 		{
@@ -37,8 +37,8 @@ public class SliderRotate90 : MonoBehaviour
 		ResetSliderController();
 		
 		// Each call adds another -90 degree turn about Z on top of the accumulated rotation.
-		currentRotateion *= Quaternion.Euler(0f, 0f, -90f);
-		transform.localRotation = currentRotateion;
+		currentRotation *= Quaternion.Euler(0f, 0f, -90f);
+		transform.localRotation = currentRotation;
 		
 		ReInitSliderController();
 	}
@@ -49,7 +49,7 @@ public class SliderRotate90 : MonoBehaviour
 		
 		transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
 		
-		currentRotateion = transform.localRotation;
+		currentRotation = transform.localRotation;
 		
 		ReInitSliderController();
 	}

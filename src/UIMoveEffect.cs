@@ -35,14 +35,14 @@ public class UIMoveEffect : MonoBehaviour
             return null;
         }
 
-        UIMoveEffect effet = _target.GetComponent<UIMoveEffect>();
-        if (effet != null)
+        UIMoveEffect effect = _target.GetComponent<UIMoveEffect>();
+        if (effect != null)
         {
-            return effet;
+            return effect;
         }
 
-        effet = _target.AddComponent<UIMoveEffect>();
-        return effet;
+        effect = _target.AddComponent<UIMoveEffect>();
+        return effect;
     }
 
     public static void RemoveEffect(GameObject _target,Vector3 _resetPos)
@@ -52,10 +52,10 @@ public class UIMoveEffect : MonoBehaviour
             return;
         }
 
-        UIMoveEffect effet = _target.GetComponent<UIMoveEffect>();
-        if (effet != null)
+        UIMoveEffect effect = _target.GetComponent<UIMoveEffect>();
+        if (effect != null)
         {
-            Destroy(effet);
+            Destroy(effect);
         }
 
         TweenPosition tween = _target.GetComponent<TweenPosition>();
