@@ -229,12 +229,12 @@ public class CaptureUI : MonoBehaviour
                 FilterInfor.GetInstance.ChangeFilter(FilterInfor.GetInstance._storeFilter);
                 FilterInfor.GetInstance._currentFilter = FilterInfor.GetInstance._storeFilter;
                 GameObject[] list = GameObject.FindGameObjectsWithTag("FilterItem");
-                foreach (GameObject i in list)
+                foreach (GameObject item in list)
                 {
-                    i.GetComponentsInChildren<UISprite>()[1].enabled = false;
-                    if (i.name.Equals(FilterInfor.GetInstance._storeFilter))
+                    item.GetComponentsInChildren<UISprite>()[1].enabled = false;
+                    if (item.name.Equals(FilterInfor.GetInstance._storeFilter))
                     {
-                        i.GetComponentsInChildren<UISprite>()[1].enabled = true;
+                        item.GetComponentsInChildren<UISprite>()[1].enabled = true;
                     }
                 }
             }
@@ -264,11 +264,11 @@ public class CaptureUI : MonoBehaviour
             // Re-enables the colliders on committed stickers so they can be touched again while
             // the sticker panel is open.
             if(GameObject.FindGameObjectsWithTag("PasterItemSure").Length>0)
-            foreach (GameObject i in GameObject.FindGameObjectsWithTag("PasterItemSure"))
+            foreach (GameObject item in GameObject.FindGameObjectsWithTag("PasterItemSure"))
             {
-                foreach (BoxCollider j in i.GetComponentsInChildren<BoxCollider>())
+                foreach (BoxCollider box in item.GetComponentsInChildren<BoxCollider>())
                 {
-                    j.enabled = true;
+                    box.enabled = true;
                 }
             }
         }
@@ -283,11 +283,11 @@ public class CaptureUI : MonoBehaviour
                 // Save turns pending stickers into committed ones. The destroy loop that follows
                 // then removes only those still tagged PasterItem, so Cancel discards new
                 // stickers, while saved stickers survive.
-                foreach (GameObject j in GameObject.FindGameObjectsWithTag("PasterItem"))
+                foreach (GameObject item in GameObject.FindGameObjectsWithTag("PasterItem"))
                 {
-                    j.tag = "PasterItemSure";
-                    j.GetComponentsInChildren<UISprite>()[0].gameObject.GetComponent<PasterItemBtn>().state = false;
-                    j.GetComponentsInChildren<UISprite>()[0].gameObject.GetComponent<PasterItemBtn>().DisplayChildrenBtns();
+                    item.tag = "PasterItemSure";
+                    item.GetComponentsInChildren<UISprite>()[0].gameObject.GetComponent<PasterItemBtn>().state = false;
+                    item.GetComponentsInChildren<UISprite>()[0].gameObject.GetComponent<PasterItemBtn>().DisplayChildrenBtns();
                 }
                 
                 
@@ -301,9 +301,9 @@ public class CaptureUI : MonoBehaviour
             // touches.
             foreach (GameObject item in GameObject.FindGameObjectsWithTag("PasterItemSure"))
             {
-                foreach (BoxCollider i in item.GetComponentsInChildren<BoxCollider>())
+                foreach (BoxCollider box in item.GetComponentsInChildren<BoxCollider>())
                 {
-                    i.enabled = false;
+                    box.enabled = false;
                 }
             }
         }
@@ -576,19 +576,19 @@ public class CaptureUI : MonoBehaviour
             // Uncommitted stickers are promoted to PasterItemSure and their child buttons
             // refreshed before the capture starts. The screenshot then shows every sticker in its
             // committed state.
-            foreach (GameObject i in GameObject.FindGameObjectsWithTag("PasterItem"))
+            foreach (GameObject item in GameObject.FindGameObjectsWithTag("PasterItem"))
             {
-                i.tag = "PasterItemSure";
-                i.GetComponentsInChildren<UISprite>()[0].gameObject.GetComponent<PasterItemBtn>().state = false;
-                i.GetComponentsInChildren<UISprite>()[0].gameObject.GetComponent<PasterItemBtn>().DisplayChildrenBtns();
+                item.tag = "PasterItemSure";
+                item.GetComponentsInChildren<UISprite>()[0].gameObject.GetComponent<PasterItemBtn>().state = false;
+                item.GetComponentsInChildren<UISprite>()[0].gameObject.GetComponent<PasterItemBtn>().DisplayChildrenBtns();
             }
             // Every committed sticker, including the ones just promoted, gets the same state
             // reset. Setting the tag again leaves it unchanged.
-            foreach (GameObject i in GameObject.FindGameObjectsWithTag("PasterItemSure"))
+            foreach (GameObject item in GameObject.FindGameObjectsWithTag("PasterItemSure"))
             {
-                i.tag = "PasterItemSure";
-                i.GetComponentsInChildren<UISprite>()[0].gameObject.GetComponent<PasterItemBtn>().state = false;
-                i.GetComponentsInChildren<UISprite>()[0].gameObject.GetComponent<PasterItemBtn>().DisplayChildrenBtns();
+                item.tag = "PasterItemSure";
+                item.GetComponentsInChildren<UISprite>()[0].gameObject.GetComponent<PasterItemBtn>().state = false;
+                item.GetComponentsInChildren<UISprite>()[0].gameObject.GetComponent<PasterItemBtn>().DisplayChildrenBtns();
             }
             // Started by name, so renaming CaptureScreenImage breaks this call silently, with no
             // compile error.
