@@ -109,13 +109,13 @@ public class InputCtrl : MonoBehaviour {
                 Vector2 lastCheck = (tempPosition1 - tempDeltaPosition1) - (tempPosition2 - tempDeltaPosition2);
                 Vector3 deltaCheck3 = new Vector3(deltaCheck.x, deltaCheck.y, 0);
                 Vector3 lastCheck3 = new Vector3(lastCheck.x, lastCheck.y, 0);
-                float angle = Vector3.Dot(deltaCheck3.normalized, lastCheck3.normalized);
+                float dot = Vector3.Dot(deltaCheck3.normalized, lastCheck3.normalized);
                 Debug.Log(Vector3.Dot(deltaCheck3.normalized, lastCheck3.normalized).ToString());
 
                 // Android rotates when the angular speed in radians per second goes over 1/7.
                 // iPhone rotates when the cosine of the finger-line change falls below 0.998,
                 // about 3.6 degrees. Other platforms never rotate and always scale.
-                if ((Mathf.Acos(angle) / Time.deltaTime > 1/_speedK && Application.platform == RuntimePlatform.Android) || (Vector3.Dot(deltaCheck3.normalized, lastCheck3.normalized) < 0.998f && Application.platform == RuntimePlatform.IPhonePlayer))//旋转操作
+                if ((Mathf.Acos(dot) / Time.deltaTime > 1/_speedK && Application.platform == RuntimePlatform.Android) || (Vector3.Dot(deltaCheck3.normalized, lastCheck3.normalized) < 0.998f && Application.platform == RuntimePlatform.IPhonePlayer))//旋转操作
                 {
                     if (!EnableTwoFingerRotate)
                     {
