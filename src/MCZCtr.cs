@@ -682,9 +682,9 @@ public class MCZCtr : MonoBehaviour {
 		}
 	}
 	
-	void BtnSwitch(GameObject fatheObj, bool isOpen){
+	void BtnSwitch(GameObject parentObj, bool isOpen){
 		
-			Collider[] _colliders = fatheObj.GetComponentsInChildren<Collider>();
+			Collider[] _colliders = parentObj.GetComponentsInChildren<Collider>();
 			foreach(Collider _collider in _colliders){
 					_collider.enabled = isOpen;
 		}

@@ -362,15 +362,15 @@ public class PasterAssetController : MonoBehaviour
 	private void DownLoadAssetOver(CPasterAssetInfo _assetInfo){
 	
 		//查找到 LocalList，用这个列表覆盖本地的 localList text
-		CPasterAssetInfo assetInLoadList = GetPasterAssetObjFromList(LocalPasterAssetList, _assetInfo.id);
+		CPasterAssetInfo assetInLocalList = GetPasterAssetObjFromList(LocalPasterAssetList, _assetInfo.id);
 		//刚下完，肯定已经下载在了本地列表中，所以会有上面的代码
-		if(assetInLoadList == null){
+		if(assetInLocalList == null){
 			_assetInfo.state = PasterAssetController.state_downloaded;
 			LocalPasterAssetList.Add(_assetInfo);
 		}else{
 			//hasAsset
-			assetInLoadList.state = PasterAssetController.state_downloaded;
-			_assetInfo.CopyTo(ref assetInLoadList);
+			assetInLocalList.state = PasterAssetController.state_downloaded;
+			_assetInfo.CopyTo(ref assetInLocalList);
 		}
 		
 		SaveXMLFile(LocalPasterAssetList, xmlLocalPath);

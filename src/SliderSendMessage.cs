@@ -27,9 +27,9 @@ public class SliderSendMessage : MonoBehaviour {
 		messageToSend = _messageToSend;
 		message = _callBackMethod;
 		
-		EventDelegate _valueChagned = new EventDelegate(OnChangeValue);
+		EventDelegate _valueChanged = new EventDelegate(OnChangeValue);
 		
-		GetComponent<UISlider>().onChange.Add(_valueChagned);
+		GetComponent<UISlider>().onChange.Add(_valueChanged);
 			
 	}
 
