@@ -240,8 +240,7 @@ public class PasterAssetController : MonoBehaviour
 			return;
 		}
 		
-		Encoding enc = Encoding.UTF8;
-		string str = enc.GetString(data);
+		string str = Encoding.UTF8.GetString(data);
 		
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;
@@ -363,24 +362,24 @@ public class PasterAssetController : MonoBehaviour
 	private void DownLoadAssetOver(CPasterAssetInfo _assetInfo){
 	
 		//查找到 LocalList，用这个列表覆盖本地的 localList text
-		CPasterAssetInfo assetInLoadList = GetPasterAssetObjFromList(LocalPasterAssetList, _assetInfo.id);
+		CPasterAssetInfo assetInLocalList = GetPasterAssetObjFromList(LocalPasterAssetList, _assetInfo.id);
 		//刚下完，肯定已经下载在了本地列表中，所以会有上面的代码
-		if(assetInLoadList == null){
+		if(assetInLocalList == null){
 			_assetInfo.state = PasterAssetController.state_downloaded;
 			LocalPasterAssetList.Add(_assetInfo);
 		}else{
 			//hasAsset
-			assetInLoadList.state = PasterAssetController.state_downloaded;
-			_assetInfo.CopyTo(ref assetInLoadList);
+			assetInLocalList.state = PasterAssetController.state_downloaded;
+			_assetInfo.CopyTo(ref assetInLocalList);
 		}
 		
 		SaveXMLFile(LocalPasterAssetList, xmlLocalPath);
 		
 		//显示版本下载按钮以及界面上当前item的变化
-		GameObject newPasterSeriesChooseItem = GameObject.Find("PasterDownloadItem"+_assetInfo.id);
-		newPasterSeriesChooseItem.GetComponentInChildren<UITexture>().color = new Color (1.0f,1.0f,1.0f,1.0f);
-		newPasterSeriesChooseItem.GetComponentInChildren<UISlider>().gameObject.GetComponent<UISprite>().alpha = 0.0f;
-		foreach (UISprite sprite in  newPasterSeriesChooseItem.GetComponentsInChildren<UISprite>())
+		GameObject downloadItem = GameObject.Find("PasterDownloadItem"+_assetInfo.id);
+		downloadItem.GetComponentInChildren<UITexture>().color = new Color (1.0f,1.0f,1.0f,1.0f);
+		downloadItem.GetComponentInChildren<UISlider>().gameObject.GetComponent<UISprite>().alpha = 0.0f;
+		foreach (UISprite sprite in  downloadItem.GetComponentsInChildren<UISprite>())
 		{
 			if (sprite.gameObject.name.Equals("new")){
 				
@@ -388,7 +387,7 @@ public class PasterAssetController : MonoBehaviour
 			}
 		}
 		
-		foreach (UISprite sprite in newPasterSeriesChooseItem.GetComponentsInChildren<UISprite>())
+		foreach (UISprite sprite in downloadItem.GetComponentsInChildren<UISprite>())
 		{
 			if (sprite.gameObject.name.Equals("update")){
 				sprite.enabled = false;
@@ -461,9 +460,9 @@ public class PasterAssetController : MonoBehaviour
 		byte [] data = IsInAssetFolder(localAssetPath) ? CFileFunctions.ReadFile(localAssetPath) : null;
 		if(data != null){
 			byte [] decryptedData = DES.Decrypt_lit(data, MD5.GetICMkey());
-			AssetBundleCreateRequest ACR = AssetBundle.CreateFromMemory(decryptedData);
-			yield return ACR;
-			CurrentBundle = ACR.assetBundle;
+			AssetBundleCreateRequest request = AssetBundle.CreateFromMemory(decryptedData);
+			yield return request;
+			CurrentBundle = request.assetBundle;
 			
 			LoadAtlasFromCurrentAssetBundle();
 			data = null;
@@ -483,10 +482,10 @@ public class PasterAssetController : MonoBehaviour
 			
 			if(CurrentBundle.Contains("pasterAtlas_prefab") && CurrentBundle.Contains("pasterAtlas_image") && CurrentBundle.Contains("pasterAtlas_material")){
 				
-				GameObject PRE = CurrentBundle.LoadAssetAsync("pasterAtlas_prefab").asset as GameObject;
+				GameObject atlasPrefab = CurrentBundle.LoadAssetAsync("pasterAtlas_prefab").asset as GameObject;
 				Texture img = CurrentBundle.LoadAssetAsync("pasterAtlas_image").asset as Texture;
 				Material mat = CurrentBundle.LoadAssetAsync("pasterAtlas_material").asset as Material;
-				UIAtlas _atlas = PRE.GetComponent<UIAtlas>();
+				UIAtlas _atlas = atlasPrefab.GetComponent<UIAtlas>();
 				LinkAtlasPrefab(_atlas, mat, img);
 				PreparePasterList.GetInstance.UpdatePasterList(_atlas);
 				
@@ -521,8 +520,7 @@ public class PasterAssetController : MonoBehaviour
 			if(CurrentBundle != null){
 				if(CurrentBundle.Contains(spriteName)){
 					
-					Texture _img = CurrentBundle.LoadAssetAsync(spriteName).asset as Texture;
-					return _img;
+					return CurrentBundle.LoadAssetAsync(spriteName).asset as Texture;
 	
 				}else{
 					Debug.LogError("not have the asset : " + spriteName );
