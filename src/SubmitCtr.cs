@@ -346,7 +346,7 @@ public class SubmitCtr : MonoBehaviour {
                 System.Diagnostics.FileVersionInfo info;
                 info = System.Diagnostics.FileVersionInfo.GetVersionInfo(checkPath);
 
-            Debug.Log("文件大小=" + System.Math.Ceiling(((double)(fileInfo.Length / 1024.0))) + " KB");
+            Debug.Log("文件大小=" + System.Math.Ceiling(fileInfo.Length / 1024.0) + " KB");
 
         }
         else if (Application.platform == RuntimePlatform.Android)
