@@ -340,7 +340,7 @@ public class CCameraController : MonoBehaviour {
 				UIMoveEffect moveEffect = UIMoveEffect.GetEffect(topBar);
 				moveEffect.OnInitEffect(new UIMoveEffect.UIMoveEffectFunction(SetTopTitleStateWhileTween),"NextToEdit",0.2f,Vector3.zero,new Vector3(-852f,0f,0f),0.3f);
 			}
-			Switch3DRender(2);
+			Switch3DRender(Step_3_inEditMode);
 		}
 		else if(_index ==2)
 		{
@@ -411,11 +411,11 @@ public class CCameraController : MonoBehaviour {
 	public void Switch3DRender(int _steps)
 	{
 		switch (_steps){
-			case 0:
+			case Step_1_begin:
 				DeviceCamera();
 				SwitchCharacterCameras(true);
 				break;
-			case 1:
+			case Step_2_completeBg:
 				albumPhotoContainer.SetActive(false);
 				
 				
@@ -433,7 +433,7 @@ public class CCameraController : MonoBehaviour {
 				ShowNewBG();
 				SwitchCharacterCameras(true);
 				break;
-			case 2:
+			case Step_3_inEditMode:
 				albumPhotoContainer.SetActive(false);
 				
 				
@@ -452,7 +452,7 @@ public class CCameraController : MonoBehaviour {
 				SwitchCharacterCameras(false);
 				break;
 		}
-		if(_steps == 0)
+		if(_steps == Step_1_begin)
 		{
 			SwitchGravitySensor(true);
 		}

@@ -610,7 +610,7 @@ public class CCharacter : MonoBehaviour
     private HeadLookController hlc;
     
 
-    public short lookState_current = 0;
+    public short lookState_current = lookState_look;
     public bool isLookCamera = true;
 
     public Texture snapImage;
