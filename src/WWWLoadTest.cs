@@ -267,8 +267,7 @@ public class WWWLoadTest : MonoBehaviour
 
         int pos1 = assetUrl.LastIndexOf('/') + 1;
         int pos2 = assetUrl.LastIndexOf('.');
-        string tmpAssetName = assetUrl.Substring(pos1, pos2 - pos1);
-        string encodedAssetName = tmpAssetName;
+        string encodedAssetName = assetUrl.Substring(pos1, pos2 - pos1);
         Debug.Log("encodedAssetName = " + encodedAssetName);
 
         AddStateInfo("encodedAssetName = " + encodedAssetName);
