@@ -209,17 +209,17 @@ public class BunbleItemBtn : MonoBehaviour
 		
 		if (this.gameObject.name.Equals("Bunble"))
 		{
-			UIWidget[] uiTexture = this.GetComponentsInChildren<UIWidget>();
+			UIWidget[] widgets = this.GetComponentsInChildren<UIWidget>();
 			
-			foreach (UIWidget i in uiTexture)
+			foreach (UIWidget widget in widgets)
 			{
-				if (i.name.Equals("Bunble") || i.name.Equals("Label"))
+				if (widget.name.Equals("Bunble") || widget.name.Equals("Label"))
 				{
-					i.enabled = true;
+					widget.enabled = true;
 				}
 				else
 				{
-					i.enabled = state;
+					widget.enabled = state;
 				}
 			}
 		}
@@ -233,24 +233,24 @@ public class BunbleItemBtn : MonoBehaviour
 	{
 		isShowBtn = false;
 		
-		foreach(GameObject i in GameObject.FindGameObjectsWithTag("BunbleItem"))
+		foreach(GameObject item in GameObject.FindGameObjectsWithTag("BunbleItem"))
 		{
-			if(i == null)
+			if(item == null)
 				return;
 			
 			// Index 1 assumes the second UIWidget under each tagged item is the one carrying
 			// BunbleItemBtn; another prefab layout would break this.
-			i.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<BunbleItemBtn>().state = false;
-			i.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<BunbleItemBtn>().DisplayChildrenBtns();
+			item.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<BunbleItemBtn>().state = false;
+			item.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<BunbleItemBtn>().DisplayChildrenBtns();
 		}
 		
-		foreach(GameObject i in GameObject.FindGameObjectsWithTag("BunbleItemSure"))
+		foreach(GameObject item in GameObject.FindGameObjectsWithTag("BunbleItemSure"))
 		{
-			if(i == null)
+			if(item == null)
 				return;
 			
-			i.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<BunbleItemBtn>().state = false;
-			i.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<BunbleItemBtn>().DisplayChildrenBtns();
+			item.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<BunbleItemBtn>().state = false;
+			item.GetComponentsInChildren<UIWidget>()[1].gameObject.GetComponent<BunbleItemBtn>().DisplayChildrenBtns();
 		}
 		
 		UIInput input = this.gameObject.GetComponentInChildren<UIInput>();

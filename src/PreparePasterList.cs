@@ -78,11 +78,11 @@ public class PreparePasterList : MonoBehaviour
 	
 	private void DestroyPasterList()
 	{
-		foreach (GameObject i in GameObject.FindGameObjectsWithTag("PasterUIItem"))
+		foreach (GameObject item in GameObject.FindGameObjectsWithTag("PasterUIItem"))
 		{
-			if (i != null)
+			if (item != null)
 			{
-				Destroy(i);
+				Destroy(item);
 			}
 		}
 	}

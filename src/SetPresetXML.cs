@@ -206,16 +206,16 @@ public class SetPresetXML : MonoBehaviour
         LightPresetCtr[] presets = this.gameObject.GetComponentsInChildren<LightPresetCtr>();
         foreach (LightPresetCtr pr in presets)
         {
-            XmlElement xmlLight_preset_Office1 = xmlDoc.CreateElement(pr.name);
-            xmlLight_preset_Office1.SetAttribute("lightDirection_H", pr.lightDirection_H.ToString(CultureInfo.InvariantCulture));
-            xmlLight_preset_Office1.SetAttribute("lightDirection_V", pr.lightDirection_V.ToString(CultureInfo.InvariantCulture));
-            xmlLight_preset_Office1.SetAttribute("shadowIntensity", pr.shadowIntensity.ToString(CultureInfo.InvariantCulture));
-            xmlLight_preset_Office1.SetAttribute("lightColorSaturation", pr.lightColorSaturation.ToString(CultureInfo.InvariantCulture));
-            xmlLight_preset_Office1.SetAttribute("lightIntensity", pr.lightIntensity.ToString(CultureInfo.InvariantCulture));
-            xmlLight_preset_Office1.SetAttribute("modelBrightness", pr.modelBrightness.ToString(CultureInfo.InvariantCulture));
-            xmlLight_preset_Office1.SetAttribute("lightColor", pr.lightColor.ToString(CultureInfo.InvariantCulture));
-            xmlLight_preset_Office1.SetAttribute("shadowQuality", pr.shadowQuality.ToString(CultureInfo.InvariantCulture));
-            xmlLight_preset.AppendChild(xmlLight_preset_Office1);
+            XmlElement xmlPreset = xmlDoc.CreateElement(pr.name);
+            xmlPreset.SetAttribute("lightDirection_H", pr.lightDirection_H.ToString(CultureInfo.InvariantCulture));
+            xmlPreset.SetAttribute("lightDirection_V", pr.lightDirection_V.ToString(CultureInfo.InvariantCulture));
+            xmlPreset.SetAttribute("shadowIntensity", pr.shadowIntensity.ToString(CultureInfo.InvariantCulture));
+            xmlPreset.SetAttribute("lightColorSaturation", pr.lightColorSaturation.ToString(CultureInfo.InvariantCulture));
+            xmlPreset.SetAttribute("lightIntensity", pr.lightIntensity.ToString(CultureInfo.InvariantCulture));
+            xmlPreset.SetAttribute("modelBrightness", pr.modelBrightness.ToString(CultureInfo.InvariantCulture));
+            xmlPreset.SetAttribute("lightColor", pr.lightColor.ToString(CultureInfo.InvariantCulture));
+            xmlPreset.SetAttribute("shadowQuality", pr.shadowQuality.ToString(CultureInfo.InvariantCulture));
+            xmlLight_preset.AppendChild(xmlPreset);
         }
 
         xmlDoc.AppendChild(xmlLight_preset);

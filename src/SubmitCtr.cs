@@ -64,12 +64,12 @@ public class SubmitCtr : MonoBehaviour {
     
     public void ClearSubmit()
     {
-        GameObject[] g = GameObject.FindGameObjectsWithTag("ContestUIItem");
-        foreach (GameObject g1 in g)
+        GameObject[] items = GameObject.FindGameObjectsWithTag("ContestUIItem");
+        foreach (GameObject item in items)
         {
-            if (g1 != null)
+            if (item != null)
             {
-                Destroy(g1);
+                Destroy(item);
             }
         }
 
