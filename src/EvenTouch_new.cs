@@ -273,9 +273,9 @@ public class EvenTouch_new : MonoBehaviour
         		Vector2 preFingerVector = oneFingerPosition - oneFingerDeltaPosition - (twoFingerPosition - twoFingerDeltaPosition);
         		Vector3 fingerVector3 = new Vector3(fingerVector.x, fingerVector.y, 0);
         		Vector3 preFingerVector3 = new Vector3(preFingerVector.x, preFingerVector.y, 0);
-        		// angle holds the cosine of the twist between frames, not degrees. Acos turns it
+        		// twistCosine holds the cosine of the twist between frames, not degrees. Acos turns it
         		// into radians further down.
-        		float angle = Vector3.Dot(fingerVector3.normalized, preFingerVector3.normalized);
+        		float twistCosine = Vector3.Dot(fingerVector3.normalized, preFingerVector3.normalized);
    			
         		// A dot product above 0.9 means both fingers move almost the same way, within
         		// about 25 degrees. That is read as an orbit around center. Dot values from 0 to
@@ -314,31 +314,31 @@ public class EvenTouch_new : MonoBehaviour
                     // The threshold is in radians per second: about 0.143 on Android and 1 on
                     // iPhone. On any other platform this is never true, so every
                     // opposite-direction gesture scales.
-                    if((Mathf.Acos(angle) / Time.deltaTime  > 1f / tempRotateAngleSpeed && Application.platform == RuntimePlatform.Android)
-                        || (Mathf.Acos(angle) / Time.deltaTime > 1f && Application.platform == RuntimePlatform.IPhonePlayer)) {
+                    if((Mathf.Acos(twistCosine) / Time.deltaTime  > 1f / tempRotateAngleSpeed && Application.platform == RuntimePlatform.Android)
+                        || (Mathf.Acos(twistCosine) / Time.deltaTime > 1f && Application.platform == RuntimePlatform.IPhonePlayer)) {
                         if(isFirstFrameOfTwoFingersRotate) {
                             oldPosition1 = oneFingerPosition;
                             oldPosition2 = twoFingerPosition;
                             fingerVector3 = new Vector3(fingerVector.x, fingerVector.y, 0);
                             preFingerVector3 = new Vector3(preFingerVector.x, preFingerVector.y, 0);
-                            angle = Vector3.Dot(fingerVector3.normalized, preFingerVector3.normalized);
+                            twistCosine = Vector3.Dot(fingerVector3.normalized, preFingerVector3.normalized);
                             isFirstFrameOfTwoFingersRotate = false;
                             IsFirstFrameOfTwoFingersScale = true;
                         }
                         isRotating = true;
-                        float rz1 = Mathf.Acos(angle) * Mathf.Rad2Deg;
+                        float twistAngle = Mathf.Acos(twistCosine) * Mathf.Rad2Deg;
                         if(Application.platform == RuntimePlatform.Android) {
                             // Android gets four times the twist angle, on top of its lower speed
                             // threshold.
-                            rz1 *= 4;
+                            twistAngle *= 4;
                         }
                         // The sign of the cross product's z tells the twist direction on screen.
                         // It picks the sign of the rotation around the camera's forward axis.
                         if (Vector3.Cross(fingerVector3, preFingerVector3).z > 0) {
-            				optionObj.RotateAround(center.position, Camera.main.transform.forward, -rz1);
+            				optionObj.RotateAround(center.position, Camera.main.transform.forward, -twistAngle);
                             currentEventState = EventTouchState.rotate_z_add;
             			} else {
-            				optionObj.RotateAround(center.position, Camera.main.transform.forward, rz1);
+            				optionObj.RotateAround(center.position, Camera.main.transform.forward, twistAngle);
                             currentEventState = EventTouchState.rotate_z_sub;
             			}
                     } else {

@@ -92,25 +92,25 @@ public class InputCtrlModel : MonoBehaviour {
             {
                 Vector2 oP1 = Input.GetTouch(0).position;
                 Vector2 oP2 = Input.GetTouch(1).position;
-                Vector2 oP1_P = Input.GetTouch(0).deltaPosition;
-                Vector2 oP2_P = Input.GetTouch(1).deltaPosition;
-                Vector2 p12 = oP1 - oP2;
+                Vector2 delta1 = Input.GetTouch(0).deltaPosition;
+                Vector2 delta2 = Input.GetTouch(1).deltaPosition;
+                Vector2 fingerVector = oP1 - oP2;
                 // Finger separation one frame earlier, from each position minus its delta.
-                Vector2 p12_2 = (oP1 - oP1_P) - (oP2 - oP2_P);
-                Vector3 p12_3 = new Vector3(p12.x, p12.y, 0f);
-                Vector3 p12_4 = new Vector3(p12_2.x, p12_2.y, 0f);
-                float dot = Vector3.Dot(p12_3.normalized, p12_4.normalized);
-                Debug.Log(Vector3.Dot(p12_3.normalized, p12_4.normalized).ToString());
+                Vector2 preFingerVector = (oP1 - delta1) - (oP2 - delta2);
+                Vector3 fingerVector3 = new Vector3(fingerVector.x, fingerVector.y, 0f);
+                Vector3 preFingerVector3 = new Vector3(preFingerVector.x, preFingerVector.y, 0f);
+                float dot = Vector3.Dot(fingerVector3.normalized, preFingerVector3.normalized);
+                Debug.Log(Vector3.Dot(fingerVector3.normalized, preFingerVector3.normalized).ToString());
                 // On Android the angular speed of the finger line must exceed 1/7 radian per
                 // second; on iPhone the line must turn more than the dot product limit of 0.998.
                 // Any other platform always scales.
-                if ((Mathf.Acos(dot) / Time.deltaTime > (1 / speedFacotr) && Application.platform == RuntimePlatform.Android) || ( Vector3.Dot(p12_3.normalized, p12_4.normalized) < 0.998f && Application.platform == RuntimePlatform.IPhonePlayer))//uint rotation
+                if ((Mathf.Acos(dot) / Time.deltaTime > (1 / speedFacotr) && Application.platform == RuntimePlatform.Android) || ( Vector3.Dot(fingerVector3.normalized, preFingerVector3.normalized) < 0.998f && Application.platform == RuntimePlatform.IPhonePlayer))//uint rotation
                 {
                     if (EnableTwoFingerRotate == false)
                         return;
                     // The sign of the cross product's z gives the turn direction; each step turns
                     // a fixed rate, not the finger angle.
-                    if (Vector3.Cross(p12_3, p12_4).z > 0)
+                    if (Vector3.Cross(fingerVector3, preFingerVector3).z > 0)
                         Target.transform.Rotate(0f, 0f, -Time.deltaTime * 100 * touchAffectX, Space.Self);
                     else
                         Target.transform.Rotate(0f, 0f, Time.deltaTime * 100 * touchAffectX, Space.Self);
