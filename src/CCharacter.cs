@@ -108,8 +108,8 @@ public class CCharacter : MonoBehaviour
         Transform[] ct = _character.GetComponentsInChildren<Transform>();
         foreach (Transform t in ct)
         {
-            int index = LayerMask.NameToLayer(_layerName);
-            t.gameObject.layer = index;
+            int layer = LayerMask.NameToLayer(_layerName);
+            t.gameObject.layer = layer;
         }
         _character.characterLayerName = _layerName;
     }

@@ -86,11 +86,11 @@ public class GestureHinter : MonoBehaviour
 		this.isTweeningAlpha = true;
 		if (_isShow)
 		{
-			this.oper = 1;
+			this.fadeDirection = 1;
 		}
 		else
 		{
-			this.oper = -1;
+			this.fadeDirection = -1;
 		}
 	}
 
@@ -105,7 +105,7 @@ public class GestureHinter : MonoBehaviour
 		}
 		if (this.isTweeningAlpha)
 		{
-			this.timeAccumulate += (float)this.oper * Time.deltaTime;
+			this.timeAccumulate += (float)this.fadeDirection * Time.deltaTime;
 			if (this.timeAccumulate < 0f)
 			{
 				this.isTweeningAlpha = false;
@@ -138,7 +138,7 @@ public class GestureHinter : MonoBehaviour
 
 	private float timeAll = 0.15f;
 
-	private int oper = 1;
+	private int fadeDirection = 1;
 
 	private float maxScale = 3f;
 }

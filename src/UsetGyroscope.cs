@@ -4,12 +4,12 @@ using UnityEngine;
 /// Drives this transform's rotation from the device gyroscope when one is present.
 /// </summary>
 public class UsetGyroscope : MonoBehaviour {
-    private bool gyroBool;
+    private bool hasGyroscope;
     private Gyroscope gyro;
 
     void OnEnable() {
-        gyroBool = SystemInfo.supportsGyroscope;
-        if (gyroBool) {
+        hasGyroscope = SystemInfo.supportsGyroscope;
+        if (hasGyroscope) {
             gyro = Input.gyro;
             gyro.enabled = true;
         }
@@ -26,7 +26,7 @@ public class UsetGyroscope : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-        if (gyroBool) {
+        if (hasGyroscope) {
             // A temporary parent rotated 90,180,0 converts the gyroscope attitude, multiplied by a
             // 180 degree z turn, into Unity's axes; the world rotation is kept and the parent
             // destroyed the same frame.
