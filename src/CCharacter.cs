@@ -108,8 +108,8 @@ public class CCharacter : MonoBehaviour
         Transform[] ct = _character.GetComponentsInChildren<Transform>();
         foreach (Transform t in ct)
         {
-            int index = LayerMask.NameToLayer(_layerName);
-            t.gameObject.layer = index;
+            int layer = LayerMask.NameToLayer(_layerName);
+            t.gameObject.layer = layer;
         }
         _character.characterLayerName = _layerName;
     }
@@ -610,7 +610,7 @@ public class CCharacter : MonoBehaviour
     private HeadLookController hlc;
     
 
-    public short lookState_current = 0;
+    public short lookState_current = lookState_look;
     public bool isLookCamera = true;
 
     public Texture snapImage;

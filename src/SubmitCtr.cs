@@ -64,12 +64,12 @@ public class SubmitCtr : MonoBehaviour {
     
     public void ClearSubmit()
     {
-        GameObject[] g = GameObject.FindGameObjectsWithTag("ContestUIItem");
-        foreach (GameObject g1 in g)
+        GameObject[] items = GameObject.FindGameObjectsWithTag("ContestUIItem");
+        foreach (GameObject item in items)
         {
-            if (g1 != null)
+            if (item != null)
             {
-                Destroy(g1);
+                Destroy(item);
             }
         }
 
@@ -346,7 +346,7 @@ public class SubmitCtr : MonoBehaviour {
                 System.Diagnostics.FileVersionInfo info;
                 info = System.Diagnostics.FileVersionInfo.GetVersionInfo(checkPath);
 
-            Debug.Log("文件大小=" + System.Math.Ceiling(((double)(fileInfo.Length / 1024.0))) + " KB");
+            Debug.Log("文件大小=" + System.Math.Ceiling(fileInfo.Length / 1024.0) + " KB");
 
         }
         else if (Application.platform == RuntimePlatform.Android)
