@@ -301,13 +301,13 @@ public class EvenTouch : MonoBehaviour {
             if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
             {
                 //当双指连续移动时
-                Vector2 oldTouchPos1 = Input.GetTouch(0).position;
-                Vector2 oldTouchPos2 = Input.GetTouch(1).position;
+                Vector2 touchPos1 = Input.GetTouch(0).position;
+                Vector2 touchPos2 = Input.GetTouch(1).position;
                 if (IsFirstFrameOfTwoFingers == true)
                 {
                     //如果是第一次记录。记下上一帧物体的状态。单指移动。双指移动
-                    oldPosition1 = oldTouchPos1;
-                    oldPosition2 = oldTouchPos2;
+                    oldPosition1 = touchPos1;
+                    oldPosition2 = touchPos2;
                     IsFirstFrameOfTwoFingers = false;
                     rayTrans0 = GetRayHitTransfrom(Input.touches[0].position);
                     rayTrans1 = GetRayHitTransfrom(Input.touches[1].position);
@@ -321,13 +321,13 @@ public class EvenTouch : MonoBehaviour {
 				Vector2 touchDetalPos1Offset = Input.GetTouch(1).deltaPosition;
                 // Compares the finger-to-finger vector now with the one a frame earlier, rebuilt
                 // by subtracting each touch's deltaPosition.
-                Vector2 fingerDir = oldTouchPos1 - oldTouchPos2;
-                Vector2 lastFingerDir = (oldTouchPos1 - touchDetalPos0Offset) - (oldTouchPos2 - touchDetalPos1Offset);
-                Vector3 curV2CV = new Vector3(fingerDir.x, fingerDir.y, 0);
-                Vector3 lastV2ECV = new Vector3(lastFingerDir.x, lastFingerDir.y, 0);
+                Vector2 fingerDir = touchPos1 - touchPos2;
+                Vector2 lastFingerDir = (touchPos1 - touchDetalPos0Offset) - (touchPos2 - touchDetalPos1Offset);
+                Vector3 fingerVec = new Vector3(fingerDir.x, fingerDir.y, 0);
+                Vector3 lastFingerVec = new Vector3(lastFingerDir.x, lastFingerDir.y, 0);
                 // If a delta is zero length, normalized yields a zero vector. The dot is then 0
                 // and Acos gives 90 degrees.
-                float dot = Vector3.Dot(curV2CV.normalized, lastV2ECV.normalized);
+                float dot = Vector3.Dot(fingerVec.normalized, lastFingerVec.normalized);
                 float TouchCheckValue = 1;//作为测试Input.Touch，当值越高代表触摸后需要移动的值越大
                 if (Application.platform == RuntimePlatform.Android)
                 {
@@ -345,11 +345,11 @@ public class EvenTouch : MonoBehaviour {
                     
                     if (isFirstFrameOfTwoFingersRotate)
                     {
-                        oldPosition1 = oldTouchPos1;
-                        oldPosition2 = oldTouchPos2;
-                        curV2CV = new Vector3(fingerDir.x, fingerDir.y, 0);
-                        lastV2ECV = new Vector3(lastFingerDir.x, lastFingerDir.y, 0);
-                        dot = Vector3.Dot(curV2CV.normalized, lastV2ECV.normalized);
+                        oldPosition1 = touchPos1;
+                        oldPosition2 = touchPos2;
+                        fingerVec = new Vector3(fingerDir.x, fingerDir.y, 0);
+                        lastFingerVec = new Vector3(lastFingerDir.x, lastFingerDir.y, 0);
+                        dot = Vector3.Dot(fingerVec.normalized, lastFingerVec.normalized);
                         isFirstFrameOfTwoFingersRotate = false;
                         IsFirstFrameOfTwoFingersScale = true;
                     }
@@ -365,7 +365,7 @@ public class EvenTouch : MonoBehaviour {
 
                     // The sign of the cross product's z tells clockwise from counter-clockwise,
                     // and that picks the roll direction about the camera's forward axis.
-                    if (Vector3.Cross(curV2CV, lastV2ECV).z > 0)
+                    if (Vector3.Cross(fingerVec, lastFingerVec).z > 0)
                     {
                         optionObj.RotateAround(center.position, Camera.main.transform.forward, -angle);
                         currentEventState = EventTouchState.rotate_z_add;
@@ -383,14 +383,14 @@ public class EvenTouch : MonoBehaviour {
                     // the first pinch step has zero offset.
                     if (IsFirstFrameOfTwoFingersScale)
                     {
-                        oldPosition1 = oldTouchPos1;
-                        oldPosition2 = oldTouchPos2;
+                        oldPosition1 = touchPos1;
+                        oldPosition2 = touchPos2;
 						IsFirstFrameOfTwoFingersScale = false;
                         isFirstFrameOfTwoFingersRotate = true;
                     }
                     isScaling = true;
                     //当前帧双指距离
-                    float tempDistance = Vector2.Distance(oldTouchPos1, oldTouchPos2);
+                    float tempDistance = Vector2.Distance(touchPos1, touchPos2);
                     float lastDistance = Vector2.Distance(oldPosition1, oldPosition2);
                     float offset = tempDistance - lastDistance;
                     if (offset > 0)
@@ -406,10 +406,10 @@ public class EvenTouch : MonoBehaviour {
                         optionObj.transform.localScale *= 1 + offset / lastDistance;
                     }
                     // This is true only when both fingers moved since the last sample.
-                    if (oldPosition1 != oldTouchPos1 && oldPosition2 != oldTouchPos2) { isDoubleTouch = true; }
+                    if (oldPosition1 != touchPos1 && oldPosition2 != touchPos2) { isDoubleTouch = true; }
                     else { isDoubleTouch = false; }
-                    oldPosition1 = oldTouchPos1;
-                    oldPosition2 = oldTouchPos2;
+                    oldPosition1 = touchPos1;
+                    oldPosition2 = touchPos2;
                 }
             }
         }
@@ -864,9 +864,9 @@ public class EvenTouch : MonoBehaviour {
     {
         Vector3 colliderScreenCoord = Camera.main.transform.InverseTransformPoint(_targetCollider.bounds.center);//将三维世界坐标转化为摄像机相对坐标的二维坐标
         worldTouchPos = Camera.main.ScreenToWorldPoint(new Vector3(_touchPos.x, _touchPos.y, colliderScreenCoord.z));//将屏幕坐标转化成，步云之中物体世界坐标比列的摄像机水平线到点击坐标的比例值
-        float[] dis = new float[3] { _targetCollider.bounds.extents.x, _targetCollider.bounds.extents.y, _targetCollider.bounds.extents.z };
-        float minExtents = Mathf.Min(dis);
-        float maxExtents = Mathf.Max(dis);
+        float[] extents = new float[3] { _targetCollider.bounds.extents.x, _targetCollider.bounds.extents.y, _targetCollider.bounds.extents.z };
+        float minExtents = Mathf.Min(extents);
+        float maxExtents = Mathf.Max(extents);
         float touchDistance = Vector3.Distance(worldTouchPos , _targetCollider.bounds.center);
         // The touch must lie between the smallest and largest extent, widened by
         // touchAreaErrorValue on each side.
