@@ -427,15 +427,15 @@ public class LightAndShadowController : MonoBehaviour
 				return;
 		}
 		
-		if (_value == 0) {
+		if (_value == shadowLevel_noShadow) {
 			currentShadowController.ChangeShadowStyle(ShadowController.ShadowStyle.none);
 			// Setting the slider value may raise its change event, which routes back here through
 			// ChangeShadowLevel with the same level.
 			sliderShadowLevel.GetComponent<UISlider>().value = 0;
-		} else if (_value == 1){
+		} else if (_value == shadowLevel_simpleShadow){
 			currentShadowController.ChangeShadowStyle(ShadowController.ShadowStyle.simple);
 			sliderShadowLevel.GetComponent<UISlider>().value = 0.5f;
-		} else if ( _value== 3) {
+		} else if ( _value== shadowLevel_highShadow) {
 			currentShadowController.ChangeShadowStyle(ShadowController.ShadowStyle.realTime_high);
 			sliderShadowLevel.GetComponent<UISlider>().value = 1;
 		}
@@ -452,11 +452,11 @@ public class LightAndShadowController : MonoBehaviour
 		// Only exact stops 0, 0.5 and 1 change style; other slider values are stored but switch
 		// nothing.
 		if(Mathf.Approximately(0,_level)){
-			ChangeShadowQuality(0);
+			ChangeShadowQuality(shadowLevel_noShadow);
 		}else if(Mathf.Approximately(0.5f,_level)){
-			ChangeShadowQuality(1);
+			ChangeShadowQuality(shadowLevel_simpleShadow);
 		}else if(Mathf.Approximately( 1 ,_level)){
-			ChangeShadowQuality(3);
+			ChangeShadowQuality(shadowLevel_highShadow);
 		}
 
 	}
@@ -582,7 +582,7 @@ public class LightAndShadowController : MonoBehaviour
 
 	#region ShadowController Enabled
 	public void SetShadowControllSliderEnabled (int _shadowLevel) {
-		if (_shadowLevel ==0) {
+		if (_shadowLevel ==shadowLevel_noShadow) {
 			SetUIBtnEnable(sliderShadowIntensity,false);
 			SetUIWidgetColor(sliderShadowIntensityThumb, false);
 			SetUIBtnEnable(sliderShadowHeight, false);
@@ -596,7 +596,7 @@ public class LightAndShadowController : MonoBehaviour
 
 
 
-		} else if (_shadowLevel == 1) {
+		} else if (_shadowLevel == shadowLevel_simpleShadow) {
 			SetUIBtnEnable(sliderShadowIntensity,true);
 			SetUIWidgetColor(sliderShadowIntensityThumb, true);
 			SetUIBtnEnable(sliderShadowHeight, true);
@@ -609,7 +609,7 @@ public class LightAndShadowController : MonoBehaviour
 			SetUIWidgetColor(sliderShadowLevel.transform.FindChild("LabelClear").GetComponent<UIWidget>(),false);
 
 
-		}else if (_shadowLevel == 3) {
+		}else if (_shadowLevel == shadowLevel_highShadow) {
 			SetUIBtnEnable(sliderShadowIntensity,true);
 			SetUIWidgetColor(sliderShadowIntensityThumb, true);
 			SetUIBtnEnable(sliderShadowHeight, true);
