@@ -31,7 +31,7 @@ public class BunbleItemOnClick : MonoBehaviour
 		}
 		
 		//实例化bunble的父物体
-		item.transform.parent = GameObject.Find("PlaceHolder").transform as Transform;
+		item.transform.parent = GameObject.Find("PlaceHolder").transform;
 		//重置位置
 		item.transform.localPosition = new Vector3(0f,0f,0f);
 		//重置缩放

@@ -68,7 +68,7 @@ public class PrepareBubbleList: MonoBehaviour
 			item.GetComponentsInChildren<UISprite>()[1].spriteName = _atlas.spriteList[i].name;
 			item.name = item.GetComponentsInChildren<UISprite>()[1].spriteName;
 			
-			item.transform.parent = this.transform as Transform;
+			item.transform.parent = this.transform;
 			item.transform.localPosition = new Vector3(i * _width ,0f,0f);
 			item.transform.localScale = new Vector3(1f,1f,1f);
 		}
@@ -76,7 +76,7 @@ public class PrepareBubbleList: MonoBehaviour
 		
 		Resources.UnloadUnusedAssets();
 		
-		UIScrollView sv = this.transform.parent.GetComponent<UIScrollView>() as UIScrollView;
+		UIScrollView sv = this.transform.parent.GetComponent<UIScrollView>();
 		sv.ResetPosition();
 	}
 }
