@@ -214,8 +214,7 @@ public class CCharacterController : MonoBehaviour {
         if (CCharacter.CurrentControlled == null) {
             return;
         }
-        string _tempName = CCharacter.CurrentControlled.name;
-        MainUICtr.GetInstance.WhenCharacterDeleted(_tempName);
+        MainUICtr.GetInstance.WhenCharacterDeleted(CCharacter.CurrentControlled.name);
         Destroy(CCharacter.CurrentControlled.gameObject);
         // Frees assets no longer referenced by any character, such as textures of the last
         // instance of a model.
@@ -550,10 +549,9 @@ public class CCharacterController : MonoBehaviour {
                 WaterMarkController.GetInstance.ShowWaterMark(currentSerieItem._serie_id);
             }
 
-            bool _temp = CCharacter.CurrentControlled.hasLookCameraFunction;
             // A character without look-at-camera support is forced to state 2, the same state
             // ChangeLookCameraState reports as "off", so the UI never offers following for it.
-            if (!_temp) {
+            if (!CCharacter.CurrentControlled.hasLookCameraFunction) {
                 CCharacter.CurrentControlled.lookState_current = 2;
             }
             MainUICtr.GetInstance.UIChangeLookCameraState(CCharacter.CurrentControlled.lookState_current);

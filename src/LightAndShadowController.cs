@@ -361,8 +361,7 @@ public class LightAndShadowController : MonoBehaviour
 	void ChangeLight(){
 
 		// E.g. preset 0.202 with adjust 0 gives 0.202 * 0.8 = 0.1616.
-		float lightIntensity_ = LASS_current.lightIntensity * 0.8f * (1f + adjustValue_LightIntensityAndEnvironment);
-		mainLight.intensity = 	lightIntensity_;
+		mainLight.intensity = LASS_current.lightIntensity * 0.8f * (1f + adjustValue_LightIntensityAndEnvironment);
 
 		RenderSettings.ambientIntensity = LASS_current.environmentIntensity * (1f + adjustValue_LightIntensityAndEnvironment);
 
