@@ -156,21 +156,21 @@ IEnumerator GetSeriesInfoList()
                {
 				if (node.Name.Equals("series"))
 			       {
-                      foreach (XmlElement node1 in node.ChildNodes)
+                      foreach (XmlElement serieNode in node.ChildNodes)
                       {
 						    SerieItem item = new SerieItem ();
-						    item._serie_id = node1.GetAttribute("serie_id");
-							foreach (XmlElement node2 in node1.ChildNodes)
+						    item._serie_id = serieNode.GetAttribute("serie_id");
+							foreach (XmlElement characterNode in serieNode.ChildNodes)
 							{
 								CharacterItem chaItem = new CharacterItem ();
-                                chaItem._character_id = node2.GetAttribute ("character_id");
+                                chaItem._character_id = characterNode.GetAttribute ("character_id");
 								if(CheckCatalogAndFile(item._serie_id, chaItem._character_id))
 								{
-									node2.SetAttribute("character_exist","1");
+									characterNode.SetAttribute("character_exist","1");
 								}
 								else
 								{
-									node2.SetAttribute("character_exist","0");
+									characterNode.SetAttribute("character_exist","0");
 								}
 							}
 					}
@@ -207,15 +207,15 @@ IEnumerator GetSeriesInfoList()
                {
 				if (node.Name.Equals("series"))
 			       {
-                      foreach (XmlElement node1 in node.ChildNodes)
+                      foreach (XmlElement serieNode in node.ChildNodes)
                       {
-						    foreach (XmlElement node2 in node1.ChildNodes)
+						    foreach (XmlElement characterNode in serieNode.ChildNodes)
 							{
-									if(node2.GetAttribute("character_id").Equals(name))
+									if(characterNode.GetAttribute("character_id").Equals(name))
 									{
 										Debug.Log("---------->name"+name);
-										node2.SetAttribute("character_exist","1");
-										Debug.Log("---------->name.exist"+node2.GetAttribute("character_exist"));
+										characterNode.SetAttribute("character_exist","1");
+										Debug.Log("---------->name.exist"+characterNode.GetAttribute("character_exist"));
 									}
 							}
 					}
