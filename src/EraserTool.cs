@@ -176,54 +176,54 @@ public class EraserTool : MonoBehaviour
 		//addover 将optionCurrnet添加到list中
 		if(addOver)
 		{
-			OneEraserOperation i;
-			i = new OneEraserOperation();
+			OneEraserOperation operation;
+			operation = new OneEraserOperation();
 			if(_currentOption._optionShape == BrushShape.Circle)
 			{
-				i._optionShape = BrushShape.Circle;
+				operation._optionShape = BrushShape.Circle;
 			}
 			else if(_currentOption._optionShape == BrushShape.Gradual)
 			{
-				i._optionShape = BrushShape.Gradual;
+				operation._optionShape = BrushShape.Gradual;
 			}
 			else if(_currentOption._optionShape == BrushShape.Square)
 			{
-				i._optionShape = BrushShape.Square;
+				operation._optionShape = BrushShape.Square;
 			}
 			if(_currentOption._optionMode == OpeartionMode.Recovery)
 			{
-				i._optionMode = OpeartionMode.Recovery;
+				operation._optionMode = OpeartionMode.Recovery;
 			}
 			else if(_currentOption._optionMode == OpeartionMode.Erase)
 			{
-				i._optionMode = OpeartionMode.Erase;
+				operation._optionMode = OpeartionMode.Erase;
 			}
 			if(_currentOption._optionSize == BrushSize.Laragest)
 			{
-				i._optionSize = BrushSize.Laragest;
+				operation._optionSize = BrushSize.Laragest;
 			}
 			else if(_currentOption._optionSize == BrushSize.Larage)
 			{
-				i._optionSize = BrushSize.Larage;
+				operation._optionSize = BrushSize.Larage;
 			}
 			else if(_currentOption._optionSize == BrushSize.Normal)
 			{
-				i._optionSize = BrushSize.Normal;
+				operation._optionSize = BrushSize.Normal;
 			}
 			else if(_currentOption._optionSize == BrushSize.Tiny)
 			{
-				i._optionSize = BrushSize.Tiny;
+				operation._optionSize = BrushSize.Tiny;
 			}
 			else if(_currentOption._optionSize == BrushSize.Tiniest)
 			{
-				i._optionSize = BrushSize.Tiniest;
+				operation._optionSize = BrushSize.Tiniest;
 			}
-			i._dots = new List<Vector3>();
+			operation._dots = new List<Vector3>();
 			foreach(Vector3 dot1 in _currentOption._dots)
 			{
-				i._dots.Add(dot1);
+				operation._dots.Add(dot1);
 			}
-			_optionList.Add(i);
+			_optionList.Add(operation);
 			_optionListIndex ++;
 			Debug.Log("dots count:"+_currentOption._dots.Count);
 			Debug.Log("list count:"+_optionList.Count);
@@ -456,7 +456,7 @@ public class EraserTool : MonoBehaviour
 	bool CheckPoint(Vector3 pScreenPos, BrushShape shape, OpeartionMode opeartion, BrushSize size)
 	{
 		pScreenPos.z = 0;
-		int srcSize = CheckSize(size);
+		int brushRadius = CheckSize(size);
 		Vector3 worldPoint = _uiCamera.ScreenToWorldPoint(pScreenPos);
 		Vector3 localPos = uiTex.gameObject.transform.InverseTransformPoint (worldPoint);
 		localPos = new Vector3 (localPos.x*Screen.height/1136f, localPos.y*Screen.height/1136f, localPos.z);
@@ -465,13 +465,13 @@ public class EraserTool : MonoBehaviour
 			if (localPos.y > -mHeight / 2 && localPos.y < mHeight / 2)
 			{
 				
-				for (int i = (int)localPos.x - srcSize; i < (int)localPos.x + srcSize; i++)
+				for (int i = (int)localPos.x - brushRadius; i < (int)localPos.x + brushRadius; i++)
 				{
 					
-					for (int j = (int)localPos.y - srcSize; j < (int)localPos.y + srcSize; j++)
+					for (int j = (int)localPos.y - brushRadius; j < (int)localPos.y + brushRadius; j++)
 					{
 						//判断当前的范围点是在擦除圆里，还是擦除方形里
-						if (shape != BrushShape.Square && Mathf.Pow(i - localPos.x, 2) + Mathf.Pow(j - localPos.y, 2) > Mathf.Pow(srcSize, 2))
+						if (shape != BrushShape.Square && Mathf.Pow(i - localPos.x, 2) + Mathf.Pow(j - localPos.y, 2) > Mathf.Pow(brushRadius, 2))
 						{
 							continue;
 						}
@@ -480,11 +480,11 @@ public class EraserTool : MonoBehaviour
 						{
 							continue;
 						}
-						Color getColor = tex.GetPixel(i + mWidth / 2, j + mHeight / 2);
+						Color pixel = tex.GetPixel(i + mWidth / 2, j + mHeight / 2);
 						//恢复擦除操作
 						if (opeartion == OpeartionMode.Recovery)
 						{
-							getColor.a = 1;
+							pixel.a = 1;
 						}
 						else if (opeartion == OpeartionMode.Erase)
 						{
@@ -494,16 +494,16 @@ public class EraserTool : MonoBehaviour
 								Vector2 point1 = new Vector2(localPos.x, localPos.y);
 								Vector2 point2 = new Vector2(i, j);
 								float dis = (point1 - point2).magnitude;
-								getColor.a = Mathf.Min(dis * 0.03f, getColor.a);
+								pixel.a = Mathf.Min(dis * 0.03f, pixel.a);
 
 							}
 							else
 							{
 								//一般的橡皮
-								getColor.a = 0;
+								pixel.a = 0;
 							}
 						}
-						tex.SetPixel(i + mWidth / 2, j + mHeight / 2, getColor);
+						tex.SetPixel(i + mWidth / 2, j + mHeight / 2, pixel);
 					}
 				}
 				tex.Apply();
