@@ -148,17 +148,17 @@ public class SetUiItemCorrect : MonoBehaviour {
 		// This is integer division before the float conversion, so the fraction is dropped. Each
 		// side strip is half the excess over 640, and it is negative when the screen is narrower
 		// than 640:1136.
-		float rate =(1136 * Screen.width / Screen.height);
+		float screenUiWidth =(1136 * Screen.width / Screen.height);
 		if(gameObject.name.Equals("left"))
 		{
-			gameObject.GetComponent<UIWidget>().width = Mathf.FloorToInt((rate - 640)/2);
+			gameObject.GetComponent<UIWidget>().width = Mathf.FloorToInt((screenUiWidth - 640)/2);
 			gameObject.GetComponent<UIWidget>().height = _mainui_height;
 			// Centers the strip just outside the main area's left edge.
 			gameObject.transform.localPosition = new Vector3(-(gameObject.GetComponent<UIWidget>().width + _mainui_width)/2,0,0);
 		}
 		else
 		{
-			gameObject.GetComponent<UIWidget>().width = Mathf.FloorToInt((rate - 640) / 2);
+			gameObject.GetComponent<UIWidget>().width = Mathf.FloorToInt((screenUiWidth - 640) / 2);
 			gameObject.GetComponent<UIWidget>().height = _mainui_height;
 			gameObject.transform.localPosition = new Vector3((gameObject.GetComponent<UIWidget>().width + _mainui_width)/2,0,0);
 		}

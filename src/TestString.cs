@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class TestString : MonoBehaviour {
 
-	private string aa = "pose1";
+	private string poseName = "pose1";
 	// Use this for initialization
 	void Start () {
 		string fullPath = Application.dataPath;
