@@ -552,7 +552,7 @@ public class CCharacterController : MonoBehaviour {
             // A character without look-at-camera support is forced to state 2, the same state
             // ChangeLookCameraState reports as "off", so the UI never offers following for it.
             if (!CCharacter.CurrentControlled.hasLookCameraFunction) {
-                CCharacter.CurrentControlled.lookState_current = 2;
+                CCharacter.CurrentControlled.lookState_current = CCharacter.lookState_close;
             }
             MainUICtr.GetInstance.UIChangeLookCameraState(CCharacter.CurrentControlled.lookState_current);
             MainUICtr.GetInstance.state_CharacterLookingCamera = CCharacter.CurrentControlled.lookState_current;
@@ -732,11 +732,11 @@ public class CCharacterController : MonoBehaviour {
     public short ChangeLookCameraState() {
         if (CCharacter.CurrentControlled != null && HasLookCameraFunction()) {
             short state = CCharacter.CurrentControlled.ChangeLookState();
-            if (state == 0) {
+            if (state == CCharacter.lookState_look) {
                 NoticeUICtr.GetInstance.ShowNotice(Localization.Get("Notice_LookCamera_On"), 1.5f);//角色眼睛正在注视镜头
-            } else if (state == 1) {
+            } else if (state == CCharacter.lookState_hold) {
                 NoticeUICtr.GetInstance.ShowNotice(Localization.Get("Notice_LookCamera_Lock"), 1.5f);
-            } else if (state == 2) {
+            } else if (state == CCharacter.lookState_close) {
                 NoticeUICtr.GetInstance.ShowNotice(Localization.Get("Notice_LookCamera_Off"), 1.5f);//角色眼睛不再注视镜头
             }
             return state;
