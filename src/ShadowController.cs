@@ -85,8 +85,7 @@ public class ShadowController : MonoBehaviour {
 		Transform[] trans = gameObject.GetComponentsInChildren<Transform>(true);
 		foreach(Transform t in trans)
 		{
-			int _layer = transform.parent.gameObject.layer;
-			t.gameObject.layer = _layer;
+			t.gameObject.layer = transform.parent.gameObject.layer;
 		}
 	}
 }
