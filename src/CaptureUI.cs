@@ -544,7 +544,7 @@ public class CaptureUI : MonoBehaviour
             }
             // Turns 3D rendering and character input back on, in the reverse of the order used
             // when entering edit.
-            CCameraController.GetInstance.Switch3DRender(1);
+            CCameraController.GetInstance.Switch3DRender(CCameraController.Step_2_completeBg);
             CCharacterController.GetInstance.InputCtrlSwitch(true);
         }
 

@@ -945,9 +945,9 @@ public class MainUICtr : MonoBehaviour
 
             EditZoneCtr.GetInstance.ShowEditCtr(false);
 
-            // Undoes Switch3DRender(0) from the capture toggle so the background photo shows again
+            // Undoes Switch3DRender(Step_1_begin) from the capture toggle so the background photo shows again
             // in Capture.
-            CCameraController.GetInstance.Switch3DRender(1);//重新显示背景图
+            CCameraController.GetInstance.Switch3DRender(CCameraController.Step_2_completeBg);//重新显示背景图
 
 
 
@@ -1112,7 +1112,7 @@ public class MainUICtr : MonoBehaviour
 
             // Hides the background before the retake so the old photo is not seen behind the live
             // view.
-            CCameraController.GetInstance.Switch3DRender(0);//隐藏背景图防止穿帮
+            CCameraController.GetInstance.Switch3DRender(CCameraController.Step_1_begin);//隐藏背景图防止穿帮
 
             if (_nextBtn != null)
 
