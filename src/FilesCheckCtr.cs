@@ -233,9 +233,9 @@ IEnumerator GetSeriesInfoList()
 		}
 	}
 	//只能在第一层次使用，后面没有实现检查文件完整的代码
-	public bool CheckCatalogAndFile(string _cName, string _fName)
+	public bool CheckCatalogAndFile(string _serieId, string _characterId)
 	{
-		if(File.Exists(BasicCheckFilePath+"/"+"s"+_cName+"c"+_fName+"/"+"s"+_cName+"c"+_fName+".assetbundle"))
+		if(File.Exists(BasicCheckFilePath+"/"+"s"+_serieId+"c"+_characterId+"/"+"s"+_serieId+"c"+_characterId+".assetbundle"))
 		{
 			return true;
 		}
