@@ -121,11 +121,5 @@ namespace UnityEngine
 				}
 			return any;
 		}
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			foreach (var t in transform.Walk().ToArray()) if (t.gameObject.activeInHierarchy) any |= t.gameObject.Deliver(method, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + method + " has no receiver!");
-		}
 	}
 }

@@ -26,8 +26,7 @@ namespace UnityEngine
 	public partial class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = clip != null;
+		public void Play() { }
 	}
 
 	public partial class GUIStyle { public GUIStyleState normal = new GUIStyleState(); }
