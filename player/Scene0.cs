@@ -12,10 +12,10 @@ public static class Scene0
 		Obj(Name, (Transform)null, typeof(NativeScene), typeof(TestUserInfoCtr), typeof(LanguageController));
 
 		var root = Obj("UI Root", (Transform)null, typeof(UIRoot), typeof(UIPanel));
-		root.layer = 5;
+		root.layer = Scene1.UI;
 		var ur = root.GetComponent<UIRoot>(); ur.scalingStyle = UIRoot.Scaling.Constrained; ur.manualHeight = 1136;
 		var cam = Obj("Camera", root, typeof(Camera), typeof(UICamera)).GetComponent<Camera>();
-		cam.orthographic = true; cam.orthographicSize = 1; cam.cullingMask = 1 << 5; cam.nearClipPlane = -10; cam.farClipPlane = 10;
+		cam.orthographic = true; cam.orthographicSize = 1; cam.cullingMask = 1 << Scene1.UI; cam.nearClipPlane = -10; cam.farClipPlane = 10;
 
 		// The keypad: digits append, "clear" empties, "确认" takes the token, "跳过" skips with a fixed one; both load scene 1.
 		var pad = Obj("TokenPad", root);

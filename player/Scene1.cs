@@ -6,7 +6,7 @@ using static Build;
 
 public static class Scene1
 {
-	const int UI = 5, Jiantou = 13;
+	internal const int UI = 5, Jiantou = 13;
 	static readonly Vector3 Bottom = new Vector3(0, -364), View = new Vector3(0, 160);
 
 	public static void Build()
